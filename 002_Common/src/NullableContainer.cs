@@ -1,0 +1,36 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace Common
+{
+    public class NullableContainer : IEquatable<NullableContainer>
+    {
+        public readonly object Value;
+
+        public bool IsNull
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return Value == null;
+            }
+        }
+
+        #region IEquatable
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool Equals(NullableContainer other)
+        {
+            // Compares Value by reference, so two boxes holding equal value types are unequal; a
+            // null other throws.
+            return Value == other.Value;
+        }
+
+        #endregion
+
+        public override string ToString()
+        {
+            // Returns null rather than an empty string for an empty container.
+            return Value?.ToString();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace ZenreVex.Config
+{
+    /// <summary>
+    /// Interaction logic for ConfigAutoImportView.xaml
+    /// </summary>
+    public partial class ConfigAutoImportView : UserControl
+    {
+    }
+
+}

@@ -1,0 +1,9 @@
+namespace ZenreVex.DataModel
+{
+    public class DataModelModule
+    {
+        public void Initialize()
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace ZenreVex.DataView
+{
+	/// <summary>
+	/// Holds the hand ids of one preflop diagram cell; IsRaiseCell may be null.
+	/// </summary>
+	public class PreflopDiagramCellDrawnElement
+	{
+		public List<int> HandsIds;
+		public bool? IsRaiseCell;
+		public int CellNmb;
+
+		public PreflopDiagramCellDrawnElement(List<int> handsIds, bool? isRaiseCell, int cellNmb)
+		{
+			this.HandsIds = handsIds;
+			this.IsRaiseCell = isRaiseCell;
+			this.CellNmb = cellNmb;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using ZenreVex.HandHistory;
+
+namespace ZenreVex.ExtensionMethods
+{
+    public static class Enum_ExtensionMethods
+    {
+      
+    }
+}

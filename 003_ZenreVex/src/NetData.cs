@@ -1,0 +1,9 @@
+using ClientServerCommon;
+
+namespace ZenreVex
+{
+    public class NetData
+    {
+        public static AssymetricOpenedKeyAnswer KeyAnswer;
+    }
+}
