@@ -6,6 +6,12 @@ namespace Common
     {
         readonly System.Action action;
 
+        public ActionTimer(double intervalMs, System.Action action) : base(intervalMs)
+        {
+            this.action = action;
+            Elapsed += Timer_Elapsed;
+        }
+
         public ActionTimer Launch()
         {
             Start();

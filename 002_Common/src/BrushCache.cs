@@ -19,7 +19,7 @@ namespace Common
         /// <summary>
         /// Keyed by the exact source text, so "Red" and "#FFFF0000" are stored as separate entries.
         /// </summary>
-        private readonly Dictionary<string, Brush> _brushCache;
+        private readonly Dictionary<string, Brush> _brushCache = new Dictionary<string, Brush>();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Brush GetBrush(string brushString)

@@ -8,6 +8,12 @@ namespace Common
         public readonly NpgsqlDataReader Dr;
         readonly NpgsqlCommand cmd;
 
+        public CancelableDataReaderProxy(NpgsqlCommand cmd)
+        {
+            this.cmd = cmd;
+            Dr = cmd.ExecuteReader();
+        }
+
         public void Dispose()
         {
             // Calls Read to see whether rows remain. If none do, the reader can be closed

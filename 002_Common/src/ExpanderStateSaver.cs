@@ -6,6 +6,14 @@ namespace Common
     {
         private readonly IExpanderStateConfig config;
 
+        public ExpanderStateSaver(System.Windows.Controls.Expander expander, IExpanderStateConfig config)
+        {
+            this.config = config;
+            expander.IsExpanded = config.IsExpanded;
+            expander.Collapsed += OnCollapsed;
+            expander.Expanded += OnExpanded;
+        }
+
         /// <summary>
         /// Every toggle is saved at once, so the last state persists even without a later save.
         /// </summary>

@@ -7,6 +7,11 @@ namespace Common
     {
         public readonly object Value;
 
+        public NullableContainer(object value)
+        {
+            Value = value;
+        }
+
         public bool IsNull
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

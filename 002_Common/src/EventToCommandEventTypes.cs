@@ -1,0 +1,10 @@
+namespace Common
+{
+    public enum EventToCommandEventTypes
+    {
+        MouseEnter,
+        MouseLeftButtonDown,
+        MouseLeave,
+        LostFocus
+    }
+}

@@ -1,0 +1,8 @@
+namespace Common
+{
+    public interface IExpanderStateConfig
+    {
+        bool IsExpanded { get; set; }
+        void Save();
+    }
+}
