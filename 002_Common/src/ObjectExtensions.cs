@@ -22,5 +22,24 @@ namespace Common
         {
             return dictionary.TryGetValue(key, out var value) ? value : default(TValue);
         }
+
+        public static void RemoveIfExists<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, TKey key)
+        {
+            dictionary.Remove(key);
+        }
+
+        /// <summary>
+        /// Removes the first entry holding the value; false when no entry holds it.
+        /// </summary>
+        public static bool RemoveFirstValue<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, TValue value)
+        {
+            foreach (KeyValuePair<TKey, TValue> pair in dictionary)
+            {
+                if (EqualityComparer<TValue>.Default.Equals(pair.Value, value))
+                    return dictionary.Remove(pair.Key);
+            }
+
+            return false;
+        }
     }
 }

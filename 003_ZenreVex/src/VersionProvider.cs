@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using Common.Entities;
 using ClientServerCommon;
 
 namespace ZenreVex

@@ -1,7 +1,6 @@
 #region
 
 using System;
-using ClientServerCommon.DataModel;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Poker;

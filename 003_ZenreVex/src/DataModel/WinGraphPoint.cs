@@ -7,6 +7,7 @@ namespace ZenreVex.DataModel
     /// A cumulative snapshot of results up to Date. Subtracting two points gives the change over
     /// the interval between them.
     /// </summary>
+    [ProtoContract]
     public class WinGraphPoint
     {
         [ProtoMember(1)]

@@ -1,4 +1,3 @@
-using ZenreVex.HandHistory;
 
 namespace ZenreVex.ExtensionMethods
 {

@@ -26,7 +26,7 @@ namespace ZenreVex.Model
 
     #endregion
     [ProtoContract()]
-    public class DisplayOptions : IHasDisplayFilters, IHasFiltersToImport
+    public partial class DisplayOptions : IHasDisplayFilters, IHasFiltersToImport
     {
         public string PositionDescription => Properties.PopupHudEditor.PlayerPosition + ": " + (Position == Poker.Positions.NONE ? "NONE" : Position.ToStringRepresentation()); 
 

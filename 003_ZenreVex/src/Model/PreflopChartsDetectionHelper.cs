@@ -1,4 +1,3 @@
-using ZenreVex.Stats;
 
 namespace ZenreVex.Model
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Model.Enums;
 using Model.Exceptions;
 using Model.Stats;
 

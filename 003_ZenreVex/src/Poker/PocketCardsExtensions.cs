@@ -1,4 +1,3 @@
-using HandEvaluator;
 using System.Runtime.CompilerServices;
 
 namespace ZenreVex.Poker

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows;
 using Common.CompositeEvents;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Hud;
 using ZenreVex.Import;
 using Microsoft.ApplicationInsights;

@@ -2,9 +2,7 @@ using System;
 using Common;
 using ZenreVex.ParseAndProcess.Entities.ParseParts;
 using ZenreVex.Poker;
-using NoteTaker.Entities;
 using ZenreVex.Common;
-using ZenreVex.ParseAndProcess.NeuralNetworkParse;
 
 namespace ZenreVex.ParseAndProcess.Entities
 {
@@ -22,7 +20,7 @@ namespace ZenreVex.ParseAndProcess.Entities
     /// <summary>
     /// Keeps the parsed result together with the raw summary text it came from.
     /// </summary>
-    public class TournamentSummarySaveData
+    public partial class TournamentSummarySaveData
     {
         public TournamentSummaryParseData ParseData;
         public string SummaryText;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Common;
 using ZenreVex.Common;
-using ZenreVex.Common.LogSessions;
+using static ZenreVex.Common.LogSessions;
 using ZenreVex.Poker;
 using ZenreVex.ParseAndProcess.Entities;
 
@@ -38,7 +38,7 @@ namespace ZenreVex.ParseAndProcess.Helpers
             }
             catch (Exception e)
             {
-                Import.LogExceptionUnique("in TournamentSummaryParseHelper.IsTournamentSummary", e);
+                LogSessions.Import.LogExceptionUnique("in TournamentSummaryParseHelper.IsTournamentSummary", e);
                 return false;
             }
         }
@@ -92,7 +92,7 @@ namespace ZenreVex.ParseAndProcess.Helpers
             }
             catch (Exception e)
             {
-                Import.LogExceptionUnique("in TournamentSummaryParseHelper.ParseOrCatch", new HandParsingException("in TournamentSummaryParseHelper.ParseOrCatch", summaryText, e));
+                LogSessions.Import.LogExceptionUnique("in TournamentSummaryParseHelper.ParseOrCatch", new HandParsingException("in TournamentSummaryParseHelper.ParseOrCatch", summaryText, e));
             }
 
             return null;

@@ -1,0 +1,9 @@
+using ZenreVex.Poker;
+
+namespace ZenreVex.Common
+{
+    public interface IHasCurrency
+    {
+        Currencies Currency { get; }
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ProtoBuf;
+
+namespace ZenreVex.Model
+{
+    /// <summary>
+    /// The user's game type options, saved in their own settings file.
+    /// </summary>
+    [ProtoContract]
+    public class ConfigGameTypes : global::Common.SingleFileObject<ConfigGameTypes>
+    {
+        private static ConfigGameTypes _i;
+
+        /// <summary>
+        /// Loaded from its file on first access.
+        /// </summary>
+        public static ConfigGameTypes I => _i ?? (_i = new ConfigGameTypes().Load());
+
+        [ProtoMember(1)]
+        public List<GameTypeOption> GameTypes = new List<GameTypeOption>();
+
+        /// <summary>
+        /// Game types recently switched to in the HUD, latest first.
+        /// </summary>
+        [ProtoMember(2)]
+        public List<GameTypeOption> PreviousGameTypesInHud = new List<GameTypeOption>();
+
+        [ProtoMember(3)]
+        public bool RequiresProfilesDialog;
+
+        /// <summary>
+        /// Highest id handed out so far, so options created before a save still get distinct ids.
+        /// </summary>
+        private int _lastIssuedId;
+
+        public GameTypeOption FindGameType(int gameTypeOptionId)
+        {
+            return GameTypes.FirstOrDefault(x => x.Id == gameTypeOptionId);
+        }
+
+        public GameTypeOption GetGameTypeOrThrow(int gameTypeOptionId)
+        {
+            return FindGameType(gameTypeOptionId) ?? throw new InvalidOperationException($"Game type option with id = {gameTypeOptionId} doesn't exist");
+        }
+
+        /// <summary>
+        /// The options directly under the given one.
+        /// </summary>
+        public IEnumerable<GameTypeOption> GetSubtypes(GameTypeOption gameTypeOption)
+        {
+            return GameTypes.Where(x => x.ParentId == gameTypeOption.Id && x.Id != gameTypeOption.Id);
+        }
+
+        /// <summary>
+        /// A new option with an id no stored or earlier issued option has; the caller adds it to
+        /// the list.
+        /// </summary>
+        public GameTypeOption NewGameTypeOptionUniqueId()
+        {
+            _lastIssuedId = Math.Max(_lastIssuedId, GameTypes.Count > 0 ? GameTypes.Max(x => x.Id) : 0) + 1;
+            return new GameTypeOption { Id = _lastIssuedId };
+        }
+    }
+}

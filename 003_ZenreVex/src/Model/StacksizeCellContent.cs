@@ -1,0 +1,12 @@
+using ProtoBuf;
+
+namespace ZenreVex.Model
+{
+    /// <summary>
+    /// Cell showing the player's stack size in big blinds.
+    /// </summary>
+    [ProtoContract]
+    public class StacksizeCellContent : SystemStatCellContent
+    {
+    }
+}

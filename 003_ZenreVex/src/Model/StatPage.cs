@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using ProtoBuf;
+using ZenreVex.Common;
+
+namespace ZenreVex.Model
+{
+    /// <summary>
+    /// One tab of a popup, or the HUD page of a HUD profile. Its Id also lets a cell open this
+    /// page alone as an assigned popup.
+    /// </summary>
+    [ProtoContract]
+    public class StatPage : MultiEntity
+    {
+        [ProtoMember(1)]
+        public List<StatPageItem> StatPageItems = new List<StatPageItem>();
+    }
+}
