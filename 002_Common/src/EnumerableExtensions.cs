@@ -6,6 +6,16 @@ namespace Common
 {
     public static class EnumerableExtensions
     {
+        public static T Max<T>(this T[] items)
+        {
+            return Enumerable.Max(items);
+        }
+
+        public static T Min<T>(this T[] items)
+        {
+            return Enumerable.Min(items);
+        }
+
         public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
         {
             foreach (T item in items)
@@ -70,6 +80,14 @@ namespace Common
             var created = (T)Activator.CreateInstance(typeof(T), constructorArgs);
             list.Add(created);
             return created;
+        }
+
+        /// <summary>
+        /// The item with the smallest key, the first of them on a tie; default(T) for no items.
+        /// </summary>
+        public static T WithMinValue<T, TKey>(this IEnumerable<T> items, Func<T, TKey> key)
+        {
+            return items.MinBy(key);
         }
     }
 }

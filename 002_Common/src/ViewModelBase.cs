@@ -1,4 +1,6 @@
+using System;
 using System.ComponentModel;
+using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 
 namespace Common
@@ -48,6 +50,15 @@ namespace Common
         public void RaisePropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>
+        /// Raises PropertyChanged for the property the lambda reads, as in
+        /// RaisePropertyChanged(() => Name).
+        /// </summary>
+        public void RaisePropertyChanged<TProperty>(Expression<Func<TProperty>> property)
+        {
+            RaisePropertyChanged(((MemberExpression)property.Body).Member.Name);
         }
     }
 }

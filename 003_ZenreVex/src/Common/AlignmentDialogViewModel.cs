@@ -9,7 +9,7 @@ namespace ZenreVex.Common
     /// VerticalAlignment and HorizontalAlignment are only refreshed from the grid inside
     /// ColorsChanged.
     /// </summary>
-    public class AlignmentDialogViewModel : ObservableObject
+    public partial class AlignmentDialogViewModel : ObservableObject
     {
         public event Action<AlignmentDialogViewModel, AlignmentDialogChangedEventArgs> AlignmentChanged;
         public event Action<AlignmentDialogViewModel, AlignmentDialogChangedEventArgs> PreviewAlignmentChanged;

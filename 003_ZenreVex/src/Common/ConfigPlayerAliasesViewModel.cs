@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 
@@ -15,7 +15,7 @@ namespace ZenreVex.Common
     /// View model for the alias settings list; Save writes changed aliases back to the repository
     /// and removes those no longer kept.
     /// </summary>
-    public class ConfigPlayerAliasesViewModel : ObservableObject
+    public partial class ConfigPlayerAliasesViewModel : ObservableObject
     {
         private Repository<PlayerAlias> Repository;
         public bool IsAliasesColectionChanged;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 
@@ -13,7 +13,7 @@ namespace ZenreVex.Common
     /// <summary>
     /// Wraps one alias and its nickname-room players for editing.
     /// </summary>
-    public class PlayerAliasViewModel : MultiEntityViewModel<PlayerAlias>
+    public partial class PlayerAliasViewModel : MultiEntityViewModel<PlayerAlias>
     {
         private ObservableCollection<NicknameRoom> players;
 

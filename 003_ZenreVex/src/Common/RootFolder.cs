@@ -11,7 +11,7 @@ using Newtonsoft.Json;
 
 namespace ZenreVex.Common
 {
-    public class RootFolder : FolderTreeItem, global::Common.IParentWindowClosingObserver, ISelectionScope, IUndoRedoScope
+    public partial class RootFolder : FolderTreeItem, global::Common.IParentWindowClosingObserver, ISelectionScope, IUndoRedoScope
     {
         private object _selectedItem;
         private SearchBoxViewModel _searchBox;

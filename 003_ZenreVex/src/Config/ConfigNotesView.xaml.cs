@@ -8,7 +8,7 @@ using System.Windows.Controls;
 
 namespace ZenreVex.Config
 {
-	public class ConfigNotesView : UserControl, System.Windows.Markup.IComponentConnector
+	public partial class ConfigNotesView : UserControl, System.Windows.Markup.IComponentConnector
 	{
 
 		#region Variables

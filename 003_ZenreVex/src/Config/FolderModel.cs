@@ -5,7 +5,7 @@ namespace ZenreVex.Config
 {
     [ProtoContract]
     [ViewModel(typeof(FolderViewModel))]
-    public class FolderModel
+    public partial class FolderModel
     {
         /// <summary>
         /// Field number 1 is stored in saved data; changing it breaks loading.

@@ -6,7 +6,7 @@ namespace ZenreVex.Config
     /// <summary>
     /// List of watched folders; adding an entry asks the user for a directory.
     /// </summary>
-    public class FoldersListViewModel
+    public partial class FoldersListViewModel
         : ListViewModel<FolderModel, FolderViewModel>
     {
         #region Revert Functions

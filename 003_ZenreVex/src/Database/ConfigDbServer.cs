@@ -7,7 +7,7 @@ using ProtoBuf;
 namespace ZenreVex.Database
 {    [Serializable]
     [ProtoContract]
-    public class ConfigDbServer : SingleFileObject<ConfigDbServer>, IConnectionProvider
+    public partial class ConfigDbServer : SingleFileObject<ConfigDbServer>, IConnectionProvider
     {        private static ConfigDbServer s_instance;        
         public static ConfigDbServer I
         {            

@@ -1,6 +1,6 @@
 using Common;
 using ZenreVex.Common;
-using ZenreVex.MainWindow;
+using ZenreVex;
 using MaterialGglDesign;
 using System;
 using System.Runtime.CompilerServices;

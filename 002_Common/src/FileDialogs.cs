@@ -1,0 +1,33 @@
+using Microsoft.Win32;
+
+namespace Common
+{
+    /// <summary>
+    /// IFileDialogs through the system's Open file and Open folder dialogs.
+    /// </summary>
+    public class FileDialogs : IFileDialogs
+    {
+        public string ChooseDirectory()
+        {
+            return ChooseDirectory(null);
+        }
+
+        public string ChooseDirectory(string path)
+        {
+            var dialog = new OpenFolderDialog();
+            if (!string.IsNullOrWhiteSpace(path))
+                dialog.InitialDirectory = path;
+
+            return dialog.ShowDialog() == true ? dialog.FolderName : null;
+        }
+
+        public string[] ChooseFiles(bool multiselect, string filter)
+        {
+            var dialog = new OpenFileDialog { Multiselect = multiselect };
+            if (filter != null)
+                dialog.Filter = filter;
+
+            return dialog.ShowDialog() == true ? dialog.FileNames : null;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows;
+
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// A drag payload that adapts to the element it is dragged over, before the element is asked
+    /// whether it takes the drop.
+    /// </summary>
+    public interface IDropTargetDependant
+    {
+        void OnDragOver(FrameworkElement dropTarget);
+    }
+}

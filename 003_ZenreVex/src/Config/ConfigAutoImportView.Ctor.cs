@@ -1,0 +1,10 @@
+namespace ZenreVex.Config
+{
+    public partial class ConfigAutoImportView
+    {
+        public ConfigAutoImportView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenreVex.Config
+{
+    public partial class ConfigNotesView
+    {
+        public ConfigNotesView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZenreVex.Database
+{
+    public interface IDatabaseDialogService
+    {
+        /// <summary>
+        /// Lets the user choose a server and one of its databases of the given types, starting
+        /// from the given ones. lockServer keeps the server as given; allowNewDatabase lets a name
+        /// not on the server be typed in. Null when the user cancels.
+        /// </summary>
+        DatabaseDialogResult ShowDialog(ServerConnection serverConnection, DatabaseTypes databaseTypes, string databaseName, bool lockServer, bool allowNewDatabase);
+    }
+}

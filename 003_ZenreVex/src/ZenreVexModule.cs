@@ -1,0 +1,46 @@
+using System.Globalization;
+using System.Windows;
+using System.Windows.Markup;
+using Common;
+using ZenreVex.Common;
+using ZenreVex.Database;
+using ZenreVex.DataModel;
+using ZenreVex.Model;
+
+namespace ZenreVex
+{
+    /// <summary>
+    /// Sets the program going once its database is ready: the protobuf model, the user's
+    /// entities (one shared Repository per type, loaded from the Config folder) and the modules
+    /// of the parts of the program, each registering its own services.
+    /// </summary>
+    public class ZenreVexModule
+    {
+        public void Initialize()
+        {
+            ModelModule.LoadProtoMetadata();
+
+            Workflow.RegisterInstance(new Repository<Filter>());
+            Workflow.RegisterInstance(new Repository<FilterGroup>());
+            Workflow.RegisterInstance(new Repository<ExpressionStat>());
+            Workflow.RegisterInstance(new Repository<Badge>());
+            Workflow.RegisterInstance(new Repository<PlayerAlias>());
+            Workflow.RegisterInstance(new Repository<PopupProfile>());
+            Workflow.RegisterInstance(new Repository<HudProfile>());
+
+            new DatabaseModule().Initialize();
+            new DataModelModule().Initialize();
+            // The modules of Import and of the HUD start here too once they are in the build.
+        }
+
+        /// <summary>
+        /// Makes every element show numbers and dates in the user's culture, not in the en-US that
+        /// WPF takes otherwise. Runs on the thread of the user interface.
+        /// </summary>
+        public static void OverrideMetadata()
+        {
+            FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement),
+                new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag)));
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Common;
+using Gurock.SmartInspect;
+using Xunit;
+using ZenreVex.Database;
+
+namespace ZenreVex.Tests.Database
+{
+    [Collection("Database")]
+    public class ServerSettingsTests
+    {
+        [Fact]
+        public void BundledServerIsUsedUntilCustomServerIsSet()
+        {
+            var config = new ConfigDbServer();
+
+            Assert.Same(config.BundledServerConnection, config.ServerConnection);
+            Assert.Equal(ConfigDbServer.BundledServerPort, config.ServerConnection.Port);
+            Assert.Equal(config.BundledServerDatabaseName, config.DatabaseName);
+
+            var custom = new ServerConnection { Host = "db.local", Port = 5432, User = "me", Password = "secret" };
+            config.SetCustomServer(custom, "mine");
+
+            Assert.Same(custom, config.ServerConnection);
+            Assert.Equal("mine", config.DatabaseName);
+        }
+
+        [Fact]
+        public void DataFolderFallsBackToDefaultWhenCustomOneIsBlankOrOnMissingDrive()
+        {
+            var defaultFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\CalsaLia\\h2ndb";
+            var custom = Path.Combine(Path.GetTempPath(), "zx-data-not-made-yet");
+
+            Assert.Equal(defaultFolder, new ConfigDbServer { CustomDataDirectory = " " }.DataDirectory);
+            Assert.Equal(custom, new ConfigDbServer { CustomDataDirectory = custom }.DataDirectory);
+            Assert.Equal(defaultFolder, new ConfigDbServer { CustomDataDirectory = "no-drive-root" }.DataDirectory);
+        }
+
+        [Fact]
+        public void OldSettingsFileIsMovedToTheCurrentOneAndLoaded()
+        {
+            var oldPath = Environment.CurrentDirectory + @"\Config\DbServer.cg";
+            var config = new ConfigDbServer();
+            File.Delete(config.Path);
+            new SaveLoadObjectProto().SaveObject(oldPath,
+                new ConfigDbServer { CustomDataDirectory = "D:\\pg" }.SetCustomServer(new ServerConnection { Host = "h", Port = 6000, User = "u" }, "old"));
+
+            try
+            {
+                var loaded = new ConfigDbServer().Load();
+
+                Assert.False(File.Exists(oldPath));
+                Assert.True(File.Exists(config.Path));
+                Assert.True(loaded.IsUsingCustomServer);
+                Assert.Equal(new ServerConnection { Host = "h", Port = 6000, User = "u" }, loaded.ServerConnection);
+                Assert.Equal("old", loaded.DatabaseName);
+                Assert.Equal("D:\\pg", loaded.CustomDataDirectory);
+                Assert.NotNull(loaded.BundledServerConnection);
+            }
+            finally
+            {
+                File.Delete(oldPath);
+                File.Delete(config.Path);
+            }
+        }
+
+        [Fact]
+        public void OldSettingsFileNeverOverwritesTheCurrentOne()
+        {
+            var oldPath = Environment.CurrentDirectory + @"\Config\DbServer.cg";
+            var config = new ConfigDbServer();
+            new SaveLoadObjectProto().SaveObject(config.Path, new ConfigDbServer().SetCustomServer(new ServerConnection { Host = "current" }, "current"));
+            new SaveLoadObjectProto().SaveObject(oldPath, new ConfigDbServer().SetCustomServer(new ServerConnection { Host = "old" }, "old"));
+
+            try
+            {
+                Assert.Equal("current", new ConfigDbServer().Load().DatabaseName);
+                Assert.True(File.Exists(oldPath));
+            }
+            finally
+            {
+                File.Delete(oldPath);
+                File.Delete(config.Path);
+            }
+        }
+
+        [Fact]
+        public void BundledServerIsActiveWhileItsPidFileNamesALiveProcess()
+        {
+            var log = new SessionAdvanced(new SmartInspect("test"), "Database", null);
+            var dataDirectory = Path.Combine(Path.GetTempPath(), "zx-pgdata-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dataDirectory);
+
+            try
+            {
+                Assert.False(PgBundledServerHelper.IsServerActive(dataDirectory, log));
+
+                File.WriteAllText(Path.Combine(dataDirectory, "postmaster.pid"), Environment.ProcessId + "\n" + dataDirectory + "\n");
+                Assert.True(PgBundledServerHelper.IsServerActive(dataDirectory, log));
+
+                var exited = Process.Start(new ProcessStartInfo("true") { UseShellExecute = false });
+                exited.WaitForExit();
+                File.WriteAllText(Path.Combine(dataDirectory, "postmaster.pid"), exited.Id + "\n");
+                Assert.False(PgBundledServerHelper.IsServerActive(dataDirectory, log));
+            }
+            finally
+            {
+                Directory.Delete(dataDirectory, true);
+            }
+        }
+    }
+}
