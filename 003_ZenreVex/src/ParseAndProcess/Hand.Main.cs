@@ -179,10 +179,10 @@ public partial class Hand
     /// </summary>
     public static Hand FromHandHistory(string hh, string heroname, string tableTitle, Rooms? room, bool isDynamic)
     {
-        if (!PokerStarsHhParser.CanParse(hh))
+        HandParseResult rawData = HhParsers.Parse(hh);
+        if (rawData == null)
             return null;
 
-        HandParseResult rawData = new PokerStarsHhParser().Parse(hh);
         if (heroname != null)
             rawData.HeroName = heroname;
         if (room != null)

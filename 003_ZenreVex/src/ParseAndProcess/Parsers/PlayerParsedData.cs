@@ -1,13 +1,15 @@
+using ZenreVex.DataModel;
+
 namespace ZenreVex.ParseAndProcess.Parsers
 {
 	/// <summary>
 	/// One seat as read from a hand history: who sits there, the chips before the hand, what was
-	/// posted before the cards, the cards shown and what was collected.
+	/// posted before the cards, the cards shown and what was collected. The base statistics flags
+	/// (Nickname is among them) are set by the light parse, for the players table.
 	/// </summary>
-	public class PlayerParsedData
+	public class PlayerParsedData : PlayerBaseStatsData
 	{
 		public int SeatNmb { get; set; }
-		public string Nickname { get; set; }
 		public double Stacksize { get; set; }
 		public bool IsSittingOut { get; set; }
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using ZenreVex.Common;
 using ZenreVex.ParseAndProcess.Entities.ParseParts;
-using ZenreVex.ParseAndProcess.Fluent;
 using ZenreVex.ParseAndProcess.Helpers;
 using ZenreVex.Poker;
 
@@ -22,25 +21,32 @@ namespace ZenreVex.ParseAndProcess.Parsers
 		private static readonly Regex HandNumberRegex = new Regex(@"(?:Hand|Game) #(\d+)");
 		private static readonly Regex StakesRegex = new Regex(@"\(([^()/\d]*)(\d[\d.,]*)/([^()/\d]*)(\d[\d.,]*)(?:\s+([A-Z]{3}))?\)");
 		private static readonly Regex DateRegex = new Regex(@"\d{4}/\d{1,2}/\d{1,2}\s+\d{1,2}:\d{2}:\d{2}");
-		private static readonly Regex TableRegex = new Regex(@"^Table '(.+)' (\d+)-max.*Seat #(\d+) is the button");
+		private static readonly Regex TableRegex = new Regex(@"^Table:? '(.+)' (\d+)-max.*Seat #(\d+) is the button");
 		private static readonly Regex AmountRegex = new Regex(@"\d[\d,]*(?:\.\d+)?");
 		private static readonly Regex CardsRegex = new Regex(@"\[([^\]]*)\]");
 
-		private HandParseResult _result;
-		private readonly Dictionary<string, PlayerParsedData> _players = new Dictionary<string, PlayerParsedData>();
+		protected HandParseResult _result;
+		protected readonly Dictionary<string, PlayerParsedData> _players = new Dictionary<string, PlayerParsedData>();
 		private readonly Dictionary<string, double> _onStreet = new Dictionary<string, double>();
 		private StreetParsedData _street;
 		private int _postsCount;
 
+		/// <summary>
+		/// The room whose format this parser reads.
+		/// </summary>
+		protected virtual Rooms Room => Rooms.PokerStars;
+
 		public static bool CanParse(string hh)
 		{
-			if (string.IsNullOrWhiteSpace(hh))
-				return false;
+			return IsHandStart(HhParsers.FirstLine(hh));
+		}
 
-			string text = hh.TrimStart('\uFEFF', ' ', '\t', '\r', '\n');
-			int lineEnd = text.IndexOf('\n');
-			string firstLine = lineEnd == -1 ? text : text.Substring(0, lineEnd);
-			return firstLine.StartsWith("PokerStars ", StringComparison.Ordinal) && HandNumberRegex.IsMatch(firstLine);
+		/// <summary>
+		/// The first line of a hand of this format.
+		/// </summary>
+		public static bool IsHandStart(string line)
+		{
+			return line.StartsWith("PokerStars ", StringComparison.Ordinal) && HandNumberRegex.IsMatch(line);
 		}
 
 		/// <summary>
@@ -71,7 +77,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			if (lines.Count < 3)
 				throw new HandParsingException("Hand history is too short", hh);
 
-			_result = new HandParseResult { Hh = hh, Room = Rooms.PokerStars, HhFormatRoom = Rooms.PokerStars };
+			_result = new HandParseResult { Hh = hh, Room = Room, HhFormatRoom = Room };
 			ReadHeader(lines[0], hh);
 			ReadTable(lines[1], hh);
 
@@ -95,7 +101,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			return _result;
 		}
 
-		private void ReadHeader(string line, string hh)
+		protected virtual void ReadHeader(string line, string hh)
 		{
 			Match number = HandNumberRegex.Match(line);
 			Match stakes = StakesRegex.Match(line);
@@ -112,27 +118,20 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			if (date.Success)
 				_result.DatePlayed = DateTime.ParseExact(Regex.Replace(date.Value, @"\s+", " "), "yyyy/M/d H:mm:ss", CultureInfo.InvariantCulture);
 
-			double small = ParseAmount(stakes.Groups[2].Value);
-			double big = ParseAmount(stakes.Groups[4].Value);
-			if (_result.IsLimit.Value)
-			{
-				// The stakes of a limit game are its small and big bets, not its blinds.
-				LimitHoldemBlinds blinds = LimitHoldemBlindsHelper.GetBlinds(big, small);
-				_result.SmallBetAmount = small;
-				_result.BigBetAmount = big;
-				_result.SBAmount = blinds.SbAmount;
-				_result.BBAmount = blinds.BbAmount;
-			}
-			else
-			{
-				_result.SBAmount = small;
-				_result.BBAmount = big;
-			}
+			SetStakes(ParseAmount(stakes.Groups[2].Value), ParseAmount(stakes.Groups[4].Value));
 
 			if (_result.IsTourney.Value)
 				_result.TournamentInfo = ReadTournamentInfo(line);
 			else
 				_result.Currency = SummaryTextHelper.ReadCurrency(stakes.Groups[5].Value + stakes.Groups[1].Value);
+		}
+
+		/// <summary>
+		/// The two stakes of the header: the blinds, or for a limit game its small and big bets.
+		/// </summary>
+		protected void SetStakes(double small, double big)
+		{
+			HhParsers.SetStakes(_result, small, big);
 		}
 
 		/// <summary>
@@ -155,7 +154,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			};
 		}
 
-		private void ReadTable(string line, string hh)
+		protected virtual void ReadTable(string line, string hh)
 		{
 			Match table = TableRegex.Match(line);
 			if (!table.Success)
@@ -215,11 +214,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			if (line.Contains("SECOND ") || line.Contains("SHOW DOWN"))
 				return false;
 
-			Streets? street = line.Contains("HOLE CARDS") ? Streets.Preflop
-				: line.Contains("FLOP") ? Streets.Flop
-				: line.Contains("TURN") ? Streets.Turn
-				: line.Contains("RIVER") ? Streets.River
-				: (Streets?)null;
+			Streets? street = ReadStreet(line);
 			if (street == null)
 				return false;
 
@@ -233,6 +228,18 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			if (street != Streets.Preflop)
 				_onStreet.Clear();
 			return false;
+		}
+
+		/// <summary>
+		/// The street a "*** ... ***" line starts, or null for other sections.
+		/// </summary>
+		protected virtual Streets? ReadStreet(string line)
+		{
+			return line.Contains("HOLE CARDS") ? Streets.Preflop
+				: line.Contains("FLOP") ? Streets.Flop
+				: line.Contains("TURN") ? Streets.Turn
+				: line.Contains("RIVER") ? Streets.River
+				: (Streets?)null;
 		}
 
 		private void ReadPlayerLine(string line)
@@ -282,7 +289,10 @@ namespace ZenreVex.ParseAndProcess.Parsers
 		private void ReadPost(PlayerParsedData player, string post)
 		{
 			double amount = post.ReadDouble();
-			if (post.StartsWith("posts the ante", StringComparison.Ordinal))
+			// Some rooms of this format write "posts the small blind" and "posts ante".
+			if (post.StartsWith("posts the ", StringComparison.Ordinal))
+				post = "posts " + post.Substring("posts the ".Length);
+			if (post.StartsWith("posts ante", StringComparison.Ordinal))
 			{
 				player.DeadMoneyPosted += amount;
 				_result.Ante = Math.Max(_result.Ante ?? 0, amount);
@@ -397,7 +407,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			_onStreet[player.Nickname] = already + amount;
 		}
 
-		private static double ParseAmount(string amount)
+		protected static double ParseAmount(string amount)
 		{
 			return double.Parse(amount.Replace(",", ""), CultureInfo.InvariantCulture);
 		}
