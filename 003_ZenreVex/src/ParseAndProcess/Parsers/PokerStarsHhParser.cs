@@ -28,6 +28,12 @@ namespace ZenreVex.ParseAndProcess.Parsers
 		protected HandParseResult _result;
 		protected readonly Dictionary<string, PlayerParsedData> _players = new Dictionary<string, PlayerParsedData>();
 		private readonly Dictionary<string, double> _onStreet = new Dictionary<string, double>();
+		/// <summary>
+		/// What each player put in on the last street that had a post or an action.
+		/// </summary>
+		private readonly Dictionary<string, double> _onLastStreetPlayed = new Dictionary<string, double>();
+		private StreetParsedData _lastStreetPlayed;
+		private bool _hasUncalledBetLine;
 		private StreetParsedData _street;
 		private int _postsCount;
 
@@ -35,6 +41,11 @@ namespace ZenreVex.ParseAndProcess.Parsers
 		/// The room whose format this parser reads.
 		/// </summary>
 		protected virtual Rooms Room => Rooms.PokerStars;
+
+		/// <summary>
+		/// What stands between a player's nickname and his action ("nick: folds").
+		/// </summary>
+		protected virtual string ActionSeparator => ": ";
 
 		public static bool CanParse(string hh)
 		{
@@ -97,6 +108,8 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			if (_result.PlayersParseData.Count == 0)
 				throw new HandParsingException("No players in hand history", hh);
 
+			if (!_hasUncalledBetLine)
+				ReturnUncalledBet();
 			_result.PlayersParseData.Sort((x, y) => x.SeatNmb.CompareTo(y.SeatNmb));
 			return _result;
 		}
@@ -261,6 +274,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 				int to = line.LastIndexOf(" returned to ", StringComparison.Ordinal);
 				if (to != -1 && _players.TryGetValue(line.Substring(to + " returned to ".Length), out PlayerParsedData returnedTo))
 					returnedTo.UncalledBetReturned += line.ReadDouble();
+				_hasUncalledBetLine = true;
 				return;
 			}
 
@@ -274,9 +288,9 @@ namespace ZenreVex.ParseAndProcess.Parsers
 				return;
 			}
 
-			if (!rest.StartsWith(": ", StringComparison.Ordinal))
+			if (!rest.StartsWith(ActionSeparator, StringComparison.Ordinal))
 				return;
-			rest = rest.Substring(2);
+			rest = rest.Substring(ActionSeparator.Length);
 
 			if (rest.StartsWith("posts ", StringComparison.Ordinal))
 				ReadPost(player, rest);
@@ -405,6 +419,30 @@ namespace ZenreVex.ParseAndProcess.Parsers
 		{
 			_onStreet.TryGetValue(player.Nickname, out double already);
 			_onStreet[player.Nickname] = already + amount;
+
+			// The blinds, posted before the preflop's header, belong to the preflop.
+			if (_lastStreetPlayed != _street && !(_lastStreetPlayed == null && _street?.Street == Streets.Preflop))
+			{
+				_onLastStreetPlayed.Clear();
+				_lastStreetPlayed = _street;
+			}
+			_onLastStreetPlayed.TryGetValue(player.Nickname, out already);
+			_onLastStreetPlayed[player.Nickname] = already + amount;
+		}
+
+		/// <summary>
+		/// For a room that does not write uncalled bets back: on the last street played, what the
+		/// biggest bettor put in above everybody else goes back to him.
+		/// </summary>
+		private void ReturnUncalledBet()
+		{
+			if (_onLastStreetPlayed.Count == 0)
+				return;
+
+			KeyValuePair<string, double> top = _onLastStreetPlayed.OrderByDescending(x => x.Value).First();
+			double second = _onLastStreetPlayed.Where(x => x.Key != top.Key).Select(x => x.Value).DefaultIfEmpty(0).Max();
+			if (top.Value > second)
+				_players[top.Key].UncalledBetReturned += (top.Value - second).RoundDeviation();
 		}
 
 		protected static double ParseAmount(string amount)

@@ -22,6 +22,11 @@ namespace ZenreVex.ParseAndProcess.Parsers
 
 		protected override Rooms Room => Rooms.WinningPokerNetwork;
 
+		/// <summary>
+		/// Actions follow the nickname without a colon: "nick raises 0.20 to 0.30".
+		/// </summary>
+		protected override string ActionSeparator => " ";
+
 		public new static bool CanParse(string hh)
 		{
 			return IsHandStart(HhParsers.FirstLine(hh));
