@@ -2,7 +2,7 @@ using System.Globalization;
 
 namespace Common
 {
-    public static class LanguageHelper
+    public static partial class LanguageHelper
     {
         /// <summary>
         /// The language that suits the system's own: Russian on a Russian system, otherwise

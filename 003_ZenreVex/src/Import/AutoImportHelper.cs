@@ -14,7 +14,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.Import
 {
-	public class AutoImportHelper
+	public partial class AutoImportHelper
 	{
 		static AutoImportHelper()
 		{

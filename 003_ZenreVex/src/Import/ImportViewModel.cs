@@ -25,7 +25,7 @@ namespace ZenreVex.Import
 	/// side tracker database, then builds statistics and tournament summaries, and keeps the
 	/// command flags in step with the database state.
 	/// </summary>
-	public class ImportViewModel : ObservableObject
+	public partial class ImportViewModel : ObservableObject
 	{
 		#region Private fields
 

@@ -6,7 +6,7 @@ namespace ZenreVex.Import
     /// Base lifecycle: Start, then Stop, ending in Stopped or Completed; events go to the C# events
     /// first, then to WorkerObserver.
     /// </summary>
-    public abstract class Worker
+    public abstract partial class Worker
     {
         public IWorkerObserver WorkerObserver;
         protected bool StopRequested { get; set; }

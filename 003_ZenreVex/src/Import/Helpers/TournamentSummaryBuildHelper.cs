@@ -13,7 +13,7 @@ using Gurock.SmartInspect;
 
 namespace ZenreVex.Import.Helpers
 {
-    public class TournamentSummaryBuildHelper
+    public partial class TournamentSummaryBuildHelper
     {
         private readonly IPsdForTournamentSummaryProvider _psdProvider;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZenreVex.Common;
+using ZenreVex.DataModel;
 using ZenreVex.ParseAndProcess.Parsers;
 using ZenreVex.Poker;
 
@@ -47,26 +48,44 @@ namespace ZenreVex.ParseAndProcess.Helpers
 		}
 
 		/// <summary>
+		/// The base statistics flags of the players of a built hand, as the light parse sets them.
+		/// </summary>
+		public static List<PlayerBaseStatsData> GetBaseStatsData(Hand hand)
+		{
+			List<(string Nickname, ActionTypes Type)> preflop = hand.StreetDatas.Where(x => x.Street == Streets.Preflop).SelectMany(x => x.Actions)
+				.Select(x => (x.Nickname, x.Type)).ToList();
+			return hand.Players.Select(x =>
+			{
+				var data = new PlayerBaseStatsData { Nickname = x.Nickname };
+				SetBaseStatsFlags(data, x.IsSittingOut, preflop);
+				return data;
+			}).ToList();
+		}
+
+		private static void SetBaseStatsFlags(HandParseResult parsed)
+		{
+			List<(string Nickname, ActionTypes Type)> preflop = parsed.StreetsParseData.Where(x => x.Street == Streets.Preflop).SelectMany(x => x.Actions)
+				.Select(x => (x.Nickname, x.Type)).ToList();
+			foreach (PlayerParsedData player in parsed.PlayersParseData)
+				SetBaseStatsFlags(player, player.IsSittingOut, preflop);
+		}
+
+		/// <summary>
 		/// From the preflop actions: every player dealt in had the chance to put money in; he did
 		/// when he called, bet or raised, and raised first-in or over others for PFR. He could limp
 		/// when nobody had raised before his first decision (the big blind's check aside), and
 		/// limped when that decision was a call.
 		/// </summary>
-		private static void SetBaseStatsFlags(HandParseResult parsed)
+		private static void SetBaseStatsFlags(PlayerBaseStatsData player, bool isSittingOut, List<(string Nickname, ActionTypes Type)> preflop)
 		{
-			List<ActionParsedData> preflop = parsed.StreetsParseData.Where(x => x.Street == Streets.Preflop).SelectMany(x => x.Actions).ToList();
-			foreach (PlayerParsedData player in parsed.PlayersParseData)
-			{
-				List<ActionParsedData> actions = preflop.Where(x => x.Nickname == player.Nickname).ToList();
-				player.VpipOpp = !player.IsSittingOut;
-				player.DidVpip = actions.Any(x => x.Type == ActionTypes.Call || x.Type == ActionTypes.Bet || x.Type == ActionTypes.Raise);
-				player.DidPfr = actions.Any(x => x.Type == ActionTypes.Bet || x.Type == ActionTypes.Raise);
+			List<int> own = Enumerable.Range(0, preflop.Count).Where(i => preflop[i].Nickname == player.Nickname).ToList();
+			player.VpipOpp = !isSittingOut;
+			player.DidVpip = own.Any(i => preflop[i].Type == ActionTypes.Call || preflop[i].Type == ActionTypes.Bet || preflop[i].Type == ActionTypes.Raise);
+			player.DidPfr = own.Any(i => preflop[i].Type == ActionTypes.Bet || preflop[i].Type == ActionTypes.Raise);
 
-				ActionParsedData first = actions.FirstOrDefault();
-				bool raisedBefore = first != null && preflop.TakeWhile(x => x != first).Any(x => x.Type == ActionTypes.Bet || x.Type == ActionTypes.Raise);
-				player.LimpOpp = first != null && !raisedBefore && first.Type != ActionTypes.Check;
-				player.DidLimp = player.LimpOpp && first.Type == ActionTypes.Call;
-			}
+			bool raisedBefore = own.Count > 0 && preflop.Take(own[0]).Any(x => x.Type == ActionTypes.Bet || x.Type == ActionTypes.Raise);
+			player.LimpOpp = own.Count > 0 && !raisedBefore && preflop[own[0]].Type != ActionTypes.Check;
+			player.DidLimp = player.LimpOpp && preflop[own[0]].Type == ActionTypes.Call;
 		}
 	}
 }
