@@ -5,6 +5,7 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
+using ZenreVex.Import;
 using ZenreVex.Model;
 
 namespace ZenreVex
@@ -30,7 +31,8 @@ namespace ZenreVex
 
             new DatabaseModule().Initialize();
             new DataModelModule().Initialize();
-            // The modules of Import and of the HUD start here too once they are in the build.
+            new ImportModule().Initialize();
+            // The module of the HUD starts here too once it is in the build.
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
 using System.Windows;
+using Common;
+using ZenreVex.Import;
 using ZenreVex.Telemetry;
 
 namespace ZenreVex
@@ -11,11 +13,15 @@ namespace ZenreVex
         public ZenreVexWindow()
         {
             InitializeComponent();
+            ImportTab.Header = Properties.MainWindow.Import;
+            ImportTab.Content = new ImportView();
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             Telemetric.TrackEvent(TeleEvents.MainWindowLoaded, TeleMetrics.ApplicationLoadingTimeSec, Loader.LoadingClock.Elapsed.TotalSeconds);
+            // Hands are auto-imported while the program runs, from when it has loaded.
+            Workflow.Get<AutoImportWorker>().Start();
         }
     }
 }
