@@ -17,7 +17,7 @@ namespace ZenreVex.Import
     /// there to AutoImportHelper (or, when set, takes the new hands of the other tracker's
     /// database), every Interval. On start it catches up with the files changed in the last
     /// FreshFilesMaxAge. With archiving on, files left unchanged for ArchiveMinAge after their
-    /// import are moved to the archive. It waits while a manual import runs.
+    /// import, and not changed since, are moved to the archive. It waits while a manual import runs.
     /// </summary>
     public class AutoImportWorker : IDisposable
     {
@@ -109,11 +109,11 @@ namespace ZenreVex.Import
                 files.Sort(new AutoImportFilesSorter());
                 foreach (string file in files)
                 {
+                    _importedFiles[file] = DateTime.Now;
                     if (TournamentSummaryParseHelper.IsTournamentSummary(file.GetJustFileName()))
                         _helper.ImportTournamentSummary(file);
                     else
                         _helper.ImportNewHands(_helper.GetHandsToImportFromFile(file));
-                    _importedFiles[file] = DateTime.Now;
                 }
 
                 ArchiveImportedFiles();
@@ -137,8 +137,16 @@ namespace ZenreVex.Import
         {
             foreach (string file in _importedFiles.Where(x => DateTime.Now - x.Value >= ArchiveMinAge).Select(x => x.Key).ToList())
             {
+                // A file changed since its import is imported again before it goes.
+                lock (_sync)
+                {
+                    if (_changedFiles.Contains(file))
+                        continue;
+                }
+
+                DateTime importedAt = _importedFiles[file];
                 _importedFiles.Remove(file);
-                if (!File.Exists(file))
+                if (!File.Exists(file) || File.GetLastWriteTime(file) > importedAt)
                     continue;
 
                 FileStream stream;

@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Common;
+using Xunit;
+using ZenreVex.Database;
+using ZenreVex.DataModel;
+using ZenreVex.Import;
+using ZenreVex.Model;
+using ZenreVex.Poker;
+
+namespace ZenreVex.Tests.Import
+{
+    /// <summary>
+    /// Job 2: the stats built over the stored hands: a filter's cases and opportunities and the
+    /// players' base stats; clearing empties them and makes every hand unbuilt again.
+    /// </summary>
+    [Collection("Database")]
+    public class BuildStatsTests
+    {
+        /// <summary>
+        /// Raises when nobody has raised before him.
+        /// </summary>
+        internal static Filter OpenRaise(int id) => new Filter
+        {
+            Id = id,
+            Name = "Open raise " + id,
+            Streets = new List<StreetFilterOptions>
+            {
+                new StreetFilterOptions { Street = Streets.Preflop, ActionRows = new List<ActionRow> { new ActionRow { Actions = new List<ActionInFilter> { new ActionInFilter(ActionTypes.Raise, true) } } } }
+            }
+        };
+
+        [Fact]
+        public void StatsReflectTheHandsAndClearEmptiesThem()
+        {
+            using (var env = new ImportEnvironment(OpenRaise(11)))
+            {
+                string file = env.Write("ps.txt", HandHistories.PokerStars(101) + HandHistories.PokerStarsWalk(102));
+                ImportHelper.ImportLightFromFiles(new[] { file }, CancellationToken.None, null, DateTime.MinValue);
+                var unbuilt = new UnbuiltHandsProvider();
+                Assert.Equal(2, unbuilt.GetUnbuiltHandsCount());
+
+                var observer = new BuildStatsWorkerObserver(2);
+                observer.OnPreviewStarted();
+                ImportHelper.BuildStats(unbuilt.GetUnbuiltHands(), CancellationToken.None, observer);
+
+                Assert.Equal(2, observer.HandsProcessedCount);
+                Assert.False(observer.IsWorking);
+                Assert.False(unbuilt.HasUnbuiltHands());
+                Assert.True(unbuilt.HasBuiltHands());
+                // Hero opened the first hand; in the second the others could open and folded.
+                Assert.Equal((1, 1), (env.Stat("Hero", 11).Cases, env.Stat("Hero", 11).Opportunities));
+                Assert.Equal((0, 1), (env.Stat("Villain1", 11).Cases, env.Stat("Villain1", 11).Opportunities));
+                Assert.Equal((0, 1), (env.Stat("Villain2", 11).Cases, env.Stat("Villain2", 11).Opportunities));
+                Assert.Equal(0.35f, env.Stat("Hero", 11).AmountWon, 3);
+                Assert.Equal(2, Convert.ToInt32("select hands_count from player_pdi where nickname = 'Hero'".ExecuteScalar()));
+
+                var baseStats = new PlayersBaseStatsRepository();
+                baseStats.LoadInBackground();
+                BaseStats hero = baseStats.GetBaseStats(new NicknameRoom { Nickname = "Hero", Room = Rooms.PokerStars });
+                Assert.Equal((2, 1, 1), (hero.Hands, hero.VpipCases, hero.PfrCases));
+                Assert.Equal(1, baseStats.GetBaseStats(new NicknameRoom { Nickname = "Villain2", Room = Rooms.PokerStars }).VpipCases);
+
+                // A second build finds nothing to build.
+                ImportHelper.BuildStats(unbuilt.GetUnbuiltHands(), CancellationToken.None, null);
+                Assert.Equal(1, env.Stat("Hero", 11).Cases);
+
+                UnbuiltHandsProvider.ClearAllStatistics();
+                Assert.Equal(0, env.Count("player_pdi"));
+                Assert.Equal(0, env.Count("players"));
+                Assert.False(unbuilt.HasBuiltHands());
+                Assert.Equal(2, unbuilt.GetUnbuiltHandsCount());
+                Assert.Null(Workflow.Get<PsdCache>().GetPsd(new NicknameRoom { Nickname = "Hero", Room = Rooms.PokerStars }));
+            }
+        }
+    }
+}
