@@ -40,9 +40,9 @@ namespace ConvertFrom2_0Lib
                     filterTreeMarker = filterTreeMarker.Remove(Environment.CurrentDirectory + "\\Config\\Editor\\FilterList");
                     filterTreeMarker = filterTreeMarker.Remove(oldFilter.Name + ".f");
                     filterTreeMarker = filterTreeMarker.Remove("%");
-                    // The result of RemoveLast is not assigned, so this call leaves
-                    // filterTreeMarker unchanged.
-                    filterTreeMarker.RemoveLast(1);
+                    // The trailing separator is cut, so a marker at the root of the tree adds no
+                    // folder.
+                    filterTreeMarker = filterTreeMarker.RemoveLast(1);
 
                     if (filterTreeMarker.Length > 0)
                         path += filterTreeMarker;
@@ -357,49 +357,49 @@ namespace ConvertFrom2_0Lib
                 if (res[k] == '|')
                 {
                     res = res.Insert(k + 1, "(");
-                    res = res.Insert(k - 1, ")");
+                    res = res.Insert(k, ")");
 
-                    bool wasClose = false;
-                    int i = k + 2;
+                    int openScopes = 0;
+                    int i = k + 3;
 
                     while (i < res.Length)
                     {
                         if (res[i] == '(')
                         {
-                            wasClose = true;
+                            openScopes++;
                         }
                         if (res[i] == ')')
                         {
-                            if (!wasClose)
+                            if (openScopes == 0)
                             {
                                 res = res.Insert(i, ")");
                                 break;
                             }
-                            wasClose = false;
+                            openScopes--;
                         }
-                        // When the end of the string is reached without a matching close, the ')'
-                        // is inserted before the last character rather than after it.
+                        // Reaching the end of the string without an unmatched ')' means the right
+                        // operand runs to the end, so the close scope goes after the last character.
                         if (i == res.Length - 1)
                         {
-                            res = res.Insert(i, ")");
+                            res = res.Insert(i + 1, ")");
                             break;
                         }
                         i++;
                     }
 
-                    wasClose = false;
+                    openScopes = 0;
                     int j = k - 1;
 
                     while (j >= 0)
                     {
                         if (res[j] == ')')
                         {
-                            wasClose = true;
+                            openScopes++;
                         }
                         if (res[j] == '(')
                         {
-                            if (wasClose)
-                                wasClose = false;
+                            if (openScopes > 0)
+                                openScopes--;
                             else
                             {
                                 res = res.Insert(j, "(");

@@ -2,7 +2,7 @@ using Common.EditMultiEntityDialog;
 using Common.EditMultiEntityDialog.ViewModel;
 using Common.Extensions;
 using Common.Search.SearchDialog.ViewModel;
-using ZenreVex.Common.MultiEntity;
+using static ZenreVex.Common.MultiEntity;
 using ZenreVex.Hud.Base;
 using ZenreVex.Hud.MultiEntity;
 

@@ -57,7 +57,7 @@ namespace ZenreVex.Config
             if (type == typeof(bool))
             {
                 var checkBox = new CheckBox { VerticalAlignment = VerticalAlignment.Center };
-                checkBox.SetBinding(ToggleButtonIsChecked, property.Name);
+                checkBox.SetBinding(CheckBox.IsCheckedProperty, property.Name);
                 return checkBox;
             }
 
@@ -66,8 +66,6 @@ namespace ZenreVex.Config
 
             return null;
         }
-
-        private static readonly DependencyProperty ToggleButtonIsChecked = System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty;
 
         private static TextBox CreateTextBox(string path)
         {

@@ -315,7 +315,7 @@ namespace ZenreVex.Config
         }
     }
 
-    public class ConfigContainer : ContentControl
+    public partial class ConfigContainer : ContentControl
     {
         public ICommand ResetToDefaultCommand
         {

@@ -35,7 +35,7 @@ namespace ZenreVex.Config
         [ProtoMember(3, IsRequired = true)]
         public double OppsFontSize = 8;
 
-        [ProtoMember(4)]
+        [ProtoMember(4, IsRequired = true)]
         public string OppsForegroundBrush = "Gray";
 
         /// <summary>

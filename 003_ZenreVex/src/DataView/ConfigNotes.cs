@@ -23,22 +23,22 @@ namespace ZenreVex.DataView
         [ProtoMember(1, IsRequired = true)]
         public double NotesFontSize = 12;
 
-        [ProtoMember(2)]
+        [ProtoMember(2, IsRequired = true)]
         public string NotesForeground = "White";
 
         [ProtoMember(3, IsRequired = true)]
         public double DateFontSize = 10;
 
-        [ProtoMember(4)]
+        [ProtoMember(4, IsRequired = true)]
         public string DateForeground = "Gray";
 
-        [ProtoMember(5)]
+        [ProtoMember(5, IsRequired = true)]
         public string Background = "#FF2D2D30";
 
-        [ProtoMember(6)]
+        [ProtoMember(6, IsRequired = true)]
         public string SeparatorBrush = "#FF505050";
 
-        [ProtoMember(7)]
+        [ProtoMember(7, IsRequired = true)]
         public string StatNoteMarkerBrush = "Orange";
     }
 }

@@ -34,7 +34,7 @@ namespace ZenreVex.Database
         {
             using (var connection = ConnectionProvider.OpenConnection(serverConnection, databaseName))
             {
-                if (connection.ExecuteScalar("select to_regclass('key_value')") == null)
+                if (!(bool)connection.ExecuteScalar("select to_regclass('key_value') is not null"))
                     return false;
 
                 return connection.ExecuteScalar("select value from key_value where key = @key",

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Npgsql;
 using Xunit;
 using ZenreVex.Database;
@@ -8,7 +9,7 @@ namespace ZenreVex.Tests.Database
     public class DatabaseCreationTests
     {
         [Fact]
-        public void AbsentDatabaseIsCreatedWithItsSchemaAndFirstEntries()
+        public async Task AbsentDatabaseIsCreatedWithItsSchemaAndFirstEntries()
         {
             using (var database = TestDatabase.CreateBuilt())
             {
@@ -21,13 +22,13 @@ namespace ZenreVex.Tests.Database
 
                 // A second start finds the database and leaves it as it is.
                 DatabaseService.SetValue("hh_count", "7");
-                DatabaseLoader.CreateDatabaseIfNotExists(database.DatabaseName, database.ServerConnection, null).GetAwaiter().GetResult();
+                await DatabaseLoader.CreateDatabaseIfNotExists(database.DatabaseName, database.ServerConnection, null);
                 Assert.Equal(7, DatabaseService.GetHandsCount());
             }
         }
 
         [Fact]
-        public void BundledDatabaseThatExistsButIsNotBuiltIsDroppedAndMadeAnew()
+        public async Task BundledDatabaseThatExistsButIsNotBuiltIsDroppedAndMadeAnew()
         {
             var server = TestDatabase.GetServer();
             var name = TestDatabase.NewName();
@@ -41,7 +42,7 @@ namespace ZenreVex.Tests.Database
                 PgDatabaseHelper.DropDatabase(server, name);
                 Assert.False(PgDatabaseHelper.DatabaseExists(name, server));
 
-                DatabaseLoader.CreateDatabaseIfNotExists(name, server, null).GetAwaiter().GetResult();
+                await DatabaseLoader.CreateDatabaseIfNotExists(name, server, null);
                 Assert.True(DatabaseService.IsBuilt(server, name));
             }
             finally

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Common;
 using Npgsql;
 using NpgsqlTypes;
@@ -25,7 +26,7 @@ namespace ZenreVex.Tests.Database
                 InsertChunk(database, Player, Chunk(3, 5));
                 InsertChunk(database, new NicknameRoom { Nickname = "O'Brien", Room = Rooms.Pacific }, Chunk(100, 100));
 
-                var psd = new PsdFromDatabaseProvider { PsdProtoModel = RuntimeTypeModel.Default }.GetPsd(Player);
+                var psd = ReadPsd(Player);
 
                 var stat = psd.GetGameTypeData(1).GetStatData(7);
                 Assert.Equal(5, stat.Cases);
@@ -38,7 +39,7 @@ namespace ZenreVex.Tests.Database
         {
             using (TestDatabase.CreateBuilt())
             {
-                Assert.Null(new PsdFromDatabaseProvider { PsdProtoModel = RuntimeTypeModel.Default }.GetPsd(Player));
+                Assert.Null(ReadPsd(Player));
             }
         }
 
@@ -46,6 +47,17 @@ namespace ZenreVex.Tests.Database
         public void UnreadableChunkIsReportedAsDatabaseFault()
         {
             Assert.Throws<InvalidOperationException>(() => PsdFromDatabaseProvider.GetPsd(new object[] { "not bytes" }, out _));
+        }
+
+        /// <summary>
+        /// What PsdFromDatabaseProvider.GetPsd(player) does but its logging: the logging sessions
+        /// start telemetry, whose start reads the screen through WPF, absent from the test host.
+        /// </summary>
+        private static PlayerStatisticsData ReadPsd(NicknameRoom player)
+        {
+            var chunks = QueryExtensions.ExecuteQuery($"select pdi from player_pdi where nickname = '{PgDatabaseHelper.ReplacePgChars(player.Nickname)}' and room_id={(int)player.Room}",
+                (NpgsqlDataReader dr) => dr[0]).ToArray();
+            return PsdFromDatabaseProvider.GetPsd(chunks, out _, false, RuntimeTypeModel.Default);
         }
 
         private static PlayerStatisticsData Chunk(int cases, int opportunities)

@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+using ZenreVex.DataModel;
+using ZenreVex.Model;
+using ZenreVex.ParseAndProcess;
+using ZenreVex.Poker;
+using ZenreVex.Poker.Entities;
+
+namespace ZenreVex.Tests.Core
+{
+    /// <summary>
+    /// Job 4: a player's stats built from hands and merged, win graphs, tournament results,
+    /// preflop ranges, positions and what a player faced preflop.
+    /// </summary>
+    public class StatsTests
+    {
+        private static ActionInHand Action(Hand hand, Streets street, string nickname) =>
+            hand.GetAllActions().First(x => x.Street == street && x.Nickname == nickname);
+
+        private static CheckFilterData HerosPreflopCall(Hand hand, double actionProfit) => new CheckFilterData
+        {
+            Filter = new Filter(),
+            Hand = hand,
+            PlayerInHand = hand.HeroPlayer,
+            HitCaseOpp = new HitCaseOpp { Hit = true, Case = true, Opp = true },
+            IsPreflopFilter = true,
+            HitedAction = Action(hand, Streets.Preflop, "Hero"),
+            HitedActionType = ActionTypes.Call,
+            NextHerosAction = Action(hand, Streets.Flop, "Hero"),
+            NextHerosActionType = ActionTypes.Check,
+            NextVillainsAction = Action(hand, Streets.Flop, "Utg"),
+            NextVillainsActionType = ActionTypes.Bet,
+            ActionProfit = actionProfit,
+            AmountWon = hand.HeroPlayer.AmountWonInHand,
+        };
+
+        [Fact]
+        public void HerosCallInAParsedHandIsCountedWithItsDiagramAndNextActions()
+        {
+            Hand hand = CoreHands.ParseShowdown();
+            hand.IdInDatabase = 42;
+
+            StatData stat = new StatData().Update(HerosPreflopCall(hand, 50.5));
+
+            Assert.Equal((1, 1, 1, 1, 1), (stat.Cases, stat.Opportunities, stat.WonHandCases, stat.WentToSdCases, stat.WonHandAtSdCases));
+            Assert.Equal(50.5f, stat.AmountWon);
+            PreflopCellHandData cell = Assert.Single(stat.PreflopDiagramData.PreflopCellDatas);
+            Assert.Equal((42, (byte)13, false), (cell.HandId, cell.CellNmb, cell.IsRaise));
+            Assert.True(cell.VillainRaisedOrBet);
+            Assert.Equal((1, 1), (stat.PreflopDiagramData.CallStat.Cases, stat.PreflopDiagramData.CallStat.Opps));
+            Assert.Equal((0, 1), (stat.PreflopDiagramData.RaiseStat.Cases, stat.PreflopDiagramData.RaiseStat.Opps));
+            Assert.Equal((1, 1, 0, 1), (stat.NextActionsStatDatas.HerosActions.Checks.Cases, stat.NextActionsStatDatas.HerosActions.Checks.Opps,
+                stat.NextActionsStatDatas.HerosActions.Bets.Cases, stat.NextActionsStatDatas.HerosActions.Bets.Opps));
+            Assert.Equal((1, 0), (stat.NextActionsStatDatas.VillainsActions.Bets.Cases, stat.NextActionsStatDatas.VillainsActions.Checks.Cases));
+        }
+
+        [Fact]
+        public void HandWithoutAnOpportunityLeavesTheStatAsItWas()
+        {
+            CheckFilterData check = HerosPreflopCall(CoreHands.ParseShowdown(), 50.5);
+            check.HitCaseOpp = new HitCaseOpp { Case = true };
+
+            StatData stat = new StatData().Update(check);
+
+            Assert.True(stat.IsEmpty());
+            Assert.Equal(0f, stat.AmountWon);
+            Assert.Null(stat.PreflopDiagramData);
+        }
+
+        [Fact]
+        public void ActionProfitKeepsARunningMeanAndSpread()
+        {
+            Hand hand = CoreHands.ParseShowdown();
+            StatData stat = new StatData().Update(HerosPreflopCall(hand, 10)).Update(HerosPreflopCall(hand, 20));
+
+            Assert.Equal(30f, stat.ActionProfit);
+            Assert.Equal(15f, stat.ActionProfitAverage);
+            Assert.Equal(5f, stat.ActionProfitDispersion, 4);
+            Assert.Equal(2, stat.PreflopDiagramData.PreflopCellDatas.Count);
+        }
+
+        [Fact]
+        public void MergingChunksAddsCountsPoolsTheSpreadAndCopiesParts()
+        {
+            Hand hand = CoreHands.ParseShowdown();
+            StatData first = new StatData().Update(HerosPreflopCall(hand, 10)).Update(HerosPreflopCall(hand, 10));
+            first.BoardStatDatas = new List<BoardGroupStatData> { new BoardGroupStatData { BoardGroupId = 1, Cases = 1, Opportunites = 2 } };
+            StatData second = new StatData { Cases = 3, Opportunities = 6, ActionProfit = 60, ActionProfitAverage = 20, WonHandCases = 2 };
+            second.BoardStatDatas = new List<BoardGroupStatData> { new BoardGroupStatData { BoardGroupId = 1, Cases = 2, Opportunites = 3 }, new BoardGroupStatData { BoardGroupId = 4, Cases = 1, Opportunites = 1 } };
+
+            StatData merged = new StatData().AddData(first).AddData(second);
+
+            Assert.Equal((5, 8, 4), (merged.Cases, merged.Opportunities, merged.WonHandCases));
+            Assert.Equal(80f, merged.ActionProfit);
+            Assert.Equal(16f, merged.ActionProfitAverage, 4);
+            Assert.Equal(Math.Sqrt(24), merged.ActionProfitDispersion, 4);
+            Assert.Equal(new[] { (1, 3, 5), (4, 1, 1) }, merged.BoardStatDatas.Select(x => ((int)x.BoardGroupId, (int)x.Cases, (int)x.Opportunites)));
+            first.PreflopDiagramData.PreflopCellDatas.Clear();
+            first.BoardStatDatas[0].Cases = 100;
+            Assert.Equal(2, merged.PreflopDiagramData.PreflopCellDatas.Count);
+            Assert.Equal(3, merged.BoardStatDatas[0].Cases);
+        }
+
+        [Fact]
+        public void WinGraphVectorSplitsHandsByShowdownAndScalesOnSubtraction()
+        {
+            WinGraphVector vector = new WinGraphVector()
+                + new ReportHandData { Currency = Currencies.USD, AmountWon = 150, BBAmount = 100, WentToSd = true, AllInEvDiff = 50 }
+                + new ReportHandData { Currency = Currencies.USD, AmountWon = -100, BBAmount = 100 };
+
+            Assert.Equal((2, 50.0, 150.0, -100.0, 100.0), (vector.HandsCount, vector.AmountWon, vector.AmountWonAtSD, vector.AmountWonWithoutSD, vector.AllinEV));
+            Assert.Equal((0.5, 1.5, -1.0, 1.0), (vector.AmountWonInBB, vector.AmountWonAtSDInBB, vector.AmountWonWithoutSDInBB, vector.AllinEVInBB));
+
+            var day = new DateTime(2020, 1, 1);
+            WinGraphVector tenDays = new WinGraphPoint { Date = day.AddDays(10), HandsCount = 100, AmountWon = 30 } - new WinGraphPoint { Date = day };
+            WinGraphVector fourDays = new WinGraphVector { Period = TimeSpan.FromDays(4), AmountWon = 10 };
+            WinGraphVector rest = tenDays - fourDays;
+            Assert.Equal((TimeSpan.FromDays(6), 60, 20.0), (rest.Period, rest.HandsCount, rest.AmountWon));
+            Assert.Throws<InvalidOperationException>(() => fourDays - tenDays);
+        }
+
+        [Fact]
+        public void TournamentResultsGiveRoiWithBountiesRebuysAndRollbacks()
+        {
+            var data = new TournamentsWinData();
+            data.OnFinishedTournament(30, 10);
+            data.OnFinishedTournament(0, 10);
+            Assert.Equal(50, data.RoiInPercents, 6);
+
+            data.AddBounty(5, 10);
+            data.OnDidRebuy(10, 1);
+            Assert.Equal((35.0, 30.0, 3, 5.0), (data.Prizes, data.BuyIns, data.BuyinsCount, data.Bounties));
+            Assert.Equal(5, data.NetWon, 6);
+
+            data.RollbackTournament(30, 10, 0);
+            Assert.Equal((1, 2, 0.5), (data.CompletedTournamentsCount, data.BuyinsCount, data.ReturnedBuyinsCount));
+
+            var fromSummary = new TournamentsWinData().Add(new PlayerTournamentSummary { Prize = 40, RebuysCount = 1, HandsCount = 80 },
+                new TournamentInfo { BuyIn = 10, Currency = Currencies.USD }, Currencies.USD);
+            Assert.Equal((20.0, 2.0, 80, 1), (fromSummary.BuyIns, fromSummary.ReturnedBuyinsCount, fromSummary.HandsCount, fromSummary.BuyinsCount));
+            var unknownBuyIn = new TournamentsWinData().Add(new PlayerTournamentSummary { Prize = 40 }, new TournamentInfo(), Currencies.USD);
+            Assert.Equal((0.0, 1), (unknownBuyIn.Prizes, unknownBuyIn.CompletedTournamentsCount));
+        }
+
+        [Fact]
+        public void PreflopRangeCollectsTheCellsOfHoleCards()
+        {
+            var group = new PreflopRangeGroupData { IntersectionRange = new PreflopRangeHoldem() };
+            group.AddPreflopHand(new PocketCards("AhKd").GetPreflopCellNmb(), 1);
+            group.AddPreflopHand(new PocketCards("7c7d").GetPreflopCellNmb(), 2);
+            group.AddPreflopHand(new PocketCards("KhAh").GetPreflopCellNmb(), new List<int> { 3, 4 });
+
+            Assert.Equal("AKs,AKo,77", group.IntersectionRange.ToRangeString());
+            Assert.Equal(4, group.HandsCount);
+
+            var saved = new PreflopRangeGroup { PreflopRange = group.IntersectionRange.Range };
+            Assert.True(saved.HitsHand(new PocketCards("7h7s").GetPreflopCellNmb()));
+            Assert.False(saved.HitsHand(new PocketCards("Ad2d").GetPreflopCellNmb()));
+            Assert.False(new PreflopRangeGroup().HitsHand(0));
+            Assert.Throws<InvalidOperationException>(() => saved.HitsHand(169));
+        }
+
+        [Fact]
+        public void SeatsOfAParsedHandGetPositionsAndNextHandPositions()
+        {
+            Hand hand = CoreHands.ParseShowdown();
+            Positions Pos(string nick) => hand.FindPlayer(nick).Position;
+
+            Assert.Equal(new[] { Positions.BTN, Positions.SB, Positions.BB, Positions.CO }, hand.Players.Select(x => x.Position));
+            Assert.Equal(new[] { Positions.CO, Positions.BTN, Positions.SB, Positions.BB }, hand.Players.Select(x => x.EstimatedPositionInNextHand));
+            Assert.Equal(Positions.CO, hand.PositionOfFirstRaiser);
+            Assert.True(Pos("Utg").IsInPosition(Pos("Hero"), 4));
+            Assert.True(Positions.BB.IsInPosition(Positions.SB, 4));
+            Assert.False(Positions.SB.IsInPosition(Positions.BTN, 4));
+            Assert.False(Positions.BB.IsInPosition(Positions.SB, 2));
+            Assert.Equal(Positions.BB, Positions.MP1.GetNextPosition(6));
+            Assert.Equal(Positions.SB, Positions.BB.GetNextPosition(6));
+        }
+
+        [Fact]
+        public void PositionMasksAreWrittenAsRunsAndLists()
+        {
+            Assert.Equal("MP2-BTN", (Positions.MP2 | Positions.CO | Positions.BTN).ToStringRepresentation());
+            Assert.Equal("CO,BTN", (Positions.CO | Positions.BTN).ToStringRepresentation());
+            Assert.Equal("UTG,CO,BB", (Positions.UTG | Positions.CO | Positions.BB).ToStringRepresentation());
+            Assert.Equal("CO", Positions.CO.ToStringRepresentation());
+            Assert.Equal("UTG-MP1,CO,BB", (Positions.Early | Positions.MP | Positions.MP1 | Positions.CO | Positions.BB).GetDescription());
+            Assert.Throws<NotImplementedException>(() => PositionExtensions.Blinds.DistanceToBtn());
+        }
+
+        [Fact]
+        public void PreflopActionsBeforeAPlayerTellWhatHeFaced()
+        {
+            Hand hand = CoreHands.ParseShowdown();
+            string beforeHero = string.Concat(hand.StreetDatas[0].Actions.TakeWhile(x => x.Nickname != "Hero").Select(x => x.Type.ToString()[0]));
+
+            Assert.Equal(PreflopActionFacing.OneRaise, PreflopActionFacingHelper.ActionStampToPreflopActionFacing(beforeHero));
+            Assert.Equal(PreflopActionFacing.Unopened, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("FFF"));
+            Assert.Equal(PreflopActionFacing.BlindPostersOutOfQueue, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("FX"));
+            Assert.Equal(PreflopActionFacing.OneLimper, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("FCF"));
+            Assert.Equal(PreflopActionFacing.TwoOrMoreLimpers, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("XC"));
+            Assert.Equal(PreflopActionFacing.RaiseAndOneCall, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("RFC"));
+            Assert.Equal(PreflopActionFacing.RaiseAndTwoOrMoreCalls, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("RXC"));
+            Assert.Equal(PreflopActionFacing.TwoRaises, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("RR"));
+            Assert.Equal(PreflopActionFacing.Other, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("CR"));
+            Assert.DoesNotContain(PreflopActionFacing.Other, PreflopActionFacingHelper.AllPreflopActionFacingExceptOther);
+        }
+    }
+}
