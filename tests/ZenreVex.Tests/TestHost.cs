@@ -20,6 +20,12 @@ namespace ZenreVex.Tests
             var dir = Path.Combine(Path.GetTempPath(), "zenrevex-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Environment.CurrentDirectory = dir;
+            PlaceProgramExecutable();
+        }
+
+        /// <summary>Puts the program's executable where VersionProvider reads its version: in the current directory.</summary>
+        internal static void PlaceProgramExecutable()
+        {
             try
             {
                 _ = VersionProvider.VersionString;

@@ -15,7 +15,7 @@ namespace ZenreVex.Database
         public ConfigDbServer()
         {
             BundledServerConnection = new ServerConnection { Host = "127.0.0.1", Port = BundledServerPort, User = "postgres" };
-            BundledServerDatabaseName = "calsalia";
+            BundledServerDatabaseName = "zenrevex";
         }
     }
 }

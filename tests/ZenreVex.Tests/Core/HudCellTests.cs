@@ -49,7 +49,7 @@ namespace ZenreVex.Tests.Core
             DisplayOptions riverOnly = new DisplayOptions { ShowOnRiver = true, PlayersLeftRange = new Range(2, 10) };
             Assert.False(riverOnly.CanHitOnHandStart());
             Assert.True(riverOnly.CanMissOnStartButHitOnAction());
-            Assert.Equal(new[] { false, false, false, true }, new[] { Streets.Preflop, Streets.Flop, Streets.Turn, Streets.River }.ConvertAll(riverOnly.ToShowOnStreet));
+            Assert.Equal(new[] { false, false, false, true }, System.Array.ConvertAll(new[] { Streets.Preflop, Streets.Flop, Streets.Turn, Streets.River }, riverOnly.ToShowOnStreet));
         }
 
         [Fact]

@@ -30,7 +30,8 @@ namespace ZenreVex.Tests.Database
         [Fact]
         public void DataFolderFallsBackToDefaultWhenCustomOneIsBlankOrOnMissingDrive()
         {
-            var defaultFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\CalsaLia\\h2ndb";
+            var defaultFolder = new ConfigDbServer().DataDirectory;
+            Assert.StartsWith(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), defaultFolder);
             var custom = Path.Combine(Path.GetTempPath(), "zx-data-not-made-yet");
 
             Assert.Equal(defaultFolder, new ConfigDbServer { CustomDataDirectory = " " }.DataDirectory);

@@ -108,7 +108,7 @@ namespace ZenreVex.Tests.Start
         [Fact]
         public void VersionAnswerGivesVersionCheckAndLinks()
         {
-            File.Copy(typeof(VersionProvider).Assembly.Location, Environment.CurrentDirectory + "\\calsalia.exe", true);
+            TestHost.PlaceProgramExecutable();
             var own = VersionProvider.Version;
 
             var versionInfo = new VersionInfo { CurrentVersion = VersionProvider.VersionString, CaptionsUrlEn = "captions-en", IPokerToolsUrlRu = "ipoker-ru", SessionLordUrl = "session-lord" };
