@@ -1,4 +1,5 @@
 using System.Windows;
+using ZenreVex.Config;
 using ZenreVex.Telemetry;
 
 namespace ZenreVex
@@ -11,11 +12,20 @@ namespace ZenreVex
         public ZenreVexWindow()
         {
             InitializeComponent();
+            SettingsItem.Header = ZenreVex.Properties.Common.SettingsWraped;
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             Telemetric.TrackEvent(TeleEvents.MainWindowLoaded, TeleMetrics.ApplicationLoadingTimeSec, Loader.LoadingClock.Elapsed.TotalSeconds);
+        }
+
+        /// <summary>
+        /// Opens the settings window over the main window.
+        /// </summary>
+        private void OnSettings(object sender, RoutedEventArgs e)
+        {
+            new ConfigWindow { Owner = this }.ShowDialog();
         }
     }
 }

@@ -25,8 +25,8 @@ namespace ZenreVex.Common
         /// </summary>
         public ColorDialogViewModel(string model) : base(model, true, null)
         {
-            // An empty handler keeps SelectedColorChanged non-null, so the setter can invoke it
-            // without a null check.
+            // An empty handler keeps SelectedColorChanged non-null; the setter checks for null all
+            // the same, as the base constructor shows the model before this line runs.
             SelectedColorChanged = (sender, args) =>
             {
             };
@@ -63,7 +63,7 @@ namespace ZenreVex.Common
 
                 if (hasChanged)
                 {
-                    SelectedColorChanged(this, new SingleValueEventArgs<string>(value));
+                    SelectedColorChanged?.Invoke(this, new SingleValueEventArgs<string>(value));
                 }
 
                 RaisePropertyChanged(nameof(SelectedColor));

@@ -215,8 +215,8 @@ namespace ZenreVex.Model
             if (OverlapHelper.IsFirstRaiseOnStreetPossible != null && other.OverlapHelper.IsFirstRaiseOnStreetPossible != OverlapHelper.IsFirstRaiseOnStreetPossible)
                 return false;
 
-            // For ranges, a limit set here needs a range on the other side that overlaps it. For
-            // example, 2-3 BB against 2.5-4 BB passes, while 2-3 BB against no range fails.
+            // For ranges, a limit set here needs a range on the other side that lies within it. For
+            // example, 2-3 BB against 2.5-2.8 BB passes, while against 2.5-4 BB or no range it fails.
             if (OverlapHelper.AmountInBBRange != null && (other.OverlapHelper.AmountInBBRange == null || OverlapHelper.AmountInBBRange.Overlaps(other.OverlapHelper.AmountInBBRange, defaultEps) == false))
                 return false;
 

@@ -82,6 +82,8 @@ namespace ZenreVex.Tests.Converter
                 FilterConverter.ConvertFilters();
 
                 string dir = PathsProvider.GetAbsoluteDir<Filter>();
+                // The marker's subfolder is a real folder (found by Directory.GetFiles), so its
+                // separator is the platform's; the file name is joined with a backslash.
                 Filter fold = LockedObjectHelper.DecryptAndLoad<Filter>(dir + Path.DirectorySeparatorChar + "Preflop\\Fold to 3bet[1].filter");
                 Assert.Equal((1, "Fold to 3bet", true), (fold.Id, fold.Name, fold.IsBase));
                 Assert.Equal(1, fold.HandOptions[HandOptionParameters.HeroOnBb]);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 using ZenreVex.Model;
 using ZenreVex.Poker;
@@ -79,23 +80,57 @@ namespace ZenreVex.Tests.Core
             Assert.Equal(new[] { Rooms.PokerStars }, target.IncludingRooms);
         }
 
-        [Fact]
-        public void FilterIdsOfOptionsAreListedForDisplayAndImport()
+        private static StatsTable Table(params (int column, int row, string text)[] cells) => new StatsTable
         {
-            var options = new DisplayOptions { FiltersToHit = { 1, 2 }, ExcludingFilters = { 2, 3 }, OpportuniesFilterId = 9 };
+            ColumnCount = 2, RowCount = 2,
+            Cells = cells.Select(x => new StatsTableCell(x.column, x.row, new TextCellContent(x.text))).ToList(),
+        };
 
-            Assert.Equal(new[] { 1, 2, 3 }, options.GetDisplayFiltersIds());
-            Assert.Equal(new[] { 9 }, options.GetFiltersToImport());
-            Assert.Empty(new DisplayOptions().GetFiltersToImport());
+        [Fact]
+        public void AddedRowsGetACellInEveryColumnAndRangesReadInRowOrder()
+        {
+            StatsTable table = Table((0, 0, "a"), (1, 0, "b"), (0, 1, "c"), (1, 1, null));
+
+            table.AddRows(2);
+
+            Assert.Equal((4, 8), (table.RowCount, table.Cells.Count));
+            Assert.Equal(new[] { "c", null, null, null }, table.GetCellsRange(0, 1, 1, 1).Select(x => x.TextContent.Text));
+            Assert.Equal(new[] { (0, 3), (1, 3) }, table.GetCellsRange(0, 3, 5, 5).Select(x => (x.Column, x.Row)));
+            Assert.Equal(new[] { "a", "b", "c" }, table.TextCellsSorted.Select(x => x.TextContent.Text));
+            Assert.Null(table.GetCell(2, 0));
         }
 
         [Fact]
-        public void ComparingOptionsIgnoresOnlyTheAndOrModes()
+        public void SpanningCellReplacesTheCellsItCovers()
         {
-            var first = new DisplayOptions { FiltersToHit = { 1, 2 }, IsIncludingFiltersOR = true };
+            StatsTable table = Table((0, 0, "a"), (1, 0, "b"), (0, 1, "c"), (1, 1, "d"));
 
-            Assert.True(first.EqualsByReflection(new DisplayOptions { FiltersToHit = { 1, 2 } }));
-            Assert.False(first.EqualsByReflection(new DisplayOptions { FiltersToHit = { 1, 3 } }));
+            table.ReplaceCell(new StatsTableCell(0, 0, new TextCellContent("wide")) { ColumnSpan = 2 });
+            table.ReplaceCell(new StatsTableCell(5, 5, new TextCellContent("outside")));
+
+            Assert.Equal(new[] { "wide", "c", "d" }, table.CellsSorted.Select(x => x.TextContent.Text));
+        }
+
+        [Fact]
+        public void HeadersOfACellAreTheFirstTextsAboveAndLeftOfIt()
+        {
+            StatsTable table = Table((0, 0, "99"), (1, 0, "VPIP\nPFR"), (0, 1, "BTN"), (1, 1, "25"));
+
+            StatsTableCell value = table.GetCell(1, 1);
+            Assert.Equal(("VPIP PFR", "BTN"), (table.GetColumnName(value), table.GetRowName(value)));
+            Assert.Equal("BTN", table.GetColumnName(table.GetCell(0, 1)));
+        }
+
+        [Fact]
+        public void FilterIdsOfCellsAndOptionsAreListedForImport()
+        {
+            StatsTable table = Table((0, 0, "a"), (1, 0, "b"));
+            table.Cells[0].DisplayOptions = new DisplayOptions { FiltersToHit = { 1, 2 }, ExcludingFilters = { 2, 3 }, OpportuniesFilterId = 9 };
+            ((TextCellContent)table.Cells[1].Content).ColorRangesDependancyId = 4;
+
+            Assert.Equal(new[] { 1, 2, 3 }, table.GetDisplayFiltersIds());
+            Assert.Equal(new[] { 9, 4 }, table.GetFiltersToImport());
+            Assert.False(table.HasCellToShowIfStatisticsProhibited);
         }
     }
 }

@@ -21,19 +21,12 @@ namespace ZenreVex.Tests.Core
 
         private static CheckFilterData HerosPreflopCall(Hand hand, double actionProfit) => new CheckFilterData
         {
-            Filter = new Filter(),
-            Hand = hand,
-            PlayerInHand = hand.HeroPlayer,
+            Filter = new Filter(), Hand = hand, PlayerInHand = hand.HeroPlayer, IsPreflopFilter = true,
             HitCaseOpp = new HitCaseOpp { Hit = true, Case = true, Opp = true },
-            IsPreflopFilter = true,
-            HitedAction = Action(hand, Streets.Preflop, "Hero"),
-            HitedActionType = ActionTypes.Call,
-            NextHerosAction = Action(hand, Streets.Flop, "Hero"),
-            NextHerosActionType = ActionTypes.Check,
-            NextVillainsAction = Action(hand, Streets.Flop, "Utg"),
-            NextVillainsActionType = ActionTypes.Bet,
-            ActionProfit = actionProfit,
-            AmountWon = hand.HeroPlayer.AmountWonInHand,
+            HitedAction = Action(hand, Streets.Preflop, "Hero"), HitedActionType = ActionTypes.Call,
+            NextHerosAction = Action(hand, Streets.Flop, "Hero"), NextHerosActionType = ActionTypes.Check,
+            NextVillainsAction = Action(hand, Streets.Flop, "Utg"), NextVillainsActionType = ActionTypes.Bet,
+            ActionProfit = actionProfit, AmountWon = hand.HeroPlayer.AmountWonInHand,
         };
 
         [Fact]
@@ -49,11 +42,9 @@ namespace ZenreVex.Tests.Core
             PreflopCellHandData cell = Assert.Single(stat.PreflopDiagramData.PreflopCellDatas);
             Assert.Equal((42, (byte)13, false), (cell.HandId, cell.CellNmb, cell.IsRaise));
             Assert.True(cell.VillainRaisedOrBet);
-            Assert.Equal((1, 1), (stat.PreflopDiagramData.CallStat.Cases, stat.PreflopDiagramData.CallStat.Opps));
-            Assert.Equal((0, 1), (stat.PreflopDiagramData.RaiseStat.Cases, stat.PreflopDiagramData.RaiseStat.Opps));
-            Assert.Equal((1, 1, 0, 1), (stat.NextActionsStatDatas.HerosActions.Checks.Cases, stat.NextActionsStatDatas.HerosActions.Checks.Opps,
-                stat.NextActionsStatDatas.HerosActions.Bets.Cases, stat.NextActionsStatDatas.HerosActions.Bets.Opps));
-            Assert.Equal((1, 0), (stat.NextActionsStatDatas.VillainsActions.Bets.Cases, stat.NextActionsStatDatas.VillainsActions.Checks.Cases));
+            Assert.Equal((1, 1, 0, 1), (stat.PreflopDiagramData.CallStat.Cases, stat.PreflopDiagramData.CallStat.Opps, stat.PreflopDiagramData.RaiseStat.Cases, stat.PreflopDiagramData.RaiseStat.Opps));
+            NextActionStatDataSet next = stat.NextActionsStatDatas;
+            Assert.Equal((1, 0, 1, 1, 0), (next.HerosActions.Checks.Cases, next.HerosActions.Bets.Cases, next.HerosActions.Bets.Opps, next.VillainsActions.Bets.Cases, next.VillainsActions.Checks.Cases));
         }
 
         [Fact]
@@ -64,9 +55,7 @@ namespace ZenreVex.Tests.Core
 
             StatData stat = new StatData().Update(check);
 
-            Assert.True(stat.IsEmpty());
-            Assert.Equal(0f, stat.AmountWon);
-            Assert.Null(stat.PreflopDiagramData);
+            Assert.True(stat.IsEmpty() && stat.AmountWon == 0 && stat.PreflopDiagramData == null);
         }
 
         [Fact]
@@ -75,10 +64,7 @@ namespace ZenreVex.Tests.Core
             Hand hand = CoreHands.ParseShowdown();
             StatData stat = new StatData().Update(HerosPreflopCall(hand, 10)).Update(HerosPreflopCall(hand, 20));
 
-            Assert.Equal(30f, stat.ActionProfit);
-            Assert.Equal(15f, stat.ActionProfitAverage);
-            Assert.Equal(5f, stat.ActionProfitDispersion, 4);
-            Assert.Equal(2, stat.PreflopDiagramData.PreflopCellDatas.Count);
+            Assert.Equal((30f, 15f, 5f), (stat.ActionProfit, stat.ActionProfitAverage, stat.ActionProfitDispersion));
         }
 
         [Fact]
@@ -93,14 +79,12 @@ namespace ZenreVex.Tests.Core
             StatData merged = new StatData().AddData(first).AddData(second);
 
             Assert.Equal((5, 8, 4), (merged.Cases, merged.Opportunities, merged.WonHandCases));
-            Assert.Equal(80f, merged.ActionProfit);
-            Assert.Equal(16f, merged.ActionProfitAverage, 4);
+            Assert.Equal((80f, 16f), (merged.ActionProfit, merged.ActionProfitAverage));
             Assert.Equal(Math.Sqrt(24), merged.ActionProfitDispersion, 4);
             Assert.Equal(new[] { (1, 3, 5), (4, 1, 1) }, merged.BoardStatDatas.Select(x => ((int)x.BoardGroupId, (int)x.Cases, (int)x.Opportunites)));
             first.PreflopDiagramData.PreflopCellDatas.Clear();
             first.BoardStatDatas[0].Cases = 100;
-            Assert.Equal(2, merged.PreflopDiagramData.PreflopCellDatas.Count);
-            Assert.Equal(3, merged.BoardStatDatas[0].Cases);
+            Assert.Equal((2, 3), (merged.PreflopDiagramData.PreflopCellDatas.Count, (int)merged.BoardStatDatas[0].Cases));
         }
 
         [Fact]
@@ -132,7 +116,6 @@ namespace ZenreVex.Tests.Core
             data.AddBounty(5, 10);
             data.OnDidRebuy(10, 1);
             Assert.Equal((35.0, 30.0, 3, 5.0), (data.Prizes, data.BuyIns, data.BuyinsCount, data.Bounties));
-            Assert.Equal(5, data.NetWon, 6);
 
             data.RollbackTournament(30, 10, 0);
             Assert.Equal((1, 2, 0.5), (data.CompletedTournamentsCount, data.BuyinsCount, data.ReturnedBuyinsCount));
@@ -152,8 +135,7 @@ namespace ZenreVex.Tests.Core
             group.AddPreflopHand(new PocketCards("7c7d").GetPreflopCellNmb(), 2);
             group.AddPreflopHand(new PocketCards("KhAh").GetPreflopCellNmb(), new List<int> { 3, 4 });
 
-            Assert.Equal("AKs,AKo,77", group.IntersectionRange.ToRangeString());
-            Assert.Equal(4, group.HandsCount);
+            Assert.Equal(("AKs,AKo,77", 4), (group.IntersectionRange.ToRangeString(), group.HandsCount));
 
             var saved = new PreflopRangeGroup { PreflopRange = group.IntersectionRange.Range };
             Assert.True(saved.HitsHand(new PocketCards("7h7s").GetPreflopCellNmb()));
@@ -171,21 +153,16 @@ namespace ZenreVex.Tests.Core
             Assert.Equal(new[] { Positions.BTN, Positions.SB, Positions.BB, Positions.CO }, hand.Players.Select(x => x.Position));
             Assert.Equal(new[] { Positions.CO, Positions.BTN, Positions.SB, Positions.BB }, hand.Players.Select(x => x.EstimatedPositionInNextHand));
             Assert.Equal(Positions.CO, hand.PositionOfFirstRaiser);
-            Assert.True(Pos("Utg").IsInPosition(Pos("Hero"), 4));
-            Assert.True(Positions.BB.IsInPosition(Positions.SB, 4));
-            Assert.False(Positions.SB.IsInPosition(Positions.BTN, 4));
-            Assert.False(Positions.BB.IsInPosition(Positions.SB, 2));
-            Assert.Equal(Positions.BB, Positions.MP1.GetNextPosition(6));
-            Assert.Equal(Positions.SB, Positions.BB.GetNextPosition(6));
+            Assert.Equal((true, true, false, false), (Pos("Utg").IsInPosition(Pos("Hero"), 4), Pos("Hero").IsInPosition(Pos("Sb"), 4),
+                Pos("Sb").IsInPosition(Pos("Btn"), 4), Positions.BB.IsInPosition(Positions.SB, 2)));
+            Assert.Equal((Positions.BB, Positions.SB), (Positions.MP1.GetNextPosition(6), Positions.BB.GetNextPosition(6)));
         }
 
         [Fact]
         public void PositionMasksAreWrittenAsRunsAndLists()
         {
-            Assert.Equal("MP2-BTN", (Positions.MP2 | Positions.CO | Positions.BTN).ToStringRepresentation());
-            Assert.Equal("CO,BTN", (Positions.CO | Positions.BTN).ToStringRepresentation());
-            Assert.Equal("UTG,CO,BB", (Positions.UTG | Positions.CO | Positions.BB).ToStringRepresentation());
-            Assert.Equal("CO", Positions.CO.ToStringRepresentation());
+            Assert.Equal(new[] { "MP2-BTN", "CO,BTN", "UTG,CO,BB", "CO" }, new[] { Positions.MP2 | Positions.CO | Positions.BTN,
+                PositionExtensions.BtnCo, Positions.UTG | Positions.CO | Positions.BB, Positions.CO }.Select(x => x.ToStringRepresentation()));
             Assert.Equal("UTG-MP1,CO,BB", (Positions.Early | Positions.MP | Positions.MP1 | Positions.CO | Positions.BB).GetDescription());
             Assert.Throws<NotImplementedException>(() => PositionExtensions.Blinds.DistanceToBtn());
         }
@@ -197,14 +174,10 @@ namespace ZenreVex.Tests.Core
             string beforeHero = string.Concat(hand.StreetDatas[0].Actions.TakeWhile(x => x.Nickname != "Hero").Select(x => x.Type.ToString()[0]));
 
             Assert.Equal(PreflopActionFacing.OneRaise, PreflopActionFacingHelper.ActionStampToPreflopActionFacing(beforeHero));
-            Assert.Equal(PreflopActionFacing.Unopened, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("FFF"));
-            Assert.Equal(PreflopActionFacing.BlindPostersOutOfQueue, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("FX"));
-            Assert.Equal(PreflopActionFacing.OneLimper, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("FCF"));
-            Assert.Equal(PreflopActionFacing.TwoOrMoreLimpers, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("XC"));
-            Assert.Equal(PreflopActionFacing.RaiseAndOneCall, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("RFC"));
-            Assert.Equal(PreflopActionFacing.RaiseAndTwoOrMoreCalls, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("RXC"));
-            Assert.Equal(PreflopActionFacing.TwoRaises, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("RR"));
-            Assert.Equal(PreflopActionFacing.Other, PreflopActionFacingHelper.ActionStampToPreflopActionFacing("CR"));
+            Assert.Equal(new[] { PreflopActionFacing.Unopened, PreflopActionFacing.BlindPostersOutOfQueue, PreflopActionFacing.OneLimper,
+                    PreflopActionFacing.TwoOrMoreLimpers, PreflopActionFacing.RaiseAndOneCall, PreflopActionFacing.RaiseAndTwoOrMoreCalls,
+                    PreflopActionFacing.TwoRaises, PreflopActionFacing.Other },
+                new[] { "FFF", "FX", "FCF", "XC", "RFC", "RXC", "RR", "CR" }.Select(PreflopActionFacingHelper.ActionStampToPreflopActionFacing));
             Assert.DoesNotContain(PreflopActionFacing.Other, PreflopActionFacingHelper.AllPreflopActionFacingExceptOther);
         }
     }

@@ -83,7 +83,7 @@ namespace ZenreVex.Tests.LockConfig
             return popup.GetAllCells().Single().IsDisplayOptionsHidden && popup.GetAllStatPageItems().Single().IsDisplayOptionsHidden;
         }
 
-        [Fact(Skip = "Needs WPF: protobuf-net lays out the whole ProtoObject tree, whose types hold WPF enums (TextCellContent.HorizontalAlignment).")]
+        [Fact]
         public void LocksFiltersStatsAndProfilesIntoThePackWithAndWithoutRemoveIfNotPurchased()
         {
             string oldDirectory = Environment.CurrentDirectory;
