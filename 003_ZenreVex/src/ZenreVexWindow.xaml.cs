@@ -1,5 +1,6 @@
 using System.Windows;
 using Common;
+using ZenreVex.Config;
 using ZenreVex.Import;
 using ZenreVex.Telemetry;
 
@@ -13,6 +14,7 @@ namespace ZenreVex
         public ZenreVexWindow()
         {
             InitializeComponent();
+            SettingsItem.Header = ZenreVex.Properties.Common.SettingsWraped;
             ImportTab.Header = Properties.MainWindow.Import;
             ImportTab.Content = new ImportView();
         }
@@ -22,6 +24,14 @@ namespace ZenreVex
             Telemetric.TrackEvent(TeleEvents.MainWindowLoaded, TeleMetrics.ApplicationLoadingTimeSec, Loader.LoadingClock.Elapsed.TotalSeconds);
             // Hands are auto-imported while the program runs, from when it has loaded.
             Workflow.Get<AutoImportWorker>().Start();
+        }
+
+        /// <summary>
+        /// Opens the settings window over the main window.
+        /// </summary>
+        private void OnSettings(object sender, RoutedEventArgs e)
+        {
+            new ConfigWindow { Owner = this }.ShowDialog();
         }
     }
 }
