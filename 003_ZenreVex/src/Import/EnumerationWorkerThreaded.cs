@@ -28,13 +28,16 @@ namespace ZenreVex.Import
             if (IsStopping)
                 throw new InvalidOperationException("Tying to start EnumerationWorker while it is stopping");
 
+            // The list is filled under its lock, so a task that ends early waits until all are in.
+            lock (_tasks)
             for (int i = 0; i < _threadsCount; i++)
             {
                 // Each task launch waits 100 ms, so starting N threads takes about N × 100 ms.
                 Thread.Sleep(100);
 
-                _tasks.Add(Task.Factory.StartNew(WorkerThread)
-                    .ContinueWith(OnTaskCompleted));
+                Task task = Task.Factory.StartNew(WorkerThread);
+                _tasks.Add(task);
+                task.ContinueWith(OnTaskCompleted);
             }
 
             // OnStarted fires after all tasks are queued, so fast tasks may already have handled
@@ -61,11 +64,13 @@ namespace ZenreVex.Import
 
         public void OnTaskCompleted(Task task)
         {
-            // _tasks is not locked, so continuations finishing together may race on Remove and
-            // Count.
-            _tasks.Remove(task);
-            if (_tasks.Count != 0)
-                return;
+            // The list holds the worker tasks themselves, the ones each continuation is given.
+            lock (_tasks)
+            {
+                _tasks.Remove(task);
+                if (_tasks.Count != 0)
+                    return;
+            }
 
             // Only the task that empties the list reports, so observers get a single final event.
             if (StopRequested)

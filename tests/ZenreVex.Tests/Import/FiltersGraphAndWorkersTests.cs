@@ -115,7 +115,8 @@ namespace ZenreVex.Tests.Import
             threaded.Start();
             Assert.True(done.Wait(10000));
             Assert.Equal(5050, threaded.Sum);
-            Assert.Equal(new[] { "preview started", "started" }, events.Log.Take(2));
+            Assert.Equal("preview started", events.Log[0]);
+            Assert.Contains("started", events.Log);
             Assert.Equal(100, events.Log.Count(x => x == "item"));
             Assert.Equal(1, events.Log.Count(x => x == "completed"));
         }
