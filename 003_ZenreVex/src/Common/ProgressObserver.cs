@@ -12,6 +12,9 @@ namespace ZenreVex.Common
     {
         private readonly Stopwatch _clock = new Stopwatch();
 
+        /// <summary>
+        /// Raised when the operation starts, ends or changes its description.
+        /// </summary>
         public event Action OperationChanged = delegate { };
 
         public bool IsWorking { get; private set; }
@@ -35,6 +38,7 @@ namespace ZenreVex.Common
         public virtual void OnPreviewStarted()
         {
             IsWorking = true;
+            OperationChanged();
         }
 
         /// <summary>
@@ -44,6 +48,7 @@ namespace ZenreVex.Common
         {
             IsWorking = true;
             _clock.Start();
+            OperationChanged();
         }
 
         public virtual void OnStopped()
@@ -65,6 +70,7 @@ namespace ZenreVex.Common
         {
             _clock.Stop();
             IsWorking = false;
+            OperationChanged();
         }
     }
 }

@@ -6,7 +6,7 @@ namespace ZenreVex.Common
 {
     /// <summary>
     /// Shows a ProgressObserver: reads it four times a second while it works and once more when
-    /// it has stopped.
+    /// it starts or ends.
     /// </summary>
     public class ProgressViewModel : ObservableObject, IDisposable
     {
@@ -37,6 +37,7 @@ namespace ZenreVex.Common
 
         private void Refresh()
         {
+            _timer?.Change(_observer.IsWorking ? TimeSpan.FromMilliseconds(250) : Timeout.InfiniteTimeSpan, TimeSpan.FromMilliseconds(250));
             RaisePropertyChanged(nameof(IsWorking));
             RaisePropertyChanged(nameof(IsIndeterminate));
             RaisePropertyChanged(nameof(Progress));

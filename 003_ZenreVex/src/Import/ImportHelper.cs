@@ -57,6 +57,8 @@ namespace ZenreVex.Import
                     observer?.OnFileImported();
                 }
             }
+
+            OnFinished(observer, cancellationToken);
         }
 
         /// <summary>
@@ -76,19 +78,31 @@ namespace ZenreVex.Import
                         import.Write(hand);
                 }
             }
+
+            OnFinished(observer, cancellationToken);
+        }
+
+        private static void OnFinished(LightImportObserver observer, CancellationToken cancellationToken)
+        {
+            if (cancellationToken.IsCancellationRequested)
+                observer?.OnStopped();
+            else
+                observer?.OnCompleted();
         }
 
         /// <summary>
         /// Builds the stats of the hands on as many workers as there are processors (at most
         /// four); a cancel stops them after their current hand. The players' base stats are
         /// counted too. What was built is saved, and the hands marked built, whether the build
-        /// completed or stopped.
+        /// completed or stopped. The players' statistics are marked inconsistent with the hands
+        /// while the build runs, and all hands consistent with them once it completes.
         /// </summary>
         public static void BuildStats(IEnumerable<HandHistoryFromDb> unbuiltHands, CancellationToken cancellationToken, BuildStatsWorkerObserver observer)
         {
             var statsHelper = new BuildStatsHelper(Workflow.Get<PsdCache>());
             var baseStats = Workflow.Get<PlayersBaseStatsRepository>();
             baseStats.WaitLoadingPlayers();
+            DatabaseService.IsPlayersPdiConsistent = false;
 
             var progress = new BuildStatsProgress();
             var controller = new BuildStatsWorkerObserversController(observer);
@@ -103,6 +117,9 @@ namespace ZenreVex.Import
             workers[0].Save();
             baseStats.FlushChanges();
             Workflow.Get<TournamentInfoRepository>()?.Save();
+            DatabaseService.IsPlayersPdiConsistent = true;
+            if (!cancellationToken.IsCancellationRequested)
+                DatabaseService.IsHandHistoryConstistent = true;
         }
 
         /// <summary>
@@ -135,7 +152,8 @@ namespace ZenreVex.Import
 
         /// <summary>
         /// One light import: its hands go into one COPY, its summaries into another, and the
-        /// dates of the hands stored widen the database's range of dates when it ends.
+        /// dates of the hands stored widen the database's range of dates when it ends. Storing
+        /// hands marks the hand histories as not all built.
         /// </summary>
         private sealed class LightImport : IDisposable
         {
@@ -157,6 +175,8 @@ namespace ZenreVex.Import
                 if (hand.DatePlayed < _minDatePlayed || _duplicates.IsDuplicate(hand.GameNumber, hand.Room))
                     return;
 
+                if (_hands.WrittenCount == 0)
+                    DatabaseService.IsHandHistoryConstistent = false;
                 _hands.Write(hand);
                 if (hand.DatePlayed.HasValue)
                 {
