@@ -2,6 +2,10 @@ using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using Microsoft.ApplicationInsights.Extensibility;
+using Xunit;
+
+// Many tests work in a current directory of their own, which is one per process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ZenreVex.Tests
 {

@@ -49,7 +49,8 @@ namespace ZenreVex.Model
         /// <summary>
         /// Short key of the option in the stored stats, taken from its conditions (not from its
         /// description), so equal conditions always get the same key and changed conditions a new
-        /// one. Never 0, which stands for "no bet sizing".
+        /// one. Within 1..255, as the per-option records of the stats keep it in a byte
+        /// (CasesOppsNextData.Id); never 0, which stands for "no bet sizing".
         /// </summary>
         public short IdShort
         {
@@ -61,7 +62,7 @@ namespace ZenreVex.Model
                     StacksizeToXRange?.Left.ToString("R", CultureInfo.InvariantCulture), StacksizeToXRange?.Right.ToString("R", CultureInfo.InvariantCulture),
                     IsAllin, NotAllin, ToPot, InBB, InM, ToPrevAction);
 
-                // FNV-1a, folded to 16 bits; string.GetHashCode differs between runs.
+                // FNV-1a, folded to 8 bits; string.GetHashCode differs between runs.
                 uint hash = 2166136261;
                 foreach (char c in key)
                 {
@@ -69,7 +70,7 @@ namespace ZenreVex.Model
                     hash *= 16777619;
                 }
 
-                short id = (short)((hash >> 16) ^ (hash & 0xFFFF));
+                short id = (short)((hash ^ (hash >> 8) ^ (hash >> 16) ^ (hash >> 24)) & 0xFF);
                 return id == 0 ? (short)1 : id;
             }
         }

@@ -55,11 +55,7 @@ Utg: shows [Qc Qd] (a pair of Queens)
 Hero collected $100.50 from pot
 *** SUMMARY ***
 Total pot $100.50 | Rake $0
-Board [Ks 7h 2c 5d 9s]
-Seat 1: Btn (button) folded before Flop (didn't bet)
-Seat 2: Sb (small blind) folded before Flop
-Seat 3: Hero (big blind) showed [Ah Kd] and won ($100.50) with a pair of Kings
-Seat 4: Utg showed [Qc Qd] and lost with a pair of Queens";
+Seat 3: Hero (big blind) showed [Ah Kd] and won ($100.50) with a pair of Kings";
 
         /// <summary>
         /// A heads-up hand of the given game line ("Hold'em Limit ($1/$2 USD)", "Tournament #..."),

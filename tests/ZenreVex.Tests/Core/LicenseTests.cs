@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography;
 using ClientServerCommon;
 using Common;
@@ -102,6 +103,7 @@ namespace ZenreVex.Tests.Core
         [Fact]
         public void PacksArePurchasedForGoodOrWhileTheirSubscriptionHasDaysLeft()
         {
+            typeof(LicenseProvider).GetField("purchasedPacksIds", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             LicenseProvider.Decryptor = _key;
             Assert.False(LicenseProvider.IsPackPurchased("lifetime"));
 

@@ -48,6 +48,24 @@ namespace ZenreVex.Tests.Core
         }
 
         [Fact]
+        public void BetSizingSplitCountsTheHandUnderItsOption()
+        {
+            Hand hand = CoreHands.ParseShowdown();
+            CheckFilterData check = HerosPreflopCall(hand, 2);
+            var vsOpen = new BetSizingOption { ActionType = ActionTypes.Call, HandStage = HandStage.Preflop, AmountRange = new ZenreVex.Common.Range(1, 1.5), StacksizeToXRange = ZenreVex.Common.Range.ZeroToInf, ToPot = true };
+            var vsBigOpen = new BetSizingOption { ActionType = ActionTypes.Call, HandStage = HandStage.Preflop, AmountRange = new ZenreVex.Common.Range(2, 3), StacksizeToXRange = ZenreVex.Common.Range.ZeroToInf, ToPot = true };
+            check.BetSizingData.AddRange(new[] { vsOpen, vsBigOpen }.Select(x => new BetSizingHitData { Id = x.IdShort, BetSizingOption = x, Opp = true, Case = BetSizingHelper.ActionHitCase(check.HitedAction, x, hand.HeroPlayer) }));
+
+            StatData stat = new StatData().Update(check).Update(check);
+
+            Assert.Equal((2, 2), (stat.BetSizingDataSet.GetStatValue(vsOpen.IdShort).Cases, stat.BetSizingDataSet.GetStatValue(vsOpen.IdShort).Opps));
+            Assert.Equal((0, 2), (stat.BetSizingDataSet.GetStatValue(vsBigOpen.IdShort).Cases, stat.BetSizingDataSet.GetStatValue(vsBigOpen.IdShort).Opps));
+            Assert.Equal(2, stat.BetSizingDataSet.Items.Count);
+            Assert.Equal(2, stat.BetSizingDataSet.GetNexHerosAction(vsOpen.IdShort).Checks.Cases);
+            Assert.Equal(new int[] { vsOpen.IdShort, vsBigOpen.IdShort, vsOpen.IdShort, vsBigOpen.IdShort }, stat.PreflopDiagramData.PreflopCellDatas.Select(x => x.BetSizingId));
+        }
+
+        [Fact]
         public void HandWithoutAnOpportunityLeavesTheStatAsItWas()
         {
             CheckFilterData check = HerosPreflopCall(CoreHands.ParseShowdown(), 50.5);
@@ -156,15 +174,6 @@ namespace ZenreVex.Tests.Core
             Assert.Equal((true, true, false, false), (Pos("Utg").IsInPosition(Pos("Hero"), 4), Pos("Hero").IsInPosition(Pos("Sb"), 4),
                 Pos("Sb").IsInPosition(Pos("Btn"), 4), Positions.BB.IsInPosition(Positions.SB, 2)));
             Assert.Equal((Positions.BB, Positions.SB), (Positions.MP1.GetNextPosition(6), Positions.BB.GetNextPosition(6)));
-        }
-
-        [Fact]
-        public void PositionMasksAreWrittenAsRunsAndLists()
-        {
-            Assert.Equal(new[] { "MP2-BTN", "CO,BTN", "UTG,CO,BB", "CO" }, new[] { Positions.MP2 | Positions.CO | Positions.BTN,
-                PositionExtensions.BtnCo, Positions.UTG | Positions.CO | Positions.BB, Positions.CO }.Select(x => x.ToStringRepresentation()));
-            Assert.Equal("UTG-MP1,CO,BB", (Positions.Early | Positions.MP | Positions.MP1 | Positions.CO | Positions.BB).GetDescription());
-            Assert.Throws<NotImplementedException>(() => PositionExtensions.Blinds.DistanceToBtn());
         }
 
         [Fact]

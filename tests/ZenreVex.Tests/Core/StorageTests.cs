@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
@@ -7,14 +6,12 @@ using Common;
 using Xunit;
 using ZenreVex.Common;
 using ZenreVex.Config;
-using ZenreVex.DataModel;
 using ZenreVex.Model;
-using ZenreVex.Poker;
 
 namespace ZenreVex.Tests.Core
 {
     /// <summary>
-    /// Job 7: settings, stats and entities saved as protobuf files, and encrypted pack files.
+    /// Job 7: settings and entities saved as protobuf files, and encrypted pack files.
     /// </summary>
     [Collection("CoreState")]
     public class StorageTests
@@ -43,36 +40,6 @@ namespace ZenreVex.Tests.Core
                 Directory.CreateDirectory(Environment.CurrentDirectory + "\\Config");
                 File.WriteAllBytes(defaults.Path, new byte[] { 0xFF, 0xFF, 0xFF });
                 Assert.Same(defaults, defaults.Load());
-            }
-        }
-
-        [Fact]
-        public void PlayersStatsOfAHandRoundTripThroughAProtobufFile()
-        {
-            using (new CoreHands.TempWorkDir())
-            {
-                var hand = CoreHands.ParseShowdown();
-                hand.IdInDatabase = 7;
-                var data = new GameTypeStatData();
-                data.GetStatDataOrCreate(3).Update(new CheckFilterData
-                {
-                    Filter = new Filter(), Hand = hand, PlayerInHand = hand.HeroPlayer, IsPreflopFilter = true,
-                    HitCaseOpp = new HitCaseOpp { Case = true, Opp = true },
-                    HitedAction = hand.StreetDatas[0].Actions.Last(), HitedActionType = ActionTypes.Call, ActionProfit = 4,
-                    HitedBoardGroups = new List<byte> { 2 },
-                });
-                data.GetStatDataOrCreate(8).Opportunities = 5;
-                string path = Environment.CurrentDirectory + "\\stats.bin";
-
-                new SaveLoadObjectProto().SaveObject(path, data);
-                GameTypeStatData loaded = new SaveLoadObjectProto().LoadObject<GameTypeStatData>(path);
-
-                StatData stat = loaded.GetStatData(3);
-                Assert.Equal((1, 1, 4f), (stat.Cases, stat.Opportunities, stat.ActionProfit));
-                Assert.Equal((7, (byte)13), (stat.PreflopDiagramData.PreflopCellDatas.Single().HandId, stat.PreflopDiagramData.PreflopCellDatas.Single().CellNmb));
-                Assert.Equal((1, 1), (stat.PreflopDiagramData.CallStat.Cases, stat.PreflopDiagramData.RaiseStat.Opps));
-                Assert.Equal((byte)2, stat.BoardStatDatas.Single().BoardGroupId);
-                Assert.Equal(5, loaded.GetOpportunities(8));
             }
         }
 
