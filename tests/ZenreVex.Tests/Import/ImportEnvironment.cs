@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using Common;
 using ProtoBuf.Meta;
 using ZenreVex.Common;
@@ -24,6 +25,17 @@ namespace ZenreVex.Tests.Import
         public TestDatabase Database { get; }
 
         public string Folder { get; } = Path.Combine(Path.GetTempPath(), "zx-import-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>
+        /// Telemetry reads the program's version once, from the current directory: it is set up
+        /// where the test host placed the program, before any test moves to a folder of its own.
+        /// </summary>
+        [ModuleInitializer]
+        internal static void InitializeTelemetry()
+        {
+            TestHost.PlaceProgramExecutable();
+            RuntimeHelpers.RunClassConstructor(typeof(ZenreVex.Telemetry.Telemetric).TypeHandle);
+        }
 
         public ImportEnvironment(params Filter[] filters)
         {

@@ -19,15 +19,17 @@ namespace ZenreVex.Tests.Import
     [Collection("Database")]
     public class TournamentSummaryTests : IDisposable
     {
-        private sealed class Session : IEncryptedMessageSender
-        {
-            public RSACryptoServiceProvider Decryptor { get; set; }
-        }
-
         public TournamentSummaryTests()
         {
-            var key = new RSACryptoServiceProvider(1024);
-            Workflow.RegisterInstance<IEncryptedMessageSender>(new Session { Decryptor = key });
+            // The key of the program's connection to the server, as the licence check finds it.
+            IEncryptedMessageSender sender = Workflow.Get<IEncryptedMessageSender>();
+            if (sender == null)
+            {
+                var own = new EncryptedMessageSender();
+                Workflow.RegisterInstance(own);
+                sender = own;
+            }
+            RSACryptoServiceProvider key = sender.Decryptor;
             byte[] plain = ProtoHelper.SerializeToBytes(new TrialInfo { IsActive = true, DateEnds = DateTime.Now.AddDays(1) });
             int chunk = key.KeySize / 8 - 11;
             using (var encrypted = new MemoryStream())
