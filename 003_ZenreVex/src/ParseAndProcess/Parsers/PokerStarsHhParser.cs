@@ -14,7 +14,8 @@ namespace ZenreVex.ParseAndProcess.Parsers
 	/// Reads one hand written in the PokerStars text format (also used by converters for other
 	/// rooms, whose table names then start with the room's abbreviation and an underscore):
 	/// the header line, the table line, the seats, the posts, then the streets' actions, the
-	/// showdown and the summary.
+	/// showdown and the summary. WPN and Winamax write the same layout with their own first and
+	/// table lines, so their parsers derive from this one.
 	/// </summary>
 	public class PokerStarsHhParser
 	{
