@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
+using Common;
 using Xunit;
 using ZenreVex.ParseAndProcess;
 
@@ -82,8 +85,9 @@ Total pot ${A(2 * sb)} | Rake $0");
         public static Hand ParseShowdown() => Hand.FromHandHistory(Showdown);
 
         /// <summary>
-        /// A fresh folder whose subfolder becomes the working directory: the program's Windows paths
-        /// (work\Config\...) then land in the fresh folder. Dispose restores the old directory.
+        /// A fresh folder whose subfolder becomes the working directory, with the program's executable
+        /// there: the program's Windows paths (work\Config\...) then land in the fresh folder.
+        /// Dispose restores the old directory.
         /// </summary>
         public sealed class TempWorkDir : IDisposable
         {
@@ -94,12 +98,51 @@ Total pot ${A(2 * sb)} | Rake $0");
             {
                 Directory.CreateDirectory(Path.Combine(Root, "work"));
                 Environment.CurrentDirectory = Path.Combine(Root, "work");
+                TestHost.PlaceProgramExecutable();
             }
 
             public void Dispose()
             {
                 Environment.CurrentDirectory = _old;
                 Directory.Delete(Root, true);
+            }
+        }
+
+        /// <summary>
+        /// Registers services in Workflow for one test; Dispose puts back what was registered
+        /// under those types before, so later tests find the registry as it was.
+        /// </summary>
+        public sealed class Registrations : IDisposable
+        {
+            private static readonly Dictionary<Type, object> Instances =
+                (Dictionary<Type, object>)typeof(Workflow).GetField("Instances", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+            private readonly Dictionary<Type, (bool had, object instance)> _before = new Dictionary<Type, (bool, object)>();
+
+            public Registrations Add<T>(T instance)
+            {
+                lock (Instances)
+                {
+                    if (!_before.ContainsKey(typeof(T)))
+                        _before[typeof(T)] = (Instances.TryGetValue(typeof(T), out object old), old);
+                }
+
+                Workflow.RegisterInstance(instance);
+                return this;
+            }
+
+            public void Dispose()
+            {
+                lock (Instances)
+                {
+                    foreach (var before in _before)
+                    {
+                        if (before.Value.had)
+                            Instances[before.Key] = before.Value.instance;
+                        else
+                            Instances.Remove(before.Key);
+                    }
+                }
             }
         }
     }

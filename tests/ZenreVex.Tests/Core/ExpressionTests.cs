@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Common;
 using Xunit;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
@@ -37,10 +36,11 @@ namespace ZenreVex.Tests.Core
         {
             var filters = new Repository<Filter>("no such folder");
             filters.AddObject(new Filter { Id = 9, Name = "known" });
-            Workflow.RegisterInstance(filters);
-
-            Assert.Equal(0, System.Convert.ToInt32(Evaluate("cases(9)")));
-            Assert.Null(Evaluate("cases(10)"));
+            using (new CoreHands.Registrations().Add(filters))
+            {
+                Assert.Equal(0, System.Convert.ToInt32(Evaluate("cases(9)")));
+                Assert.Null(Evaluate("cases(10)"));
+            }
         }
 
         [Fact]

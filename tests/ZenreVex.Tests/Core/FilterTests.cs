@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Common;
 using Xunit;
 using ZenreVex.Common;
 using ZenreVex.Model;
@@ -129,12 +128,13 @@ namespace ZenreVex.Tests.Core
             StatPage other = new StatPage { Id = 22, StatPageItems = { new StatPageItem { DisplayOptions = new DisplayOptions { OpportuniesFilterId = 12 } }, new StatPageItem() } };
             var profiles = new Repository<PopupProfile>("no such folder");
             profiles.AddObject(new PopupProfile { Id = 20, Popup = new Popup { StatPages = { page, other } } });
-            Workflow.RegisterInstance(profiles);
-
-            Assert.Equal(new[] { 11, 12 }, FiltersToImportHelper.GetFiltersToImportFromAssignedPopup(20));
-            Assert.Equal(new[] { 12 }, FiltersToImportHelper.GetFiltersToImportFromAssignedPopup(22));
-            Assert.Empty(FiltersToImportHelper.GetFiltersToImportFromAssignedPopup(0));
-            Assert.Empty(FiltersToImportHelper.GetFiltersToImportFromAssignedPopup(99));
+            using (new CoreHands.Registrations().Add(profiles))
+            {
+                Assert.Equal(new[] { 11, 12 }, FiltersToImportHelper.GetFiltersToImportFromAssignedPopup(20));
+                Assert.Equal(new[] { 12 }, FiltersToImportHelper.GetFiltersToImportFromAssignedPopup(22));
+                Assert.Empty(FiltersToImportHelper.GetFiltersToImportFromAssignedPopup(0));
+                Assert.Empty(FiltersToImportHelper.GetFiltersToImportFromAssignedPopup(99));
+            }
         }
     }
 }

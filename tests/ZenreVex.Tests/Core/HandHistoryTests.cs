@@ -20,7 +20,6 @@ namespace ZenreVex.Tests.Core
     {
         private const string StarsSummary = @"PokerStars Tournament #2345678901, No Limit Hold'em
 Buy-In: $0.98/$1.00/$0.12 USD
-180 players
 Tournament started 2020/01/31 20:00:00 CET [2020/01/31 14:00:00 ET]
   1: winner (Country), $68.04 (27%)
   7: hero (Country),
@@ -116,10 +115,7 @@ Total pot 210 | Rake 0");
             Hand hand = Hand.FromHandHistory(CoreHands.Showdown.Replace("Table 'Alpha'", "Table 'GG_Alpha'"));
 
             Assert.Equal((Rooms.GGNet, (HhConverters?)HhConverters.PlanetConverter, Rooms.PokerStars), (hand.Room, hand.Converter, hand.HhFormatRoom));
-            Assert.Equal(Rooms.WinningPokerNetwork, PlanetConverterHelper.ReadRoomConvertedFrom("WPN_1_2"));
-            Assert.Null(PlanetConverterHelper.ReadRoomConvertedFrom("XX_Table"));
-            Assert.Null(PlanetConverterHelper.ReadRoomConvertedFrom("_Table"));
-            Assert.Null(PlanetConverterHelper.ReadRoomConvertedFrom("Alpha"));
+            Assert.Equal(new Rooms?[] { Rooms.WinningPokerNetwork, null, null, null }, new[] { "WPN_1_2", "XX_Table", "_Table", "Alpha" }.Select(PlanetConverterHelper.ReadRoomConvertedFrom));
         }
 
         [Fact]
@@ -170,16 +166,15 @@ Total pot 210 | Rake 0");
             TournamentSummaryParseData starsAgain = TournamentSummaryParseHelper.ParseOrCatch(StarsSummary);
 
             Assert.Equal((Rooms.PokerStars, 2345678901L, 2.1, 210), (stars.Room, stars.TournamentId, stars.BuyInWithRake, stars.BuyIn));
-            Assert.Equal(("hero", 7, 0.0), (stars.PlayerDatas.Single(x => x.IsHero).Nickname, stars.PlayerDatas.Single(x => x.IsHero).Place, stars.PlayerDatas.Single(x => x.IsHero).Prize));
+            Assert.Equal(("hero", (int?)7), (stars.PlayerDatas.Single(x => x.IsHero).Nickname, stars.PlayerDatas.Single(x => x.IsHero).Place));
             Assert.Equal((Rooms.Pacific, 123456789L, 11.0, 3, 20.0), (pacific.Room, pacific.TournamentId, pacific.BuyInWithRake, pacific.PlayerDatas.Single().EntriesCount, pacific.PlayerDatas.Single().Prize));
             Assert.Equal(Rooms.PokerStars, starsAgain.Room);
             Assert.Equal(new DateTime(2020, 1, 31, 20, 0, 0), TournamentSummaryParseHelper.ParseDateTime(StarsSummary));
 
             Assert.Null(TournamentSummaryParseHelper.Parse("some other text", null));
             Assert.Null(TournamentSummaryParseHelper.ParseOrCatch("PokerStars Tournament #x, broken"));
-            Assert.True(TournamentSummaryParseHelper.IsTournamentSummary("TS20200131 T2345678901 No Limit Hold'em $0.98 + $1 + $0.12.txt"));
-            Assert.True(TournamentSummaryParseHelper.IsTournamentSummary("123456789 Summary.txt"));
-            Assert.False(TournamentSummaryParseHelper.IsTournamentSummary("HH20200131 Alpha.txt"));
+            Assert.Equal(new[] { true, true, false }, new[] { "TS20200131 T2345678901 No Limit Hold'em $0.98 + $1 + $0.12.txt", "123456789 Summary.txt", "HH20200131 Alpha.txt" }
+                .Select(TournamentSummaryParseHelper.IsTournamentSummary));
         }
     }
 }

@@ -26,16 +26,22 @@ namespace ZenreVex.Tests.Core
             public RSACryptoServiceProvider Decryptor { get; set; }
         }
 
+        private static readonly FieldInfo PacksCache = typeof(LicenseProvider).GetField("purchasedPacksIds", BindingFlags.NonPublic | BindingFlags.Static);
+        private readonly CoreHands.Registrations _registrations = new CoreHands.Registrations();
+        private readonly (LicenseInfoAnswer, TrialInfoAnswer, RSACryptoServiceProvider, object) _before =
+            (LicenseProvider.LicenseInfoAnswer, LicenseProvider.TrialInfoAnswer, LicenseProvider.Decryptor, PacksCache.GetValue(null));
+
         public LicenseTests()
         {
-            Workflow.RegisterInstance<IEncryptedMessageSender>(new Session { Decryptor = _key });
+            _registrations.Add<IEncryptedMessageSender>(new Session { Decryptor = _key });
+            (LicenseProvider.LicenseInfoAnswer, LicenseProvider.TrialInfoAnswer) = (null, null);
         }
 
         public void Dispose()
         {
-            LicenseProvider.LicenseInfoAnswer = null;
-            LicenseProvider.TrialInfoAnswer = null;
-            LicenseProvider.Decryptor = null;
+            _registrations.Dispose();
+            (LicenseProvider.LicenseInfoAnswer, LicenseProvider.TrialInfoAnswer, LicenseProvider.Decryptor) = (_before.Item1, _before.Item2, _before.Item3);
+            PacksCache.SetValue(null, _before.Item4);
         }
 
         private byte[] Encrypt<T>(T message)
@@ -103,7 +109,7 @@ namespace ZenreVex.Tests.Core
         [Fact]
         public void PacksArePurchasedForGoodOrWhileTheirSubscriptionHasDaysLeft()
         {
-            typeof(LicenseProvider).GetField("purchasedPacksIds", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            PacksCache.SetValue(null, null);
             LicenseProvider.Decryptor = _key;
             Assert.False(LicenseProvider.IsPackPurchased("lifetime"));
 

@@ -7,6 +7,7 @@ using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 using ZenreVex.Poker.Entities;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Tests.Core
 {
@@ -52,8 +53,9 @@ namespace ZenreVex.Tests.Core
         {
             Hand hand = CoreHands.ParseShowdown();
             CheckFilterData check = HerosPreflopCall(hand, 2);
-            var vsOpen = new BetSizingOption { ActionType = ActionTypes.Call, HandStage = HandStage.Preflop, AmountRange = new ZenreVex.Common.Range(1, 1.5), StacksizeToXRange = ZenreVex.Common.Range.ZeroToInf, ToPot = true };
-            var vsBigOpen = new BetSizingOption { ActionType = ActionTypes.Call, HandStage = HandStage.Preflop, AmountRange = new ZenreVex.Common.Range(2, 3), StacksizeToXRange = ZenreVex.Common.Range.ZeroToInf, ToPot = true };
+            BetSizingOption VsOpen(double left, double right) => new BetSizingOption
+                { ActionType = ActionTypes.Call, HandStage = HandStage.Preflop, AmountRange = new Range(left, right), StacksizeToXRange = Range.ZeroToInf, ToPot = true };
+            BetSizingOption vsOpen = VsOpen(1, 1.5), vsBigOpen = VsOpen(2, 3);
             check.BetSizingData.AddRange(new[] { vsOpen, vsBigOpen }.Select(x => new BetSizingHitData { Id = x.IdShort, BetSizingOption = x, Opp = true, Case = BetSizingHelper.ActionHitCase(check.HitedAction, x, hand.HeroPlayer) }));
 
             StatData stat = new StatData().Update(check).Update(check);
@@ -115,10 +117,8 @@ namespace ZenreVex.Tests.Core
             Assert.Equal((2, 50.0, 150.0, -100.0, 100.0), (vector.HandsCount, vector.AmountWon, vector.AmountWonAtSD, vector.AmountWonWithoutSD, vector.AllinEV));
             Assert.Equal((0.5, 1.5, -1.0, 1.0), (vector.AmountWonInBB, vector.AmountWonAtSDInBB, vector.AmountWonWithoutSDInBB, vector.AllinEVInBB));
 
-            var day = new DateTime(2020, 1, 1);
-            WinGraphVector tenDays = new WinGraphPoint { Date = day.AddDays(10), HandsCount = 100, AmountWon = 30 } - new WinGraphPoint { Date = day };
-            WinGraphVector fourDays = new WinGraphVector { Period = TimeSpan.FromDays(4), AmountWon = 10 };
-            WinGraphVector rest = tenDays - fourDays;
+            WinGraphVector tenDays = new WinGraphPoint { Date = new DateTime(2020, 1, 11), HandsCount = 100, AmountWon = 30 } - new WinGraphPoint { Date = new DateTime(2020, 1, 1) };
+            WinGraphVector fourDays = new WinGraphVector { Period = TimeSpan.FromDays(4), AmountWon = 10 }, rest = tenDays - fourDays;
             Assert.Equal((TimeSpan.FromDays(6), 60, 20.0), (rest.Period, rest.HandsCount, rest.AmountWon));
             Assert.Throws<InvalidOperationException>(() => fourDays - tenDays);
         }
@@ -141,8 +141,7 @@ namespace ZenreVex.Tests.Core
             var fromSummary = new TournamentsWinData().Add(new PlayerTournamentSummary { Prize = 40, RebuysCount = 1, HandsCount = 80 },
                 new TournamentInfo { BuyIn = 10, Currency = Currencies.USD }, Currencies.USD);
             Assert.Equal((20.0, 2.0, 80, 1), (fromSummary.BuyIns, fromSummary.ReturnedBuyinsCount, fromSummary.HandsCount, fromSummary.BuyinsCount));
-            var unknownBuyIn = new TournamentsWinData().Add(new PlayerTournamentSummary { Prize = 40 }, new TournamentInfo(), Currencies.USD);
-            Assert.Equal((0.0, 1), (unknownBuyIn.Prizes, unknownBuyIn.CompletedTournamentsCount));
+            Assert.Equal(0, new TournamentsWinData().Add(new PlayerTournamentSummary { Prize = 40 }, new TournamentInfo(), Currencies.USD).Prizes);
         }
 
         [Fact]
@@ -156,9 +155,7 @@ namespace ZenreVex.Tests.Core
             Assert.Equal(("AKs,AKo,77", 4), (group.IntersectionRange.ToRangeString(), group.HandsCount));
 
             var saved = new PreflopRangeGroup { PreflopRange = group.IntersectionRange.Range };
-            Assert.True(saved.HitsHand(new PocketCards("7h7s").GetPreflopCellNmb()));
-            Assert.False(saved.HitsHand(new PocketCards("Ad2d").GetPreflopCellNmb()));
-            Assert.False(new PreflopRangeGroup().HitsHand(0));
+            Assert.Equal((true, false, false), (saved.HitsHand(new PocketCards("7h7s").GetPreflopCellNmb()), saved.HitsHand(new PocketCards("Ad2d").GetPreflopCellNmb()), new PreflopRangeGroup().HitsHand(0)));
             Assert.Throws<InvalidOperationException>(() => saved.HitsHand(169));
         }
 

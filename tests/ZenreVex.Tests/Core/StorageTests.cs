@@ -84,7 +84,7 @@ namespace ZenreVex.Tests.Core
             using (var work = new CoreHands.TempWorkDir())
             {
                 Filter pack = StealFilter(7, "Steal", "pack-1");
-                string locked = LockedObjectHelper.SaveLockedEntity(pack, work.Root);
+                string locked = LockedObjectHelper.SaveLockedEntity(pack, Path.Combine(work.Root, "pack"));
                 string plain = Path.Combine(work.Root, "plain" + PathsProvider.GetExtension<Filter>());
                 new SaveLoadObjectProto().SaveObject(plain, pack);
 
