@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
+using ZenreVex.Common;
 using ZenreVex.ParseAndProcess.Fluent;
 
 namespace ZenreVex.ParseAndProcess.Parsers
@@ -135,6 +136,22 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			if (comma != -1 && text.IndexOf('.') == -1 && text.Length - comma - 1 != 3)
 				text = text.Substring(0, comma).Replace(",", "") + "." + text.Substring(comma + 1);
 			return double.Parse(text.Replace(",", ""), CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// For rooms that do not write uncalled bets back: on the last street played (what each
+		/// player put in on it), what the biggest bettor put in above everybody else goes back to
+		/// him.
+		/// </summary>
+		public static void ReturnUncalledBet(Dictionary<string, double> onLastStreet, Dictionary<string, PlayerParsedData> players)
+		{
+			if (onLastStreet.Count == 0)
+				return;
+
+			KeyValuePair<string, double> top = onLastStreet.OrderByDescending(x => x.Value).First();
+			double second = onLastStreet.Where(x => x.Key != top.Key).Select(x => x.Value).DefaultIfEmpty(0).Max();
+			if (top.Value > second)
+				players[top.Key].UncalledBetReturned += (top.Value - second).RoundDeviation();
 		}
 
 		/// <summary>

@@ -169,14 +169,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 				}
 			}
 
-			// The bet nobody called on the last street played goes back to its maker.
-			if (_onStreet.Count > 0)
-			{
-				KeyValuePair<string, double> top = _onStreet.OrderByDescending(x => x.Value).First();
-				double second = _onStreet.Where(x => x.Key != top.Key).Select(x => x.Value).DefaultIfEmpty(0).Max();
-				if (top.Value > second)
-					players[top.Key].UncalledBetReturned = (top.Value - second).RoundDeviation();
-			}
+			HhParsers.ReturnUncalledBet(_onStreet, players);
 
 			result.PlayersParseData.Sort((x, y) => x.SeatNmb.CompareTo(y.SeatNmb));
 			return result;

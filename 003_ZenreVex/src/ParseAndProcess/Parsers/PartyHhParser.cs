@@ -69,7 +69,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 				if (_result.PlayersParseData.Count == 0)
 					throw new HandParsingException("No players in hand history", hh);
 
-				ReturnUncalledBet();
+				HhParsers.ReturnUncalledBet(_onStreet, _players);
 				_result.PlayersParseData.Sort((x, y) => x.SeatNmb.CompareTo(y.SeatNmb));
 				return _result;
 			}
@@ -314,21 +314,6 @@ namespace ZenreVex.ParseAndProcess.Parsers
 		{
 			Match amount = AmountInBracketsRegex.Match(text);
 			return amount.Success ? HhParsers.ParseAmount(amount.Groups[1].Value) : text.ReadDouble();
-		}
-
-		/// <summary>
-		/// On the last street played, what the biggest bettor put in above everybody else nobody
-		/// called, and he takes it back.
-		/// </summary>
-		private void ReturnUncalledBet()
-		{
-			if (_onStreet.Count == 0)
-				return;
-
-			KeyValuePair<string, double> top = _onStreet.OrderByDescending(x => x.Value).First();
-			double second = _onStreet.Where(x => x.Key != top.Key).Select(x => x.Value).DefaultIfEmpty(0).Max();
-			if (top.Value > second)
-				_players[top.Key].UncalledBetReturned += (top.Value - second).RoundDeviation();
 		}
 
 		/// <summary>

@@ -110,7 +110,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 				throw new HandParsingException("No players in hand history", hh);
 
 			if (!_hasUncalledBetLine)
-				ReturnUncalledBet();
+				HhParsers.ReturnUncalledBet(_onLastStreetPlayed, _players);
 			_result.PlayersParseData.Sort((x, y) => x.SeatNmb.CompareTo(y.SeatNmb));
 			return _result;
 		}
@@ -429,21 +429,6 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			}
 			_onLastStreetPlayed.TryGetValue(player.Nickname, out already);
 			_onLastStreetPlayed[player.Nickname] = already + amount;
-		}
-
-		/// <summary>
-		/// For a room that does not write uncalled bets back: on the last street played, what the
-		/// biggest bettor put in above everybody else goes back to him.
-		/// </summary>
-		private void ReturnUncalledBet()
-		{
-			if (_onLastStreetPlayed.Count == 0)
-				return;
-
-			KeyValuePair<string, double> top = _onLastStreetPlayed.OrderByDescending(x => x.Value).First();
-			double second = _onLastStreetPlayed.Where(x => x.Key != top.Key).Select(x => x.Value).DefaultIfEmpty(0).Max();
-			if (top.Value > second)
-				_players[top.Key].UncalledBetReturned += (top.Value - second).RoundDeviation();
 		}
 
 		protected static double ParseAmount(string amount)
