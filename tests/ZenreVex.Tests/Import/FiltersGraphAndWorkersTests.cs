@@ -81,11 +81,12 @@ namespace ZenreVex.Tests.Import
         private class Events : IEnumerationWorkerObserver<int>
         {
             public readonly List<string> Log = new List<string>();
+            public readonly System.Threading.ManualResetEventSlim Done = new System.Threading.ManualResetEventSlim();
             public void OnPreviewStarted() => Add("preview started");
             public void OnStarted() => Add("started");
             public void OnPreviewStopped() => Add("preview stopped");
             public void OnStopped() => Add("stopped");
-            public void OnCompleted() => Add("completed");
+            public void OnCompleted() { Add("completed"); Done.Set(); }
             public void OnItemHandled(int item) => Add("item");
             private void Add(string e) { lock (Log) Log.Add(e); }
         }
@@ -110,10 +111,8 @@ namespace ZenreVex.Tests.Import
 
             events = new Events();
             var threaded = new SummingThreaded(Enumerable.Range(1, 100)) { EnumerationWorkerObserver = events };
-            var done = new System.Threading.ManualResetEventSlim();
-            threaded.Completed += _ => done.Set();
             threaded.Start();
-            Assert.True(done.Wait(10000));
+            Assert.True(events.Done.Wait(10000));
             Assert.Equal(5050, threaded.Sum);
             Assert.Equal("preview started", events.Log[0]);
             Assert.Contains("started", events.Log);
