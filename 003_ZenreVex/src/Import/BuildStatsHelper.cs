@@ -16,14 +16,14 @@ namespace ZenreVex.Import
 {
     /// <summary>
     /// Builds the players' statistics of hands: checks each player of a hand against the filters
-    /// (PreparedFiltersRepository) and counts the checks in his statistics, taken from the cache
+    /// (PreparedFiltersRepository, prepared when the first hand comes) and counts the checks in his statistics, taken from the cache
     /// and kept until SaveProgress writes them to player_pdi, one row per player. Hands can be
     /// handled from several threads.
     /// </summary>
     public class BuildStatsHelper : IPsdForTournamentSummaryProvider
     {
         private readonly PsdCache _psdCache;
-        private readonly FiltersGraph _filtersGraph;
+        private readonly System.Lazy<FiltersGraph> _filtersGraph = new System.Lazy<FiltersGraph>(() => Workflow.Get<PreparedFiltersRepository>().GetFiltersGraph());
         private readonly FilterCheckProxyProvider _groupsProxies = new FilterCheckProxyProvider();
         private readonly object _sync = new object();
         private readonly Dictionary<NicknameRoom, PlayerStatisticsData> _changed = new Dictionary<NicknameRoom, PlayerStatisticsData>();
@@ -32,7 +32,6 @@ namespace ZenreVex.Import
         public BuildStatsHelper(PsdCache psdCache)
         {
             _psdCache = psdCache;
-            _filtersGraph = Workflow.Get<PreparedFiltersRepository>().GetFiltersGraph();
         }
 
         /// <summary>
@@ -53,7 +52,7 @@ namespace ZenreVex.Import
                 if (hand.GameTypeOption == null)
                     continue;
 
-                _filtersGraph.Check(hand, player, (filter, data) =>
+                _filtersGraph.Value.Check(hand, player, (filter, data) =>
                 {
                     if (data.HitCaseOpp.Hit && !data.IsPreflopFilter && filter.GetPostflopGroupsIds().Count > 0)
                         data.HitedGroups = GetHitedGroups(filter, hand, player);
