@@ -108,6 +108,21 @@ namespace ZenreVex.DataModel
         [ProtoMember(31)]
         public double MaxFishVpip { get; set; }
 
+        /// <summary>
+        /// The player's own actions on each street (the report's action filter reads them).
+        /// </summary>
+        [ProtoMember(32)]
+        public ZenreVex.DataView.PreflopActionRows PreflopActionRow { get; set; }
+
+        [ProtoMember(33)]
+        public ZenreVex.DataView.PostflopActionRows FlopActionRow { get; set; }
+
+        [ProtoMember(34)]
+        public ZenreVex.DataView.PostflopActionRows TurnActionRow { get; set; }
+
+        [ProtoMember(35)]
+        public ZenreVex.DataView.PostflopActionRows RiverActionRow { get; set; }
+
         public double AmountWonInBb => (double)AmountWon / BBAmount;
 
         /// <summary>

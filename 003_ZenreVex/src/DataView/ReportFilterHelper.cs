@@ -6,7 +6,7 @@ using System;
 
 namespace ZenreVex.DataView
 {
-  public class ReportFilterHelper
+  public partial class ReportFilterHelper
   {
     private readonly bool _isTourney;
 

@@ -13,7 +13,7 @@ namespace ZenreVex.DataView
     /// Каждый раз при фильтрации надо проверять попали ли все нужные аттрибуты фильтра в руку, иначе придется выполнять обработку каждой руки 
     /// </summary>
     [ProtoContract]
-    public class ReportHandDataActionFilter : IEquatable<ReportHandDataActionFilter>
+    public partial class ReportHandDataActionFilter : IEquatable<ReportHandDataActionFilter>
     {
         [ProtoMember(1)] public List<PreflopActionRows>   PreflopActionRows;
         [ProtoMember(2)] public List<PostflopActionRows>    FlopActionRows;  

@@ -8,7 +8,7 @@ using System;
 namespace ZenreVex.DataView
 {
   [ProtoContract]
-  public class ReportHandDataFilter : IEquatable<ReportHandDataFilter>
+  public partial class ReportHandDataFilter : IEquatable<ReportHandDataFilter>
   {
     [ProtoMember(1)]
     public Rooms? Room;
