@@ -11,13 +11,14 @@ using Microsoft.Practices.Prism;
 namespace ZenreVex.DataView
 {
     using Poker = ZenreVex.Properties.Poker;
+    using PopupHudEditor = ZenreVex.Properties.PopupHudEditor;
 
     /// <summary>
     /// Popup view model for the report filter. initFilter holds a copy of the last applied filter;
     /// every apply compares against it, so applying the same filter twice never notifies the
     /// observer.
     /// </summary>
-    public class ReportFilterStateViewModel : ObservableObject, IActiveReportFilterProvider
+    public partial class ReportFilterStateViewModel : ObservableObject, IActiveReportFilterProvider
     {
         #region Fields
 

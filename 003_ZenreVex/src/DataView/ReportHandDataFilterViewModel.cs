@@ -11,7 +11,7 @@ using ZenreVex.PopupHudEditor;
 
 namespace ZenreVex.DataView
 {
-    public class ReportHandDataFilterViewModel : ViewModelBase<ReportHandDataFilter>, IRangeChangedObserver
+    public partial class ReportHandDataFilterViewModel : ViewModelBase<ReportHandDataFilter>, IRangeChangedObserver
     {
         #region Private fields
         private readonly IReportHandDataFilterChangedObserver _reportHandDataFilterChangedObserver;

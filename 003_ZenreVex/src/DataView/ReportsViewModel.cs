@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using System.Linq;
+using Common;
+using ZenreVex.DataModel;
+using ZenreVex.DataView.Reports;
+
+namespace ZenreVex.DataView
+{
+    /// <summary>
+    /// The winnings report of one player: his cash or tournament hands that pass the report
+    /// filter, grouped by the chosen policy into rows with the hands' results summed.
+    /// </summary>
+    public class ReportsViewModel : ObservableObject, IReportFiltersStateChangedObserver
+    {
+        private readonly PlayerStatisticsData psd;
+        private ReportGroupingOption selectedGrouping;
+        private bool isTourney;
+        private List<WinningsReportRow> rows = new List<WinningsReportRow>();
+
+        public ReportsViewModel(PlayerStatisticsData psd, ReportFiltersStateInfo savedFilterState = null)
+        {
+            this.psd = psd;
+            Groupings = new List<ReportGroupingOption>
+            {
+                new ReportGroupingOption("Results", new ResultsReportPolicy(), null),
+                new ReportGroupingOption(Properties.Poker.Rooms, new RoomsReportPolicy(), null),
+                new ReportGroupingOption(Properties.Poker.Positions, new PositionsReportPolicy(), new PositionsReportSorter()),
+                new ReportGroupingOption(Properties.Poker.Positions + " (9max)", new PositionsFullRingReportPolicy(), new PositionsReportSorter()),
+                new ReportGroupingOption(Properties.Poker.BigBlindSize, new BbAmountReportPolicy(), null),
+                new ReportGroupingOption(Properties.Poker.FishCount, new FishCountReportPolicy(), new FishCountReportSorter())
+            };
+            selectedGrouping = Groupings[0];
+            Filter = new ReportFilterStateViewModel(this, savedFilterState);
+            Refresh();
+        }
+
+        public ReportFilterStateViewModel Filter { get; }
+
+        public List<ReportGroupingOption> Groupings { get; }
+
+        public ReportGroupingOption SelectedGrouping
+        {
+            get => selectedGrouping;
+            set
+            {
+                selectedGrouping = value;
+                RaisePropertyChanged("SelectedGrouping");
+                Refresh();
+            }
+        }
+
+        public bool IsTourney
+        {
+            get => isTourney;
+            set
+            {
+                isTourney = value;
+                RaisePropertyChanged("IsTourney");
+                Refresh();
+            }
+        }
+
+        public List<WinningsReportRow> Rows
+        {
+            get => rows;
+            private set
+            {
+                rows = value;
+                RaisePropertyChanged("Rows");
+            }
+        }
+
+        public void OnReportFiltersStateChanged(ReportFiltersStateInfo state, bool toRefreshReports)
+        {
+            if (toRefreshReports)
+                Refresh();
+        }
+
+        /// <summary>
+        /// Builds the rows again from the player's hands of the chosen kind, in date order.
+        /// </summary>
+        public void Refresh()
+        {
+            // The constructor refreshes once the filter exists; an earlier call comes from the
+            // filter's own start.
+            if (Filter == null)
+                return;
+
+            var reportData = psd.GetReportData();
+            List<ReportHandData> hands;
+            lock (reportData.LockObject)
+            {
+                hands = (IsTourney ? reportData.TourneysDatas : reportData.CashDatas).ToList();
+            }
+
+            var filter = Filter.ActiveFilter;
+            if (filter != null && !filter.HitsAllHands())
+            {
+                var helper = new ReportFilterHelper(filter, psd, IsTourney);
+                hands = hands.Where(helper.ProcessReportHandData).ToList();
+            }
+
+            Rows = BuildRows(hands, SelectedGrouping);
+        }
+
+        /// <summary>
+        /// One row per group key, sorted by the grouping's sorter where it has one.
+        /// </summary>
+        public static List<WinningsReportRow> BuildRows(IEnumerable<ReportHandData> hands, ReportGroupingOption grouping)
+        {
+            var result = hands.GroupBy(grouping.Policy.GetGroup)
+                .Select(g => new WinningsReportRow { Title = g.Key, Winnings = g.Aggregate(new WinGraphVector(), (v, h) => v + h) })
+                .ToList();
+
+            if (grouping.Sorter != null)
+                result.Sort((x, y) => grouping.Sorter.Compare(x, y));
+
+            return result;
+        }
+    }
+}
