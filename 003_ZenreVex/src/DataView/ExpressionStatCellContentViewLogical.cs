@@ -9,7 +9,7 @@ using JetBrains.Annotations;
 
 namespace ZenreVex.DataView
 {
-  public class ExpressionStatCellContentViewLogical : TextBlockLogical
+  public partial class ExpressionStatCellContentViewLogical : TextBlockLogical
   {
     private readonly StatCellContent<ExpressionStat> _cell;
     private readonly StatisticsViewData _statsViewData;

@@ -7,7 +7,7 @@ namespace ZenreVex.DataView
     /// <summary>
     /// Forwards a badge activation as a data change for that player, badge and game type.
     /// </summary>
-    public class PlayerBadgeActivatedEventAggregator : PlayerDataEventAggregator
+    public partial class PlayerBadgeActivatedEventAggregator : PlayerDataEventAggregator
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Handler(PlayersBadgeEventArgs e)
@@ -20,7 +20,7 @@ namespace ZenreVex.DataView
     /// Same as activation: a deactivation is reported as the identical data change, so listeners
     /// re-read the badge state.
     /// </summary>
-    public class PlayerBadgeDeactivatedEventAggregator : PlayerDataEventAggregator
+    public partial class PlayerBadgeDeactivatedEventAggregator : PlayerDataEventAggregator
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Handler(PlayersBadgeEventArgs e)

@@ -94,6 +94,7 @@ namespace ZenreVex.DataView
             // Subscription is by nickname and room, so every view of this player in that room is
             // updated together.
             this.context.PlayerStacksizeDataChangedEventAggregator.Subscribe(data.PlayerInHand.Nickname.ToNicknameRoom(data.Hand.Room), this.OnDataChanged);
+            Update(statCellContent, this.Data, context);
         }
 
         public override double? GetValue(StatisticsViewData data, StatisticsViewContext context)

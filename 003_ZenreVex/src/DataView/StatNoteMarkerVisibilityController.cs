@@ -11,7 +11,7 @@ using System.Windows.Shapes;
 
 namespace ZenreVex.DataView
 {
-    public class StatNoteMarkerVisibilityController
+    public partial class StatNoteMarkerVisibilityController
     {
         /// <summary>
         /// Attached property that keeps this controller stored on an element; its default value is
