@@ -1,0 +1,106 @@
+using System.Windows;
+using System.Windows.Input;
+using Common;
+
+namespace ZenreVex.DataView
+{
+    /// <summary>
+    /// How popup windows react to the mouse: closing or pinning on a click (a click that moved
+    /// the window is not one), pinning once moved, closing after a note is written.
+    /// </summary>
+    public static class WindowAttachedProperties
+    {
+        public static readonly DependencyProperty CloseAfterNoteProperty = DependencyProperty.RegisterAttached(
+            "CloseAfterNote", typeof(bool), typeof(WindowAttachedProperties), new PropertyMetadata(false));
+
+        public static bool GetCloseAfterNote(Window wnd) => (bool)wnd.GetValue(CloseAfterNoteProperty);
+
+        public static void SetCloseAfterNote(Window wnd, bool value) => wnd.SetValue(CloseAfterNoteProperty, value);
+
+        /// <summary>
+        /// The window closes once a note is written from it.
+        /// </summary>
+        public static T ToCloseAfterNote<T>(this T wnd) where T : Window
+        {
+            SetCloseAfterNote(wnd, true);
+            return wnd;
+        }
+
+        /// <summary>
+        /// A left click closes the window; a window that pins on a click is pinned by its first
+        /// click and closed by a later one.
+        /// </summary>
+        public static T ToCloseOnLeftClick<T>(this T wnd, bool value = true) where T : Window
+        {
+            if (value)
+                wnd.MouseLeftButtonUp += (s, e) => CloseOnClick(wnd, e);
+            return wnd;
+        }
+
+        public static T ToCloseOnRightClick<T>(this T wnd, bool value = true) where T : Window
+        {
+            if (value)
+                wnd.MouseRightButtonUp += (s, e) => CloseOnClick(wnd, e);
+            return wnd;
+        }
+
+        /// <summary>
+        /// The window can be pinned; a click pins it (and, with pinFuturePopups, the popups opened
+        /// from it are pinned as they open).
+        /// </summary>
+        public static T ToPinOnMouseClick<T>(this T wnd, bool pinFuturePopups = true) where T : Window
+        {
+            PinableWindowHelper.SetIsPinable(wnd, true);
+            wnd.PreviewMouseLeftButtonUp += (s, e) => PinOnClick(wnd, e);
+            if (pinFuturePopups)
+                PopupTreeHelper.SetPinChildPopups(wnd, true);
+            return wnd;
+        }
+
+        public static T SetPinOnLeftClick<T>(this T wnd) where T : Window
+        {
+            PinableWindowHelper.SetIsPinable(wnd, true);
+            wnd.PreviewMouseLeftButtonUp += (s, e) => PinOnClick(wnd, e);
+            return wnd;
+        }
+
+        public static T ToPinOnRightClick<T>(this T wnd) where T : Window
+        {
+            PinableWindowHelper.SetIsPinable(wnd, true);
+            wnd.PreviewMouseRightButtonUp += (s, e) => PinOnClick(wnd, e);
+            return wnd;
+        }
+
+        /// <summary>
+        /// A window the user moved stays open.
+        /// </summary>
+        public static T ToPinOnMoved<T>(this T wnd, bool value = true) where T : Window
+        {
+            if (value)
+            {
+                PinableWindowHelper.SetIsPinable(wnd, true);
+                MovingHelper.AddMovedHandler(wnd, (s, e) => PinableWindowHelper.SetIsPinned(wnd, true));
+            }
+            return wnd;
+        }
+
+        private static void PinOnClick(Window wnd, MouseButtonEventArgs e)
+        {
+            if (e.Handled || PinableWindowHelper.GetIsPinned(wnd))
+                return;
+
+            PinableWindowHelper.SetIsPinned(wnd, true);
+            e.Handled = true;
+        }
+
+        private static void CloseOnClick(Window wnd, MouseButtonEventArgs e)
+        {
+            // A drag marks its release handled, so a moved window stays open.
+            if (e.Handled)
+                return;
+
+            e.Handled = true;
+            wnd.Close();
+        }
+    }
+}
