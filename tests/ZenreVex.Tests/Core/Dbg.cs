@@ -1,7 +1,7 @@
-using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 using Xunit.Abstractions;
-using ZenreVex.Model;
+using ZenreVex.ParseAndProcess;
 namespace ZenreVex.Tests.Core
 {
     public class Dbg
@@ -10,15 +10,39 @@ namespace ZenreVex.Tests.Core
         [Fact]
         public void D()
         {
-            var first = new DisplayOptions { FiltersToHit = { 1, 2 }, IsIncludingFiltersOR = true };
-            var r = new KellermanSoftware.CompareNetObjects.CompareLogic(new KellermanSoftware.CompareNetObjects.ComparisonConfig()
-            {
-                MembersToIgnore = new List<string>() { nameof(DisplayOptions.IsIncludingFiltersOR), nameof(DisplayOptions.IsExcludingFiltersOR)},
-                CompareStaticProperties = false, CompareStaticFields = false, MaxDifferences = 10
-            }).Compare(first, new DisplayOptions { FiltersToHit = { 1, 2 } });
-            o.WriteLine(r.DifferencesString);
-            var r2 = new KellermanSoftware.CompareNetObjects.CompareLogic().Compare(new DisplayOptions(), new DisplayOptions());
-            o.WriteLine("plain: " + r2.DifferencesString);
+            var h = Hand.FromHandHistory(@"PokerStars Hand #200000000009:  Omaha Pot Limit ($0.50/$1.00 USD) - 2020/01/31 20:05:00 ET
+Table 'Zeta' 6-max Seat #1 is the button
+Seat 1: A ($100 in chips)
+Seat 2: B ($100 in chips)
+Seat 3: C ($100 in chips)
+Seat 5: D ($100 in chips) is sitting out
+Seat 6: E ($100 in chips)
+B: posts small blind $0.50
+C: posts big blind $1
+E: posts small & big blinds $1.50
+*** HOLE CARDS ***
+Dealt to C [Ah Kd Qs Jc]
+E: raises $2.50 to $3.50
+A: calls $3.50
+B: folds
+C: raises $11.50 to $14.50
+E: folds
+A: calls $11
+*** FLOP *** [2c 3d 4h]
+C: bets $29.50
+A: raises $55.50 to $85.50 and is all-in
+C: calls $56 and is all-in
+*** TURN *** [2c 3d 4h] [5s]
+*** RIVER *** [2c 3d 4h 5s] [6d]
+*** SHOW DOWN ***
+C: shows [Ah Kd Qs Jc]
+A: shows [7h 8h 9h Th]
+A collected $205.50 from pot
+*** SUMMARY ***
+Total pot $205.50 | Rake $0");
+            foreach (var p in h.Players) o.WriteLine($"{p.Nickname} {p.Position} so={p.IsSittingOut} won={p.AmountWonInHand} first={p.IsFirstToActInHand} sbf={p.PostedSmallBlindFirst} bbf={p.PostedBigBlindFirst}");
+            foreach (var a in h.GetAllActions()) o.WriteLine($"{a.Street} {a.Nickname} {a.Type} amt={a.Amount} pot={a.PotBeforeAction} call={a.AmountToCall} eff={a.EffStacksize} raise={a.PossibleRaiseAmountRange?.Left}-{a.PossibleRaiseAmountRange?.Right} bet={a.PossibleBetAmountRange?.Left}-{a.PossibleBetAmountRange?.Right} rp={a.IsRaisePossible} next={a.NextPlayerToAct?.Nickname}");
+            o.WriteLine($"pot={h.FinalPotSize} ooq={h.SomebodyPostedBbOutOfQueue} omaha={h.IsOmaha} pl={h.IsPotLimit} active={h.ActivePlayersCount} first={h.FirstPlayerToAct?.Nickname} left={h.PlayersLeftCount} allinCmp={h.HasAllinComparison}");
         }
     }
 }
