@@ -7,7 +7,7 @@ using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.Hud
 {
-    public class DynamicHandHelperPartyCaption : IDynamicHandHelper
+    public partial class DynamicHandHelperPartyCaption : IDynamicHandHelper
     {
         private readonly IHeronameProvider _herionameProvider;
         private readonly object _ppSyncObject = new object();

@@ -1,7 +1,6 @@
 using System;
 using Common;
 using ZenreVex.ParseAndProcess;
-using ZenreVex.Building;
 using ZenreVex.Config;
 using ZenreVex.Poker;
 using System.Runtime.CompilerServices;

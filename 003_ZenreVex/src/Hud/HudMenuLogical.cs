@@ -32,7 +32,7 @@ namespace ZenreVex.Hud
             };
 
             MovingHelper.SetEnabled(control, true);
-            MovingHelper.SetContainerType(control, MovingHelper.ContainerTypes.UIElement);
+            MovingHelper.SetContainerType(control, MovingHelper.ContainerTypes.Grid);
             MovingHelper.SetMoveByLeftMouse(control, true);
             MovingHelper.SetSubsribeOnPreviewEvents(control, true);
             MovingHelper.SetAllowCaptureMouse(control, false);

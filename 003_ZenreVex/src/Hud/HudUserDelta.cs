@@ -1,4 +1,3 @@
-using ZenreVex.Config.DataBaseConfig;
 using ZenreVex.Poker;
 using System;
 using System.Runtime.CompilerServices;

@@ -11,7 +11,6 @@ using ZenreVex.Database;
 using ZenreVex.Entities;
 using ZenreVex.Hud.Entities;
 using ZenreVex.Hud.Остальное;
-using ZenreVex.ParseAndProcess.ActionTypes;
 using ZenreVex.Poker;
 using MaterialGglDesign;
 using ZenreVex.ParseAndProcess;

@@ -7,7 +7,7 @@ namespace ZenreVex.Replayer
     /// Display state of one card in the replay view: its screen rectangle, whether it is face down,
     /// and which card it is.
     /// </summary>
-    public class ReplayerCardViewModel : Common.ObservableObject
+    public class ReplayerCardViewModel : global::Common.ObservableObject
     {
         private Rect _bounds;
         private bool _isHidden;

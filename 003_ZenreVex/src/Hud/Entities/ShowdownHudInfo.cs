@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Common;
-using Common.Compatibility;
-using Common.Extensions;
-using Common.Logging;
 using ZenreVex.ParseAndProcess;
-using ZenreVex.Core.Settings;
-using ZenreVex.Hud.Settings.Experimental;
 using ZenreVex.Properties;
 using ZenreVex.Common;
 

@@ -18,7 +18,7 @@ namespace ZenreVex.Hud.Helpers
 
             MovingHelper.SetMoveByLeftMouse(el, true);
             MovingHelper.SetMoveByRightMouse(el, true);
-            MovingHelper.SetContainerType(el, MovingHelper.ContainerTypes.SelfMargin);
+            MovingHelper.SetContainerType(el, MovingHelper.ContainerTypes.Grid);
             // The lambda reads the lock flag each time it is called rather than keeping the value
             // from bind time.
             MovingHelper.SetCondition(el, () => !Config.ConfigHudGeneral.I.IsHudLocked);

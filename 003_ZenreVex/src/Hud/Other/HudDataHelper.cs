@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common;
+using ZenreVex.Common;
+using ZenreVex.DataModel;
+using ZenreVex.Model;
+using ZenreVex.ParseAndProcess;
+using ZenreVex.Poker;
+using ZenreVex.Replayer;
+
+namespace ZenreVex.Hud.Остальное
+{
+    /// <summary>
+    /// Makes the data of a HUD for a hand: the user's game type for the hand's game, that game
+    /// type's HUD profile, and the statistics of the players seated. Null when the hand's game has
+    /// no game type or the game type no HUD profile, so there is nothing to draw.
+    /// </summary>
+    public static class HudDataHelper
+    {
+        /// <summary>For a hand at its start (or a finished hand, whose players sit on for the next one).</summary>
+        public static HudData GetHudDataOnHandStart(Hand hand, HandSources handSource, PlayerInHand playerOnPrefferedSeat,
+            SessionAdvanced log, List<string> playersInTableStatsMode, GameTypeOption gameTypeOption = null,
+            ReplayerViewModel replayerViewModel = null)
+        {
+            HudData hudData = GetHudData(hand, handSource, playerOnPrefferedSeat, log, playersInTableStatsMode, gameTypeOption,
+                replayerViewModel);
+            if (hudData != null)
+                hudData.IsInitialHandState = true;
+            return hudData;
+        }
+
+        /// <summary>For a hand after some action in it.</summary>
+        public static HudData GetHudDataOnActionInHand(Hand hand, HandSources handSource, PlayerInHand playerOnPrefferedSeat,
+            SessionAdvanced log, List<string> playersInTableStatsMode, GameTypeOption gameTypeOption = null,
+            ReplayerViewModel replayerViewModel = null)
+        {
+            HudData hudData = GetHudData(hand, handSource, playerOnPrefferedSeat, log, playersInTableStatsMode, gameTypeOption,
+                replayerViewModel);
+            if (hudData != null)
+                hudData.IsInitialHandState = false;
+            return hudData;
+        }
+
+        private static HudData GetHudData(Hand hand, HandSources handSource, PlayerInHand playerOnPrefferedSeat, SessionAdvanced log,
+            List<string> playersInTableStatsMode, GameTypeOption gameTypeOption, ReplayerViewModel replayerViewModel)
+        {
+            GameTypeOption gameType = gameTypeOption ?? FindGameTypeOption(hand, ConfigGameTypes.I.GameTypes);
+            if (gameType == null)
+            {
+                log.LogWarning($"No game type for hand #{hand.GameNumber}, no HUD");
+                return null;
+            }
+
+            HudPopupProxy proxy = Workflow.Get<HudProfileProxyProvider>().GetProxy(GetHudProfileId(gameType));
+            if (proxy?.SeatPage == null)
+            {
+                log.LogWarning($"No HUD profile for game type {gameType.Name}, no HUD");
+                return null;
+            }
+
+            var hudData = new HudData
+            {
+                Hand = hand,
+                HandSource = handSource,
+                TableHwnd = hand.TableHwnd,
+                PlayerOnPrefferedSeat = playerOnPrefferedSeat,
+                GameTypeOption = gameType,
+                HudProfile = proxy.ProfileId.GetEntity<HudProfile>(),
+                HudPopupProxy = proxy,
+                PlayersInTableStatsMode = playersInTableStatsMode ?? new List<string>(),
+                ReplayerViewModel = replayerViewModel,
+            };
+
+            TablesPsdCache psdCache = Workflow.Get<TablesPsdCache>();
+            foreach (PlayerInHand player in hand.Players.Where(x => !x.IsSittingOut))
+            {
+                PlayerStatisticsData psd = psdCache.GetPsd(hand.TableHwnd, new NicknameRoom { Nickname = player.Nickname, Room = hand.Room });
+                if (psd != null)
+                    hudData.Psds[player.Nickname] = psd;
+            }
+
+            return hudData;
+        }
+
+        /// <summary>
+        /// The game type's HUD profile, else the base profile that comes with the program.
+        /// </summary>
+        private static int GetHudProfileId(GameTypeOption gameType)
+        {
+            if (gameType.HudProfileId.IsValidEntityId<HudProfile>())
+                return gameType.HudProfileId;
+            return Workflow.Get<Repository<HudProfile>>()?.ListObjects.FirstOrDefault(x => x.IsBase)?.Id ?? 0;
+        }
+
+        /// <summary>
+        /// The most particular of the game types whose game the hand is of (a subtype before its
+        /// parent); null when none is.
+        /// </summary>
+        public static GameTypeOption FindGameTypeOption(Hand hand, List<GameTypeOption> gameTypes)
+        {
+            GameType game = hand.GameType;
+            return gameTypes.Where(x => x.GameType != null && Fits(x.GameType, game))
+                .OrderByDescending(x => GetDepth(gameTypes, x))
+                .FirstOrDefault();
+        }
+
+        private static bool Fits(GameType option, GameType game)
+        {
+            return (!game.IsHoldem || option.IsHoldem) && (!game.IsOmaha || option.IsOmaha)
+                   && (!game.IsNoLimit || option.IsNoLimit || option.IsNoLimitOrPotLimit)
+                   && (!game.IsPotLimit || option.IsPotLimit || option.IsNoLimitOrPotLimit)
+                   && (!game.IsLimit || option.IsLimit)
+                   && (!game.IsCash || option.IsCash) && (!game.IsTourney || option.IsTourney)
+                   && (!option.IsZoom || game.IsZoom) && (!option.IsCap || game.IsCap)
+                   && (option.PlayersInHandRange == null || option.PlayersInHandRange.Contains(game.PlayersInHandRange.Left))
+                   && (option.TableSizeRange == null || option.TableSizeRange.Contains(game.TableSizeRange.Left))
+                   && (option.BBAmountRange == null || option.BBAmountRange.Contains(game.BBAmountRange.Left));
+        }
+
+        private static int GetDepth(List<GameTypeOption> gameTypes, GameTypeOption gameType)
+        {
+            int depth = 0;
+            for (GameTypeOption parent = gameType; parent != null && parent.ParentId != 0 && parent.ParentId != parent.Id && depth < gameTypes.Count; depth++)
+                parent = gameTypes.FirstOrDefault(x => x.Id == parent.ParentId);
+            return depth;
+        }
+    }
+}

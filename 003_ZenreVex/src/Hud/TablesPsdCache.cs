@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common;
+using ZenreVex.Database;
+using ZenreVex.DataModel;
+using ZenreVex.Poker;
+
+namespace ZenreVex.Hud
+{
+    /// <summary>
+    /// The statistics of the players seated at each open table, kept while they sit there so a
+    /// HUD update reads them once, not at every hand. A player who leaves the table is dropped.
+    /// </summary>
+    public class TablesPsdCache
+    {
+        private readonly Dictionary<IntPtr, Dictionary<string, PlayerStatisticsData>> _tables =
+            new Dictionary<IntPtr, Dictionary<string, PlayerStatisticsData>>();
+
+        /// <summary>
+        /// The player's statistics, read through the program's statistics provider the first time
+        /// the player is met at the table.
+        /// </summary>
+        public PlayerStatisticsData GetPsd(IntPtr tableHwnd, NicknameRoom player)
+        {
+            lock (_tables)
+            {
+                if (!_tables.TryGetValue(tableHwnd, out Dictionary<string, PlayerStatisticsData> players))
+                    _tables[tableHwnd] = players = new Dictionary<string, PlayerStatisticsData>();
+
+                if (players.TryGetValue(player.Nickname, out PlayerStatisticsData psd))
+                    return psd;
+            }
+
+            PlayerStatisticsData loaded = Workflow.Get<PsdCache>()?.GetPsd(player);
+            lock (_tables)
+            {
+                if (loaded != null && _tables.TryGetValue(tableHwnd, out Dictionary<string, PlayerStatisticsData> players))
+                    players[player.Nickname] = loaded;
+            }
+            return loaded;
+        }
+
+        /// <summary>
+        /// Drops the players no longer at the table, and those whose statistics the auto import has
+        /// changed since, so they are read anew.
+        /// </summary>
+        public void CheckLeavedPlayers(IntPtr tableHwnd, List<string> playersAtTable)
+        {
+            lock (_tables)
+            {
+                if (!_tables.TryGetValue(tableHwnd, out Dictionary<string, PlayerStatisticsData> players))
+                    return;
+
+                foreach (string nickname in players.Where(x => !playersAtTable.Contains(x.Key) || x.Value.IsChangedByAutoImport)
+                             .Select(x => x.Key).ToList())
+                    players.Remove(nickname);
+            }
+        }
+
+        /// <summary>
+        /// For anonymous tables, whose seat names don't stay with one person: every name not in the
+        /// current hand is dropped.
+        /// </summary>
+        public void RemoveLeavedPlayers(IntPtr tableHwnd, List<string> playersAtTable)
+        {
+            lock (_tables)
+            {
+                if (!_tables.TryGetValue(tableHwnd, out Dictionary<string, PlayerStatisticsData> players))
+                    return;
+
+                foreach (string nickname in players.Keys.Where(x => !playersAtTable.Contains(x)).ToList())
+                    players.Remove(nickname);
+            }
+        }
+
+        /// <summary>Forgets a table that was closed.</summary>
+        public void RemoveTable(IntPtr tableHwnd)
+        {
+            lock (_tables)
+                _tables.Remove(tableHwnd);
+        }
+    }
+}
