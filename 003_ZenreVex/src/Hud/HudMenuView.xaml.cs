@@ -18,7 +18,7 @@ namespace ZenreVex.Hud
     {
     }
 
-    public class HudMenuViewModel : ObservableObject
+    public partial class HudMenuViewModel : ObservableObject
     {
         private bool isPopupsDisabled;
         private bool isHudLocked;

@@ -22,7 +22,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex.Hud
 {
-	public class TableHudManager : ISwitchProfileDialogObserver, IDisposable
+	public partial class TableHudManager : ISwitchProfileDialogObserver, IDisposable
 	{
 		#region Fields and properties
 		/// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Common;
 using ZenreVex.Database;
+using ZenreVex.Logging;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 
@@ -59,8 +60,11 @@ namespace ZenreVex.Hud.Остальное
             if (hand.TableHwnd == IntPtr.Zero)
                 return;
 
-            string title = _tableTitleReader.ReadTitleUntilVerified(() => WinApiHelper.IsWindow(hand.TableHwnd) ? WinApiHelper.GetWindowTitle(hand.TableHwnd) : null,
-                _verifyTableTitle);
+            // A PokerStars table keeps its title, so it is read from the client once per window.
+            string title = _room == Rooms.PokerStars
+                ? Workflow.Get<RemoteTitleHelperPSOnce>()?.GetTitle(hand.TableHwnd)
+                : _tableTitleReader.ReadTitleUntilVerified(() => WinApiHelper.IsWindow(hand.TableHwnd) ? WinApiHelper.GetWindowTitle(hand.TableHwnd) : null,
+                    _verifyTableTitle);
             if (title == null)
                 return;
 

@@ -4,6 +4,7 @@ using System.Linq;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
+using ZenreVex.Logging;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
@@ -73,9 +74,13 @@ namespace ZenreVex.Hud.Остальное
             };
 
             TablesPsdCache psdCache = Workflow.Get<TablesPsdCache>();
+            DeanonimManager deanonimManager = hand.IsAnonimousTable ? Workflow.Get<DeanonimManager>() : null;
             foreach (PlayerInHand player in hand.Players.Where(x => !x.IsSittingOut))
             {
-                PlayerStatisticsData psd = psdCache.GetPsd(hand.TableHwnd, new NicknameRoom { Nickname = player.Nickname, Room = hand.Room });
+                // On an anonymous table a seat's statistics are those of the real player known to
+                // sit there.
+                string nickname = deanonimManager?.GetNickname(hand.TableHwnd, player.SeatNmb) ?? player.Nickname;
+                PlayerStatisticsData psd = psdCache.GetPsd(hand.TableHwnd, new NicknameRoom { Nickname = nickname, Room = hand.Room });
                 if (psd != null)
                     hudData.Psds[player.Nickname] = psd;
             }
