@@ -27,6 +27,9 @@ namespace ZenreVex.Hud
         /// <summary>The player the seats are turned around, so he sits where the user prefers.</summary>
         public PlayerInHand PlayerOnPrefferedSeat { get; set; }
 
+        /// <summary>The seat the user wants PlayerOnPrefferedSeat drawn at; null keeps every player at his seat.</summary>
+        public int? PreferedSeat { get; set; }
+
         public GameTypeOption GameTypeOption { get; set; }
         public HudProfile HudProfile { get; set; }
         public HudPopupProxy HudPopupProxy { get; set; }

@@ -11,7 +11,7 @@ using ZenreVex.Config;
 
 namespace ZenreVex.Hud
 {
-    public class HudMenuLogical : FrameworkElementLogical
+    public partial class HudMenuLogical : FrameworkElementLogical
     {
         private readonly StatisticsViewContext context;
         public GameTypeOption GameType { get; set; }

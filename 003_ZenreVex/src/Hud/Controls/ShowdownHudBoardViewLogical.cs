@@ -14,7 +14,7 @@ namespace ZenreVex.Hud.Controls {
   /// Board panel for a showdown; dragging it publishes a shared event so other panels with equal
   /// delta parameters follow.
   /// </summary>
-  public class ShowdownHudBoardViewLogical : FrameworkElementLogical {
+  public partial class ShowdownHudBoardViewLogical : FrameworkElementLogical {
     private readonly HudDeltaParams m_hudDeltaParams;
     private string m_board;
     private readonly StatisticsViewContext m_viewContext;

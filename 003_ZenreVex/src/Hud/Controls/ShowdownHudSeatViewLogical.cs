@@ -11,7 +11,7 @@ using ZenreVex.Hud.Helpers;
 
 namespace ZenreVex.Hud.Controls
 {
-	public class ShowdownHudSeatViewLogical : FrameworkElementLogical
+	public partial class ShowdownHudSeatViewLogical : FrameworkElementLogical
 	{
 		private readonly int seatNmb;
 		private readonly StatisticsViewContext context;

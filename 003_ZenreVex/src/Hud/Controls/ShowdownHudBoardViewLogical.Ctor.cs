@@ -1,0 +1,19 @@
+using Common;
+using ZenreVex.DataView;
+
+namespace ZenreVex.Hud.Controls
+{
+    public partial class ShowdownHudBoardViewLogical
+    {
+        /// <summary>
+        /// The board of the table's last showdown; it follows the drags of the same panel on other
+        /// tables.
+        /// </summary>
+        public ShowdownHudBoardViewLogical(StatisticsViewContext viewContext, HudDeltaParams hudDeltaParams)
+        {
+            m_viewContext = viewContext;
+            m_hudDeltaParams = hudDeltaParams;
+            Workflow.EventAggregator.GetEvent<ShowdownBoardViewMoved>().Subscribe(OnViewMoved);
+        }
+    }
+}

@@ -1,0 +1,256 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using Common;
+using ZenreVex.Config;
+using ZenreVex.DataModel;
+using ZenreVex.DataView;
+using ZenreVex.Entities;
+using ZenreVex.Hud.Controls;
+using ZenreVex.Hud.Entities;
+using ZenreVex.Model;
+using ZenreVex.ParseAndProcess;
+using ZenreVex.Poker;
+
+namespace ZenreVex.Hud
+{
+    /// <summary>
+    /// The logical tree of one table's HUD: at every seat the panels of the HUD profile's page with
+    /// the seated player's statistics, the HUD's menu, and the last showdown's board and cards. The
+    /// root is a grid of the HUD's prescaled area; every panel stands at its seat's origin, moved by
+    /// its place in the profile and by the user's offset.
+    /// </summary>
+    public class HudViewLogical : FrameworkElementLogical
+    {
+        /// <summary>Elements that are not panels of the profile are told apart by these.</summary>
+        public static readonly Guid MenuGuid = new Guid("5B1B7C7E-3F0B-4E34-9D0A-6E2F1B0C4A11");
+        public static readonly Guid ShowdownBoardGuid = new Guid("0E5D9F44-8C1A-4C0B-A7B3-2D4F6A8C9E12");
+        public static readonly Guid ShowdownSeatGuid = new Guid("7C3A2B19-5E6D-4F80-B1C2-3D4E5F607113");
+
+        private readonly TableHudManager _tableHudManager;
+        private HudData _hudData;
+        private HudTableArea _hudTableArea;
+        private readonly List<StatPageItemViewLogical> _seatItems = new List<StatPageItemViewLogical>();
+        private readonly List<ShowdownHudSeatViewLogical> _showdownSeats = new List<ShowdownHudSeatViewLogical>();
+        private ShowdownHudBoardViewLogical _showdownBoard;
+        private HudMenuLogical _menu;
+
+        static HudViewLogical()
+        {
+            // Every drag of a HUD element is kept as the user's offset of that element.
+            Workflow.EventAggregator.GetEvent<HudMenuMoved>().Subscribe(x => HudUserDeltas.OnMoved(x.HudMenuLogical.HudDeltaParams, x.Delta));
+            Workflow.EventAggregator.GetEvent<ShowdownBoardViewMoved>().Subscribe(x => HudUserDeltas.OnMoved(x.ViewLogical.HudDeltaParams, x.Delta));
+            Workflow.EventAggregator.GetEvent<ShowdownSeatViewMoved>().Subscribe(x => HudUserDeltas.OnMoved(x.ViewLogical.HudDeltaParams, x.Delta));
+            Workflow.EventAggregator.GetEvent<StatPageItemMovedInHud>().Subscribe(x => HudUserDeltas.OnMoved(x.StatPageItemViewLogical.HudDeltaParams, x.Delta));
+        }
+
+        public HudViewLogical(HudData hudData, HudTableArea hudTableArea, TableHudManager tableHudManager)
+        {
+            _hudData = hudData;
+            _hudTableArea = hudTableArea;
+            _tableHudManager = tableHudManager;
+            Children = new List<FrameworkElementLogical>();
+            HorizontalAlignment = HorizontalAlignment.Stretch;
+            VerticalAlignment = VerticalAlignment.Stretch;
+            BuildChildren();
+            if (hudData.ShowdownHudInfo != null)
+                HandleShowdownHudInfoChanged(hudData.ShowdownHudInfo);
+        }
+
+        private Hand Hand => _hudData.Hand;
+        private bool IsReplayer => _hudData.HandSource == HandSources.Replayer;
+
+        public override FrameworkElement GetRootView()
+        {
+            return SetProperties(new Grid());
+        }
+
+        public override void AddChild(FrameworkElement rootView, FrameworkElement child)
+        {
+            ((Grid)rootView).Children.Add(child);
+        }
+
+        public override void RemoveChild(FrameworkElement rootView, FrameworkElement child)
+        {
+            ((Grid)rootView).Children.Remove(child);
+        }
+
+        public override IEnumerable<FrameworkElement> GetChildrenViews(FrameworkElement rootView)
+        {
+            return ((Grid)rootView).Children.OfType<FrameworkElement>();
+        }
+
+        /// <summary>A new state of the same hand: every panel takes the players' state in it.</summary>
+        public void Update(HudData hudData)
+        {
+            _hudData = hudData;
+            foreach (StatPageItemViewLogical item in _seatItems)
+            {
+                PlayerInHand player = Hand.FindPlayer(item.Player.Nickname);
+                if (player == null)
+                    continue;
+                item.Data = CreateData(player, item.Data?.Psd);
+                item.RequiresUpdate = true;
+            }
+            RequiresUpdate = true;
+        }
+
+        public void HandleShowdownHudInfoChanged(ShowdownHudInfo info)
+        {
+            if (!ConfigHudGeneral.I.ShowLastShowdown || info == null)
+                return;
+
+            _showdownBoard?.OnBoardChanged(info.Board);
+            foreach (ShowdownSeatHudInfo seatInfo in info.SeatInfos)
+                foreach (ShowdownHudSeatViewLogical seat in _showdownSeats)
+                    seat.OnShowdownSeatHudInfoChanged(seatInfo);
+
+            RequiresUpdate = _showdownBoard?.RequiresUpdate == true || _showdownSeats.Any(x => x.RequiresUpdate);
+        }
+
+        /// <summary>The player's panels show his statistics at this table only, or all of them again.</summary>
+        public void HandleTableStatsModeSwitch(string nickname, bool isTableStatsModeActivated)
+        {
+            foreach (StatPageItemViewLogical item in _seatItems.Where(x => x.Player.Nickname == nickname))
+                item.RequiresUpdate = true;
+            RequiresUpdate = true;
+        }
+
+        /// <summary>The table's new size: every element goes to its place for it.</summary>
+        public void OnTableSizeChanged(HudTableArea hudTableArea)
+        {
+            _hudTableArea = hudTableArea;
+            foreach (FrameworkElementLogical child in Children)
+            {
+                if (child.RootView != null)
+                    child.RootView.Margin = child.Margin;
+            }
+        }
+
+        private void BuildChildren()
+        {
+            Children.Clear();
+            _seatItems.Clear();
+            _showdownSeats.Clear();
+
+            HudPopupProxy proxy = _hudData.HudPopupProxy;
+            int tableSize = Hand.TableSize;
+            PlayerInHand hero = Hand.HeroPlayerByConfig ?? Hand.HeroPlayer;
+            bool isHeroFolded = Hand.IsDynamic && hero != null && hero.IsFolded;
+
+            _menu = new HudMenuLogical(CreateContext(null))
+            {
+                GameType = _hudData.GameTypeOption,
+                HudProfileId = proxy?.ProfileId ?? 0,
+                ISwitchProfileDialogObserver = _tableHudManager,
+                TableHwnd = _hudData.TableHwnd,
+                IsReplayer = IsReplayer,
+                HudDeltaParams = CreateDeltaParams(0, MenuGuid),
+            };
+            Place(_menu, new Point(_hudTableArea.PrescaledGapX, _hudTableArea.PrescaledGapY), Rect.Empty);
+
+            if (ConfigHudGeneral.I.ShowLastShowdown)
+            {
+                _showdownBoard = new ShowdownHudBoardViewLogical(CreateContext(null), CreateDeltaParams(0, ShowdownBoardGuid));
+                Rect client = _hudTableArea.PrescaledClientArea;
+                Place(_showdownBoard, new Point(client.Left - _hudTableArea.PrescaledArea.Left + client.Width * 0.4,
+                    client.Top - _hudTableArea.PrescaledArea.Top + client.Height * 0.35), Rect.Empty);
+            }
+
+            // With the hero folded the HUD may step aside until the next hand.
+            if (isHeroFolded && ConfigHudGeneral.I.HideHudIfHeroFolded)
+                return;
+
+            foreach (PlayerInHand player in Hand.Players.Where(x => !x.IsSittingOut))
+            {
+                int hudSeat = HudSeatLayout.GetHudSeat(player.SeatNmb, tableSize, _hudData.PlayerOnPrefferedSeat?.SeatNmb, _hudData.PreferedSeat);
+                Point origin = HudSeatLayout.GetSeatOrigin(hudSeat, tableSize, _hudTableArea.PrescaledClientArea, _hudTableArea.PrescaledArea);
+
+                if (proxy?.SeatPage != null && _hudData.Psds.TryGetValue(player.Nickname, out PlayerStatisticsData psd))
+                {
+                    for (int i = 0; i < proxy.SeatPage.StatPageItems.Count; i++)
+                    {
+                        StatPageItem statPageItem = proxy.SeatPage.StatPageItems[i];
+                        var item = new StatPageItemViewLogical(CreateContext(player))
+                        {
+                            StatPageItem = statPageItem,
+                            Data = CreateData(player, psd),
+                            Player = new NicknameRoom { Nickname = player.Nickname, Room = Hand.Room },
+                            SeatNmbInHud = hudSeat,
+                            HudDeltaParams = CreateDeltaParams(hudSeat, GetItemGuid(proxy.ProfileId, i)),
+                        };
+                        Place(item, origin, statPageItem.Bounds);
+                        _seatItems.Add(item);
+                    }
+                }
+
+                if (_showdownBoard != null && !player.IsHero)
+                {
+                    var showdownSeat = new ShowdownHudSeatViewLogical(player.SeatNmb, CreateContext(player), CreateDeltaParams(hudSeat, ShowdownSeatGuid));
+                    Place(showdownSeat, origin, Rect.Empty);
+                    _showdownSeats.Add(showdownSeat);
+                }
+            }
+        }
+
+        /// <summary>Adds the element at its place: the origin, its bounds in the profile and the user's offset.</summary>
+        private void Place(FrameworkElementLogical element, Point origin, Rect bounds)
+        {
+            HudDeltaParams pars = (element as StatPageItemViewLogical)?.HudDeltaParams ?? (element as HudMenuLogical)?.HudDeltaParams
+                ?? (element as ShowdownHudBoardViewLogical)?.HudDeltaParams ?? (element as ShowdownHudSeatViewLogical)?.HudDeltaParams;
+            Point delta = pars == null ? new Point() : HudUserDeltas.GetDelta(pars);
+            Point position = HudSeatLayout.GetPanelPosition(origin, bounds, delta, _hudTableArea.PrescaledClientAreaSize);
+            element.AlignTopLeft();
+            element.Margin = new Thickness(position.X, position.Y, 0, 0);
+            AddLogicalChild(element);
+        }
+
+        /// <summary>A panel of a profile is the same panel on every table: the profile's id and the panel's place in its page.</summary>
+        private static Guid GetItemGuid(int profileId, int itemIndex)
+        {
+            return new Guid(profileId, (short)itemIndex, 0, new byte[8]);
+        }
+
+        private HudDeltaParams CreateDeltaParams(int hudSeat, Guid elementGuid)
+        {
+            return new HudDeltaParams
+            {
+                Room = Hand.Room,
+                GameType = _hudData.GameTypeOption?.GameType,
+                TableSize = Hand.TableSize,
+                SeatNmb = hudSeat,
+                ElementGuid = elementGuid,
+                IsReplayer = IsReplayer,
+                IsShownCards = _hudData.ShowdownHudInfo != null,
+            };
+        }
+
+        private StatisticsViewContext CreateContext(PlayerInHand player)
+        {
+            return new StatisticsViewContext
+            {
+                IsHud = true,
+                IsReplayer = IsReplayer,
+                IsAnonimousTable = Hand.IsAnonimousTable,
+                IsHudOnHero = player != null && player.IsHero,
+                IsTableStatsMode = player != null && _hudData.PlayersInTableStatsMode.Contains(player.Nickname),
+                TableHudManager = _tableHudManager,
+            };
+        }
+
+        private StatisticsViewData CreateData(PlayerInHand player, PlayerStatisticsData psd)
+        {
+            return new StatisticsViewData
+            {
+                Player = new NicknameRoom { Nickname = player.Nickname, Room = Hand.Room },
+                Psd = psd,
+                GameTypeOption = _hudData.GameTypeOption,
+                GameTypeStatData = _hudData.GameTypeOption == null ? null : psd?.GetGameTypeData(_hudData.GameTypeOption.Id),
+                Hand = Hand,
+                PlayerInHand = player,
+            };
+        }
+    }
+}
