@@ -31,6 +31,7 @@ namespace ZenreVex
             new DatabaseModule().Initialize();
             new DataModelModule().Initialize();
             // The modules of Import and of the HUD start here too once they are in the build.
+            Workflow.RegisterInstance<Replayer.IShowHandHistoryService>(new Replayer.ShowHandHistoryService());
         }
 
         /// <summary>

@@ -229,15 +229,17 @@ namespace ZenreVex.Hud
 
         private StatisticsViewContext CreateContext(PlayerInHand player)
         {
-            return new StatisticsViewContext
+            var context = new StatisticsViewContext
             {
                 IsHud = true,
                 IsReplayer = IsReplayer,
+                IsLive = _hudData.HandSource != HandSources.Replayer,
                 IsAnonimousTable = Hand.IsAnonimousTable,
                 IsHudOnHero = player != null && player.IsHero,
-                IsTableStatsMode = player != null && _hudData.PlayersInTableStatsMode.Contains(player.Nickname),
                 TableHudManager = _tableHudManager,
             };
+            context.TableStatsMode(player != null && _hudData.PlayersInTableStatsMode.Contains(player.Nickname));
+            return context;
         }
 
         private StatisticsViewData CreateData(PlayerInHand player, PlayerStatisticsData psd)

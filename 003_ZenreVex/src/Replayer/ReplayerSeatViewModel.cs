@@ -27,7 +27,7 @@ namespace ZenreVex.Replayer
         private bool _isCardsVisible;
         private List<ReplayerCardViewModel> _hiddenCards;
         private List<ReplayerCardViewModel> _visibleCards;
-        private Rect _seatBounds;
+        private ReplayerRect _seatBounds;
         private Point _chipsLeftBottomCorner;
 
         public event Action<ActionTypes> ActionAnimated;
@@ -121,7 +121,7 @@ namespace ZenreVex.Replayer
             set { _visibleCards = value; RaisePropertyChanged(nameof(VisibleCards)); }
         }
 
-        public Rect SeatBounds
+        public ReplayerRect SeatBounds
         {
             get => _seatBounds;
             set { _seatBounds = value; RaisePropertyChanged(nameof(SeatBounds)); }
@@ -240,7 +240,7 @@ namespace ZenreVex.Replayer
             double height = replayerProfile.SeatHeight * size.Height;
             var center = new Point(origin.X / 0.9 * size.Width, origin.Y / 0.8 * size.Height);
             center = new Point(Math.Min(Math.Max(center.X, width / 2), size.Width - width / 2), Math.Min(Math.Max(center.Y, height / 2), size.Height - height / 2));
-            SeatBounds = new Rect(center.X - width / 2, center.Y - height / 2, width, height);
+            SeatBounds = new ReplayerRect(new Rect(center.X - width / 2, center.Y - height / 2, width, height));
 
             var middle = new Point(size.Width / 2, size.Height / 2);
             ChipsLeftBottomCorner = new Point(center.X + (middle.X - center.X) / 3, center.Y + (middle.Y - center.Y) / 3);

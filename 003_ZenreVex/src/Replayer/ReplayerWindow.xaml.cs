@@ -1,5 +1,7 @@
 using System.Windows;
+using System.Windows.Data;
 using System.Windows.Input;
+using ZenreVex.Replayer.Chips;
 
 namespace ZenreVex.Replayer
 {
@@ -13,6 +15,12 @@ namespace ZenreVex.Replayer
         {
             InitializeComponent();
             DataContext = viewModel;
+            // Views of the program's own types are made here, not in the markup.
+            SeatsItemsControl.ItemTemplate = new DataTemplate { VisualTree = new FrameworkElementFactory(typeof(ReplayerSeatView)) };
+            var potChips = new ChipsView();
+            potChips.SetBinding(ChipsView.ChipWidthProperty, new Binding("CurrentHand.ChipWidth"));
+            potChips.SetBinding(ChipsView.ChipsProperty, new Binding("CurrentHand.PotChipHeaps"));
+            PotChipsHost.Content = potChips;
             Title = Properties.Hud.Replayer;
             PotText.Text = Properties.Hud.Pot;
             HandsText.Text = Properties.Hud.Hands;
