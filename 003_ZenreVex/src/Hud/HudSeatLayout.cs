@@ -36,8 +36,9 @@ namespace ZenreVex.Hud
         /// </summary>
         public static Point GetPanelPosition(Point seatOrigin, Rect itemBounds, Point userDelta, Size clientAreaSize)
         {
-            double x = itemBounds.IsEmpty ? 0 : itemBounds.X;
-            double y = itemBounds.IsEmpty ? 0 : itemBounds.Y;
+            // An item without bounds (Rect.Empty, at infinity) stands at the origin itself.
+            double x = double.IsInfinity(itemBounds.X) ? 0 : itemBounds.X;
+            double y = double.IsInfinity(itemBounds.Y) ? 0 : itemBounds.Y;
             return new Point(seatOrigin.X + x + userDelta.X * clientAreaSize.Width, seatOrigin.Y + y + userDelta.Y * clientAreaSize.Height);
         }
     }
