@@ -24,6 +24,18 @@ namespace ZenreVex.Hud.Остальное
             });
         }
 
+        /// <summary>A proxy of a profile as it is, such as one being edited; not kept.</summary>
+        public static HudPopupProxy CreateProxy(HudProfile profile)
+        {
+            return new HudPopupProxy
+            {
+                ProfileId = profile.Id,
+                Popup = profile.Popup,
+                SeatPage = profile.Popup?.StatPages.FirstOrDefault(),
+                FilterIds = new HashSet<int>(profile.Popup?.GetFiltersToImport() ?? Enumerable.Empty<int>()),
+            };
+        }
+
         /// <summary>The profile's proxy; null when there is no profile with that id.</summary>
         public HudPopupProxy GetProxy(int profileId)
         {
@@ -36,13 +48,7 @@ namespace ZenreVex.Hud.Остальное
                 if (profile == null)
                     return null;
 
-                proxy = new HudPopupProxy
-                {
-                    ProfileId = profileId,
-                    Popup = profile.Popup,
-                    SeatPage = profile.Popup?.StatPages.FirstOrDefault(),
-                    FilterIds = new HashSet<int>(profile.Popup?.GetFiltersToImport() ?? Enumerable.Empty<int>()),
-                };
+                proxy = CreateProxy(profile);
                 _proxies[profileId] = proxy;
                 return proxy;
             }
