@@ -5,19 +5,10 @@ using System.Linq;
 namespace Common
 {
     /// <summary>
-    /// Reading parts of texts such as window titles and messages. Declared partial: the class
-    /// holds other text helpers beside these.
+    /// Reading parts of texts such as window titles and side programs' messages.
     /// </summary>
-    public static partial class StringExtensions
+    public static class TextParseExtensions
     {
-        /// <summary>
-        /// True when the text ends with a digit, as "Table 12" does.
-        /// </summary>
-        public static bool EndsWithInteger(string text)
-        {
-            return !string.IsNullOrEmpty(text) && char.IsDigit(text[text.Length - 1]);
-        }
-
         /// <summary>
         /// The first number after startingStr: "NL $0.50/$1" with "/" gives 1. Null when
         /// startingStr or a number after it is not there.
