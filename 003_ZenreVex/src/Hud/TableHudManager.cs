@@ -11,7 +11,6 @@ using ZenreVex.Database;
 using ZenreVex.Entities;
 using ZenreVex.Hud.Entities;
 using ZenreVex.Hud.Остальное;
-using ZenreVex.ParseAndProcess.ActionTypes;
 using ZenreVex.Poker;
 using MaterialGglDesign;
 using ZenreVex.ParseAndProcess;
@@ -23,7 +22,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex.Hud
 {
-	public class TableHudManager : ISwitchProfileDialogObserver, IDisposable
+	public partial class TableHudManager : ISwitchProfileDialogObserver, IDisposable
 	{
 		#region Fields and properties
 		/// <summary>

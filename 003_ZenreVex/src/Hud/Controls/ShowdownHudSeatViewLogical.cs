@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Common;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Common;
 using ZenreVex.DataView;
 using ZenreVex.Hud.Entities;
@@ -11,7 +11,7 @@ using ZenreVex.Hud.Helpers;
 
 namespace ZenreVex.Hud.Controls
 {
-	public class ShowdownHudSeatViewLogical : FrameworkElementLogical
+	public partial class ShowdownHudSeatViewLogical : FrameworkElementLogical
 	{
 		private readonly int seatNmb;
 		private readonly StatisticsViewContext context;
