@@ -2,7 +2,7 @@ using System.Windows.Media;
 
 namespace Common
 {
-    public static class StringExtensions
+    public static partial class StringExtensions
     {
         /// <summary>
         /// The text cut to at most maxLength characters, the cut marked with "...", e.g. a
