@@ -33,6 +33,7 @@ namespace ZenreVex
             new DataModelModule().Initialize();
             new ImportModule().Initialize();
             // The module of the HUD starts here too once it is in the build.
+            Workflow.RegisterInstance<Replayer.IShowHandHistoryService>(new Replayer.ShowHandHistoryService());
         }
 
         /// <summary>
