@@ -32,6 +32,7 @@ namespace ZenreVex
             new DatabaseModule().Initialize();
             new DataModelModule().Initialize();
             new ImportModule().Initialize();
+            new RangeResearch.RangeResearchModule().Initialize();
             // The module of the HUD starts here too once it is in the build.
         }
 

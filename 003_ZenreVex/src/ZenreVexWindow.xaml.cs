@@ -2,6 +2,7 @@ using System.Windows;
 using Common;
 using ZenreVex.Config;
 using ZenreVex.Import;
+using ZenreVex.RangeResearch;
 using ZenreVex.Telemetry;
 
 namespace ZenreVex
@@ -15,6 +16,7 @@ namespace ZenreVex
         {
             InitializeComponent();
             SettingsItem.Header = ZenreVex.Properties.Common.SettingsWraped;
+            RangeResearchItem.Header = Properties.RangeResearch.RangeResearchTitle;
             ImportTab.Header = Properties.MainWindow.Import;
             ImportTab.Content = new ImportView();
         }
@@ -32,6 +34,14 @@ namespace ZenreVex
         private void OnSettings(object sender, RoutedEventArgs e)
         {
             new ConfigWindow { Owner = this }.ShowDialog();
+        }
+
+        /// <summary>
+        /// Opens the range research window beside the main window.
+        /// </summary>
+        private void OnRangeResearch(object sender, RoutedEventArgs e)
+        {
+            new RangeResearchWindow { Owner = this }.Show();
         }
     }
 }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common;
 using ProtoBuf;
 using ZenreVex.Common;
 using ZenreVex.Model;
@@ -43,8 +46,46 @@ namespace ZenreVex.RangeResearch
         [ProtoMember(10)]
         public Popup CustomPopup;
 
+        [ProtoMember(11)]
+        public BaseStatsRange BaseStatsRange;
+
         public bool IsCustomFilterReport => CustomFilter != null;
 
         public bool IsCustomPopupReport => CustomPopup != null;
+
+        /// <summary>
+        /// The filters whose stats a custom report calculates from the hands: the custom filter,
+        /// or those the custom popup shows. A report of a popup profile has none: it loads the
+        /// stats built for the players.
+        /// </summary>
+        public IEnumerable<Filter> StatsToCalculate
+        {
+            get
+            {
+                if (IsCustomFilterReport)
+                    return new[] { CustomFilter };
+
+                if (IsCustomPopupReport)
+                    return CustomPopup.GetFiltersToImport(false).Distinct().GetFilters().NotNull();
+
+                return Enumerable.Empty<Filter>();
+            }
+        }
+
+        public bool HasStatsToCalculate => StatsToCalculate.Any();
+
+        /// <summary>
+        /// True when nothing narrows the players: no single kind of player (regular or fish; both
+        /// or neither take everyone), colour marker, room, alias, base stats or expression.
+        /// </summary>
+        public bool HitsAllPlayers()
+        {
+            return IsReg == IsFish
+                   && ColorMarkerId == Guid.Empty
+                   && Room == null
+                   && AliasId == 0
+                   && (BaseStatsRange == null || BaseStatsRange.IsAll)
+                   && string.IsNullOrWhiteSpace(Expression?.Value);
+        }
     }
 }

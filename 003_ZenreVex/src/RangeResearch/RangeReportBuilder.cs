@@ -10,7 +10,7 @@ using ZenreVex.Poker;
 
 namespace ZenreVex.RangeResearch
 {
-    public class RangeReportBuilder
+    public partial class RangeReportBuilder
     {
         private readonly IRangeReportBuildObserver observer;
         /// <summary>

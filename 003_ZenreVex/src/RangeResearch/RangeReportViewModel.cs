@@ -16,7 +16,7 @@ using System.Windows.Input;
 
 namespace ZenreVex.RangeResearch
 {
-    public class RangeReportViewModel : MultiEntityViewModel<RangeReport>, IReportLoadingObserver
+    public partial class RangeReportViewModel : MultiEntityViewModel<RangeReport>, IReportLoadingObserver
     {
         private readonly IRangeResearchDbService dbService;
         private CancellationTokenSource cancellationTokenSource;
@@ -380,7 +380,7 @@ namespace ZenreVex.RangeResearch
 
             // The player total is read once, before the build starts, and passed to the observer
             // as the denominator for progress. Players added during the build are not counted.
-            playersCount = Workflow.Get<PlayersRepository>().PlayersCount;
+            playersCount = PlayersRepository.PlayersCount;
 
             RangeReportBuildObserver observer;
             observer = new RangeReportBuildObserver(playersCount);
@@ -501,8 +501,8 @@ namespace ZenreVex.RangeResearch
             // can still be null if no profiles exist.
             PopupProfile = Common.MultyEntityExtensions.GetEntity<PopupProfile>(model.PopupProfileId) ?? Workflow.Get<Common.Repository<PopupProfile>>().ListObjects.FirstOrDefault();
 
-            // UNDEFINED stands in the UI for "no room" and maps back to null in GetModel.
-            Room = model.Room ?? Rooms.UNDEFINED;
+            // Unrecognized stands in the UI for "no room" and maps back to null in GetModel.
+            Room = model.Room ?? Rooms.Unrecognized;
 
             if (model.AliasId != 0)
             {
@@ -563,8 +563,8 @@ namespace ZenreVex.RangeResearch
             model.ColorMarkerId = ColorMarker != null && ColorMarker.Color != null ? ColorMarker.Id : Guid.Empty;
 
             model.GameTypeOptionId = GameType.Id;
-            // Converts the UNDEFINED sentinel back to null for storage.
-            model.Room = Room == Rooms.UNDEFINED ? (Rooms?)null : Room;
+            // Converts the Unrecognized sentinel back to null for storage.
+            model.Room = Room == Rooms.Unrecognized ? (Rooms?)null : Room;
             model.PopupProfileId = PopupProfile?.Id ?? 0;
 
             model.CustomFilter = CustomFilterDialog.Entity;
