@@ -14,6 +14,7 @@ namespace ZenreVex.Common.Controls.CustomControls
     {
         public CustomPopupDialogViewModel(Popup customPopup) : base(customPopup)
         {
+            EntityName = Properties.RangeResearch.CustomPopup;
         }
 
         public override List<PopupProfile> AvailableItems =>
