@@ -1,5 +1,8 @@
 using System.Windows;
+using Common;
 using ZenreVex.Config;
+using ZenreVex.Import;
+using ZenreVex.RangeResearch;
 using ZenreVex.Telemetry;
 
 namespace ZenreVex
@@ -13,11 +16,16 @@ namespace ZenreVex
         {
             InitializeComponent();
             SettingsItem.Header = ZenreVex.Properties.Common.SettingsWraped;
+            RangeResearchItem.Header = Properties.RangeResearch.RangeResearchTitle;
+            ImportTab.Header = Properties.MainWindow.Import;
+            ImportTab.Content = new ImportView();
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             Telemetric.TrackEvent(TeleEvents.MainWindowLoaded, TeleMetrics.ApplicationLoadingTimeSec, Loader.LoadingClock.Elapsed.TotalSeconds);
+            // Hands are auto-imported while the program runs, from when it has loaded.
+            Workflow.Get<AutoImportWorker>().Start();
         }
 
         /// <summary>
@@ -26,6 +34,14 @@ namespace ZenreVex
         private void OnSettings(object sender, RoutedEventArgs e)
         {
             new ConfigWindow { Owner = this }.ShowDialog();
+        }
+
+        /// <summary>
+        /// Opens the range research window beside the main window.
+        /// </summary>
+        private void OnRangeResearch(object sender, RoutedEventArgs e)
+        {
+            new RangeResearchWindow { Owner = this }.Show();
         }
     }
 }
