@@ -12,6 +12,8 @@ namespace ZenreVex.Config
     /// </summary>
     [Serializable]
     [ProtoContract]
+    [Config]
+    [ViewModel(typeof(ConfigAutoImportViewModel))]
     public partial class ConfigAutoImport : SingleFileObject<ConfigAutoImport>
     {
         private static ConfigAutoImport _i;

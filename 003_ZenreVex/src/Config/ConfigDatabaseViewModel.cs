@@ -40,7 +40,7 @@ namespace ZenreVex.Config
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get => new RelayCommand(delegate
 			{
-				DatabaseDialogResult databaseDialogResult = Workflow.Get<IDatabaseDialogService>().ShowDialog(ConfigDatabaseConnection.I.ServerConnection, DatabaseTypes.H2N3, DatabaseName, false, true, null);
+				DatabaseDialogResult databaseDialogResult = Workflow.Get<IDatabaseDialogService>().ShowDialog(ConfigDbServer.I.ServerConnection, DatabaseTypes.H2N3, DatabaseName, false, true, null);
 				if (databaseDialogResult == null)
 				{
 					return;
@@ -48,8 +48,8 @@ namespace ZenreVex.Config
 				// A switch happens only when the database name, host or port differ; a change of
 				// user or password alone does nothing.
 				if (databaseDialogResult.DatabaseName != DatabaseName
-					|| databaseDialogResult.ServerConnection.Host != ConfigDatabaseConnection.I.ServerConnection.Host
-					|| databaseDialogResult.ServerConnection.Port != ConfigDatabaseConnection.I.ServerConnection.Port)
+					|| databaseDialogResult.ServerConnection.Host != ConfigDbServer.I.ServerConnection.Host
+					|| databaseDialogResult.ServerConnection.Port != ConfigDbServer.I.ServerConnection.Port)
 				{
 					// The helper process gets five quoted arguments in a fixed order: host, port,
 					// user, password, database name.

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using ZenreVex.ParseAndProcess.Parsers;
 using ZenreVex.Poker;
 
@@ -69,6 +72,29 @@ namespace ZenreVex.ParseAndProcess
 		[Final] public double AmountWonInHand { get; set; }
 		[Final] public bool IsWinner => AmountCollected > 0;
 		[Final] public bool WentToSd { get; set; }
+
+		private Lazy<double[]> _allinEquities;
+		private int _allinIndex;
+
+		/// <summary>
+		/// This player's all-in equity in percent against the other hands shown in the all-in, on the
+		/// board dealt when the betting ended; null when the hand had no all-in comparison or this
+		/// player's cards were not shown. Worked out on first read, shared by all the players compared.
+		/// </summary>
+		[Final] public double? WinAllInChance => _allinEquities?.Value[_allinIndex];
+
+		/// <summary>
+		/// Gives every player of the all-in comparison the same lazily worked-out equities.
+		/// </summary>
+		internal static void SetAllinComparison(IList<PlayerInHand> players, string board)
+		{
+			var equities = new Lazy<double[]>(() => AllinEquity.Calculate(board, players.Select(x => x.PocketCards.AbbreviationAhJs).ToList()));
+			for (int i = 0; i < players.Count; i++)
+			{
+				players[i]._allinEquities = equities;
+				players[i]._allinIndex = i;
+			}
+		}
 
 		[Final] public double EstimatedInitialStackInNextHand { get; set; }
 		[Final] public double EstimatedEffInitialStackInNextHand { get; set; }

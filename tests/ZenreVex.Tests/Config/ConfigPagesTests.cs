@@ -1,9 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Common;
 using Xunit;
 using ZenreVex.Common;
 using ZenreVex.Config;
+using ZenreVex.Database;
+using ZenreVex.Import;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using ListsUndoRedoManager = ZenreVex.Common.UndoRedo.Sujan.UndoRedoManager;
@@ -176,6 +180,49 @@ namespace ZenreVex.Tests.Config
                 Assert.NotEqual(fish.Id, loaded[1].Id);
                 Assert.NotEqual(reg.Id, loaded[1].Id);
             }
+        }
+
+        [Fact]
+        public void DatabaseSwitchQuotesEachArgumentEscapingQuotesAndTrailingBackslashes()
+        {
+            MethodInfo quote = typeof(ConfigDatabaseViewModel).GetMethod("QuoteArgument", BindingFlags.NonPublic | BindingFlags.Static);
+            string Quote(object value) => (string)quote.Invoke(null, new[] { value });
+
+            Assert.Equal("\"localhost\"", Quote("localhost"));
+            Assert.Equal("\"5432\"", Quote(5432));
+            Assert.Equal("\"\"", Quote(null));
+            // A quote is escaped and the backslashes before it doubled; trailing backslashes are
+            // doubled so they do not escape the closing quote.
+            Assert.Equal(@"""p\\\""w d\\""", Quote(@"p\""w d\"));
+        }
+
+        [Fact]
+        public void AutoImportPageReopensTheSideTrackerOnlyWhenItsDatabaseChanges()
+        {
+            var server = new ServerConnection { Host = "127.0.0.1", Port = 5432, User = "postgres" };
+            var settings = new ConfigAutoImport { EnableImportFromSideTracker = true, SideDatabaseName = "hm2", SideServerConnection = server };
+            var page = new ConfigAutoImportViewModel(settings);
+            Lazy<ISideTrackerDbService> opened = settings.SideTrackerService;
+            Assert.True(page.ChangeSideDatabaseCommand.CanExecute(null));
+
+            page.EnableArchive = true;
+            page.GetModel(settings);
+            Assert.Same(opened, settings.SideTrackerService);
+
+            page.SideDatabaseName = "pt4";
+            page.GetModel(settings);
+            Assert.NotSame(opened, settings.SideTrackerService);
+            Assert.True(settings.EnableImportFromSideTracker);
+
+            // Without a database the import is turned off, though the page still shows it on.
+            page.SideDatabaseName = " ";
+            page.GetModel(settings);
+            Assert.Null(settings.SideTrackerService);
+            Assert.False(settings.EnableImportFromSideTracker);
+            Assert.True(page.EnableImportFromSideTracker);
+
+            page.EnableImportFromSideTracker = false;
+            Assert.False(page.ChangeSideDatabaseCommand.CanExecute(null));
         }
     }
 }

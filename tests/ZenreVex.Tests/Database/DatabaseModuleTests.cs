@@ -32,10 +32,7 @@ namespace ZenreVex.Tests.Database
                 tournaments.AddOrUpdate(new TournamentInfo { Id = 4711, Room = Rooms.PokerStars, BuyIn = 11, TotalPlayers = 180 });
                 tournaments.Save();
 
-                // Its last step reports the hand count to telemetry, whose start reads the screen
-                // through WPF, absent from the test host; everything before it has run then.
-                var error = Record.Exception(() => new DatabaseModule().Initialize());
-                Assert.True(error == null || error is TypeInitializationException { TypeName: "ZenreVex.Telemetry.Telemetric" }, error?.ToString());
+                new DatabaseModule().Initialize();
 
                 var baseStats = Workflow.GetOrThrow<PlayersBaseStatsRepository>();
                 baseStats.WaitLoadingPlayers();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Common;
 using Npgsql;
 using NpgsqlTypes;
@@ -49,15 +48,10 @@ namespace ZenreVex.Tests.Database
             Assert.Throws<InvalidOperationException>(() => PsdFromDatabaseProvider.GetPsd(new object[] { "not bytes" }, out _));
         }
 
-        /// <summary>
-        /// What PsdFromDatabaseProvider.GetPsd(player) does but its logging: the logging sessions
-        /// start telemetry, whose start reads the screen through WPF, absent from the test host.
-        /// </summary>
+        /// <summary>The provider as the program's PsdCache makes it.</summary>
         private static PlayerStatisticsData ReadPsd(NicknameRoom player)
         {
-            var chunks = QueryExtensions.ExecuteQuery($"select pdi from player_pdi where nickname = '{PgDatabaseHelper.ReplacePgChars(player.Nickname)}' and room_id={(int)player.Room}",
-                (NpgsqlDataReader dr) => dr[0]).ToArray();
-            return PsdFromDatabaseProvider.GetPsd(chunks, out _, false, RuntimeTypeModel.Default);
+            return new PsdFromDatabaseProvider { PsdProtoModel = RuntimeTypeModel.Default }.GetPsd(player);
         }
 
         private static PlayerStatisticsData Chunk(int cases, int opportunities)

@@ -9,6 +9,7 @@ using LicenseServerStandIn;
 using Xunit;
 using ZenreVex.Common.Providers;
 using ZenreVex.ParseAndProcess;
+using ZenreVex.Tests.Core;
 
 namespace ZenreVex.Tests.Start
 {
@@ -56,10 +57,10 @@ namespace ZenreVex.Tests.Start
             Assert.True(File.Exists(ZenreVex.Config.Directories.Config + "\\Updates\\" + nameof(Update3_1_17)));
 
             using (StartServer())
+            using (new CoreHands.Registrations().Add(Workflow.Get<EncryptedMessageSender>()))
             {
                 var observer = new Observer();
                 var sender = Workflow.Get<EncryptedMessageSender>();
-                Workflow.RegisterInstance(sender);
 
                 await sender.RequestKeyUntilConnectedAsync(observer);
                 Assert.NotNull(NetData.KeyAnswer);
@@ -82,10 +83,10 @@ namespace ZenreVex.Tests.Start
         public async Task RefusedLicenceCountsNoHandBeyondTheFreeLimitsAndNoPack()
         {
             using (StartServer())
+            using (new CoreHands.Registrations().Add(new EncryptedMessageSender()))
             {
                 var observer = new Observer();
-                var sender = new EncryptedMessageSender();
-                Workflow.RegisterInstance(sender);
+                var sender = Workflow.Get<EncryptedMessageSender>();
                 await sender.RequestKeyUntilConnectedAsync(observer);
 
                 LicenseProvider.TrialInfoAnswer = null;

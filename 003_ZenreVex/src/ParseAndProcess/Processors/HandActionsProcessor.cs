@@ -259,6 +259,15 @@ public class HandActionsProcessor
         _hand.PlayersLeftCount = left.Count;
         _hand.HasShowDown = left.Count > 1;
         _hand.HasAllinComparison = _hand.HasShowDown && _hand.GetAllActions().Any(x => x.IsAllin);
+        if (_hand.HasAllinComparison)
+        {
+            // The equity is that of the board dealt up to the street where the betting ended.
+            int lastBetStreet = _hand.StreetDatas.FindLastIndex(x => x.Actions.Count > 0);
+            string board = string.Concat(_hand.StreetDatas.Take(lastBetStreet + 1).Select(x => x.NewBoardCards));
+            List<PlayerInHand> shown = left.Where(x => x.PocketCards != null).ToList();
+            if (shown.Count > 1)
+                PlayerInHand.SetAllinComparison(shown, board);
+        }
         _hand.FinalPotSize = _invested.Values.Sum().RoundDeviation();
         _hand.Rake = _rawData.Rake ?? 0;
         _hand.IsInInitialState = !_hand.GetAllActions().Any();

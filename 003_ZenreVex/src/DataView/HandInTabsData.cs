@@ -1,0 +1,15 @@
+namespace ZenreVex.DataView
+{
+    /// <summary>
+    /// One row of a hands tab: the hand and what the player in focus won in it, in money and in
+    /// all-in equity.
+    /// </summary>
+    public class HandInTabsData
+    {
+        public HandViewProps HandViewProps;
+
+        public double NetWon;
+
+        public double EvNetWon;
+    }
+}
