@@ -1,7 +1,4 @@
 using System;
-using System.ComponentModel;
-using System.Linq.Expressions;
-using System.Runtime.CompilerServices;
 
 namespace Common
 {
@@ -9,7 +6,7 @@ namespace Common
     /// A view model over a model of type T: SetModel copies the model into the view model's
     /// properties, GetModel(model) writes them back into a model.
     /// </summary>
-    public abstract class ViewModelBase<T> : INotifyPropertyChanged
+    public abstract class ViewModelBase<T> : ViewModelBase
     {
         protected ViewModelBase()
         {
@@ -29,8 +26,6 @@ namespace Common
 
         public T Model { get; protected set; }
 
-        public object Parent { get; set; }
-
         public virtual void SetModel(T model)
         {
         }
@@ -45,20 +40,9 @@ namespace Common
             return GetModel(Model);
         }
 
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        public void RaisePropertyChanged([CallerMemberName] string propertyName = null)
+        public override object GetModelBase()
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
-
-        /// <summary>
-        /// Raises PropertyChanged for the property the lambda reads, as in
-        /// RaisePropertyChanged(() => Name).
-        /// </summary>
-        public void RaisePropertyChanged<TProperty>(Expression<Func<TProperty>> property)
-        {
-            RaisePropertyChanged(((MemberExpression)property.Body).Member.Name);
+            return GetModel();
         }
     }
 }

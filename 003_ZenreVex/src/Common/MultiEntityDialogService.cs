@@ -1,10 +1,5 @@
 using Common.EditMultiEntityDialog;
-using Common.EditMultiEntityDialog.ViewModel;
-using Common.Extensions;
-using Common.Search.SearchDialog.ViewModel;
 using static ZenreVex.Common.MultiEntity;
-using ZenreVex.Hud.Base;
-using ZenreVex.Hud.MultiEntity;
 
 namespace ZenreVex.Common
 {

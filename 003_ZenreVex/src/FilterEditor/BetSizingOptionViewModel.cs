@@ -13,7 +13,7 @@ namespace ZenreVex.FilterEditor
 	/// Edits one bet-sizing condition. ToPot, InM, InBB and ToPrevAction act as one exclusive unit
 	/// choice while the user edits, but loading from a model copies them as stored.
 	/// </summary>
-	public class BetSizingOptionViewModel : ViewModelBase<BetSizingOption>
+	public partial class BetSizingOptionViewModel : ViewModelBase<BetSizingOption>
 	{
 	    /// <summary>
 	    /// True only during SetModel, so the unit setters skip clearing each other while stored

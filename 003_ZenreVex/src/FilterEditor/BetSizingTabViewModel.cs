@@ -11,7 +11,7 @@ namespace ZenreVex.FilterEditor
     /// <summary>
     /// Tab for a filter's bet-sizing conditions. IsDefault marks a filter with no conditions.
     /// </summary>
-    public class BetSizingTabViewModel : ViewModelBase<Filter>, IUndoRedoScope, ISelectable
+    public partial class BetSizingTabViewModel : ViewModelBase<Filter>, IUndoRedoScope, ISelectable
 	{
 	    public event Action<BetSizingTabViewModel> Selected = delegate { };
 	    private UndoRedoManager undoRedoManager;

@@ -12,7 +12,7 @@ namespace ZenreVex.FilterEditor
     /// Editor for one filter; it combines the five tabs and carries the name, lock state and
     /// diagram option.
     /// </summary>
-    public class FilterViewModel : ViewModelBase<Filter>
+    public partial class FilterViewModel : ViewModelBase<Filter>
     {
         public UndoRedoManager UndoRedoManager;
 

@@ -10,7 +10,7 @@ namespace ZenreVex.FilterEditor
     /// View-model for one hand-strength comparison item. Holds only the chosen operator; the
     /// model's other fields are never read or written here.
     /// </summary>
-    public class HandStrengthCardOperatorViewModel : ViewModelBase<HandStrengthCardOperator>, ISelectable
+    public partial class HandStrengthCardOperatorViewModel : ViewModelBase<HandStrengthCardOperator>, ISelectable
     {
         private readonly UndoRedoManager _undoRedoManager;
         private HandStrengthOperators _selectedOperator;

@@ -11,7 +11,7 @@ namespace ZenreVex.FilterEditor
     /// Tab for the hand-strength part of a filter; it owns its own undo/redo history through
     /// IUndoRedoScope.
     /// </summary>
-    public class HandStrengthTabViewModel : ViewModelBase<Filter>, ISelectable, IUndoRedoScope
+    public partial class HandStrengthTabViewModel : ViewModelBase<Filter>, ISelectable, IUndoRedoScope
     {
         private UndoRedoManager undoRedoManager;
 

@@ -7,7 +7,7 @@ namespace ZenreVex.PopupHudEditor
     /// <summary>
     /// Cell showing one badge, optionally linked to another pop-up that opens from it.
     /// </summary>
-    public class BadgeCellContentViewModel : ViewModelBase<BadgeCellContent>, IMultiEntityContainer<Badge>, IMultiEntityContainer, IMultiEntityCellContent, IHasCloneExecute, IHasCloneAndReplaceExecute, IHasEditExecute
+    public partial class BadgeCellContentViewModel : ViewModelBase<BadgeCellContent>, IMultiEntityContainer<Badge>, IMultiEntityContainer, IMultiEntityCellContent, IHasCloneExecute, IHasCloneAndReplaceExecute, IHasEditExecute
     {
         #region Methods
 

@@ -15,7 +15,7 @@ namespace ZenreVex.PopupHudEditor
     /// fires when a subscribed child view model or filter list changes, ModelUpdated once after
     /// loading.
     /// </summary>
-    public class DisplayOptionsViewModel : ViewModelBase<DisplayOptions>
+    public partial class DisplayOptionsViewModel : ViewModelBase<DisplayOptions>
 	{
 		#region Private fields
 

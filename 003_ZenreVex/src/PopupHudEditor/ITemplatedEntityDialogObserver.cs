@@ -6,7 +6,7 @@ namespace ZenreVex.PopupHudEditor
     /// Receives the user's choice from a dialog: either a custom value or a template of the same
     /// type.
     /// </summary>
-    public interface ITemplatedEntityDialogObserver<T>
+    public interface ITemplatedEntityDialogObserver<T> where T : class
     {
         void OnApplyCustomEntityExecute(T customValue);
         void OnApplyTemplateExecute(Template<T> template);

@@ -15,7 +15,7 @@ namespace ZenreVex.PopupHudEditor
     /// One cell of the stats table: its position, span, styling and content. Edits made through its
     /// Set and Increment methods, drops and style application are pushed to UndoRedoManager.
     /// </summary>
-    public class StatsTableCellViewModel : ViewModelBase<StatsTableCell>, IFocusable<StatsTableCellViewModel>,
+    public partial class StatsTableCellViewModel : ViewModelBase<StatsTableCell>, IFocusable<StatsTableCellViewModel>,
                                            IDropReceiver<Filter>, IDropReceiver<Badge>, IDropReceiver<ExpressionStat>,
                                            IHasDisplayOptionsViewModel, ISelectable<StatsTableCellViewModel>, IMultipleDragSource,
                                            IDropReceiver<StatsTableCellViewModel>, IHasIsDisplayOptionsHidden

@@ -14,7 +14,7 @@ namespace ZenreVex.PopupHudEditor
     /// Table page item on a popup page; moving or resizing it spreads the size change over the
     /// table's cell paddings, skipping postflop diagram cells.
     /// </summary>
-    public class StatsTablePageItemViewModel : StatPageItemViewModel
+    public partial class StatsTablePageItemViewModel : StatPageItemViewModel
     {
         private readonly StatsTableViewModel tableView;
         private readonly UndoRedoManager _undoRedoManager;

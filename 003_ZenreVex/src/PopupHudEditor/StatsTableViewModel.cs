@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
-using Common.Annotations;
-using Common.Logging;
 using ZenreVex.Common;
-using ZenreVex.Common.OmahaGame;
 using ZenreVex.Common.UndoRedo.Zenmenia;
-using ZenreVex.Common.UserControls.FilterControl;
 using ZenreVex.Model;
 using Buffer = ZenreVex.Common.Buffer;
 

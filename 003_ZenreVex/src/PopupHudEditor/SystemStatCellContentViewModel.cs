@@ -12,7 +12,7 @@ namespace ZenreVex.PopupHudEditor
 	/// Base view model for a stat cell's editable settings; SetModel loads them from a
 	/// SystemStatCellContent and GetModel writes them back.
 	/// </summary>
-	public abstract class SystemStatCellContentViewModel: ViewModelBase<SystemStatCellContent>,
+	public abstract partial class SystemStatCellContentViewModel: ViewModelBase<SystemStatCellContent>,
 		IHasAlignment,
 		IHasTemplatableFontOptionsViewModel
 	{

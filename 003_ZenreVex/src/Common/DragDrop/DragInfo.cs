@@ -36,9 +36,9 @@ namespace ZenreVex.Common
         /// <summary>
         /// The payloads that change with the target they are dragged over.
         /// </summary>
-        public List<IDropTargetDependant> GetDatasDependantOnDropTarget()
+        public List<IDependsOnDropTarget> GetDatasDependantOnDropTarget()
         {
-            return Datas.OfType<IDropTargetDependant>().ToList();
+            return Datas.OfType<IDependsOnDropTarget>().ToList();
         }
     }
 }

@@ -7,6 +7,6 @@ namespace ZenreVex.Common
     /// </summary>
     public interface IMultipleDragSource
     {
-        IEnumerable<object> GetDragDatas();
+        List<object> GetDragDatas();
     }
 }

@@ -6,7 +6,7 @@ namespace ZenreVex.Common
     /// A drag payload that adapts to the element it is dragged over, before the element is asked
     /// whether it takes the drop.
     /// </summary>
-    public interface IDropTargetDependant
+    public interface IDependsOnDropTarget
     {
         void OnDragOver(FrameworkElement dropTarget);
     }

@@ -1,0 +1,12 @@
+using ZenreVex.Model;
+
+namespace ZenreVex.FilterEditor
+{
+    public partial class FilterViewModel
+    {
+        public FilterViewModel(Filter model) : base(model)
+        {
+            ConfigureCommands();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using ZenreVex.Model;
+
+namespace ZenreVex.PopupHudEditor
+{
+    public partial class DisplayOptionsViewModel
+    {
+        public DisplayOptionsViewModel(DisplayOptions model) : base(model)
+        {
+        }
+    }
+}
