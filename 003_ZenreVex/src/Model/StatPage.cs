@@ -13,5 +13,22 @@ namespace ZenreVex.Model
     {
         [ProtoMember(1)]
         public List<StatPageItem> StatPageItems = new List<StatPageItem>();
+
+        /// <summary>
+        /// The text of the page's tab: its name.
+        /// </summary>
+        public string Title
+        {
+            get => Name;
+            set => Name = value;
+        }
+
+        /// <summary>
+        /// A copy that shares nothing with this page.
+        /// </summary>
+        public StatPage Clone()
+        {
+            return this.CloneByProto();
+        }
     }
 }

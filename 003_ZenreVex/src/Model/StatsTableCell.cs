@@ -81,6 +81,15 @@ namespace ZenreVex.Model
 
         public TextCellContent TextContent => Content as TextCellContent;
 
+        /// <summary>
+        /// Not saved: a cell loaded from a file is a plain cell.
+        /// </summary>
+        public LayoutElementType LayoutType;
+
+        public int WidthInColumns => ColumnSpan;
+
+        public int HeightInRows => RowSpan;
+
         public bool IsTextual => Content is TextCellContent;
 
         /// <summary>

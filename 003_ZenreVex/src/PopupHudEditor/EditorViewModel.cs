@@ -59,6 +59,8 @@ namespace ZenreVex.PopupHudEditor
 
         public abstract ICommand SaveCommand { get; }
 
+        public abstract string EditorTitle { get; }
+
         private UndoRedoManager CurrentUndoRedoManager => (SelectedPopup ?? RootPopup)?.SelectedStatPage?.UndoRedoManager;
 
         /// <summary>

@@ -52,6 +52,8 @@ namespace ZenreVex.PopupHudEditor
             }
         }
 
+        public override string EditorTitle => typeof(T) == typeof(HudProfile) ? "HUD editor" : "Popup editor";
+
         public override ICommand SaveCommand => new RelayCommand(SaveExecute, () => Profile != null && RootPopup != null);
 
         /// <summary>

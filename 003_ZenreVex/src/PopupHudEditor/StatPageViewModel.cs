@@ -134,6 +134,11 @@ namespace ZenreVex.PopupHudEditor
 
         public ICommand AddNotesCommand => new RelayCommand(() => AddContent(new NotesContainer(), new Size(200, 100)));
 
+        /// <summary>
+        /// Puts the page on the clipboard, for pasting as a new tab.
+        /// </summary>
+        public ICommand CopyCommand => new RelayCommand(() => ZenreVex.Common.Buffer.SetData(this));
+
         public ICommand PastePageItemCommand => new RelayCommand(PastePageItemExecute, () => ZenreVex.Common.Buffer.GetData<List<StatPageItemViewModel>>() != null);
 
         public void Select()

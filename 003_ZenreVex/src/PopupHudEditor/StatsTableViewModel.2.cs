@@ -166,7 +166,7 @@ namespace ZenreVex.PopupHudEditor
         {
             ActualHeight = 0;
             ActualWidth = 0;
-            Cells.ForEach(c => c.SetDefaultActualSize());
+            Cells.ForEach(c => c.SetActualSizeToDefault());
         }
 
         public Rect GetColumnBounds(int column)
@@ -356,10 +356,10 @@ namespace ZenreVex.PopupHudEditor
             IntRect cellsToInsert = GetCellsToInsertPostlopDiagram(dragInfo);
             var cellsToHighlight = GetCells(cellsToInsert).ToList();
 
-            cellsToHighlight.ForEach(t => t.IsHighlighted = true);
+            cellsToHighlight.ForEach(t => t.IsHighLighted = true);
             // Only cells highlighted on the previous drag-over and not part of the new target are
             // cleared, so the highlight follows the pointer without resetting every cell.
-            gqn.Where(c => !cellsToHighlight.Contains(c)).ForEach(c => c.IsHighlighted = false);
+            gqn.Where(c => !cellsToHighlight.Contains(c)).ForEach(c => c.IsHighLighted = false);
 
             // Remembers the current highlight so the next drag-over or the drop can clear exactly
             // these cells.
@@ -384,7 +384,7 @@ namespace ZenreVex.PopupHudEditor
 
                 while (RowsCount < cellsToInsert.Height)
                 {
-                    AddColumn(ColumnsCount - 1);
+                    AddRow(RowsCount - 1);
                 }
 
                 // Merging keeps the top-left cell, which receives the diagram content; the other
@@ -394,7 +394,7 @@ namespace ZenreVex.PopupHudEditor
                     mostLeftTopCell, this.UndoRedoManager, true));
 
                 // Clears the drag highlight inside the transaction after the content is placed.
-                gqn.ForEach(t => t.IsHighlighted = false);
+                gqn.ForEach(t => t.IsHighLighted = false);
 
                 mostLeftTopCell.SetAlignment(System.Windows.HorizontalAlignment.Stretch,
                     System.Windows.VerticalAlignment.Stretch);

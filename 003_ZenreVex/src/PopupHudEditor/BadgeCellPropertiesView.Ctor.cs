@@ -1,0 +1,10 @@
+namespace ZenreVex.PopupHudEditor
+{
+    public partial class BadgeCellPropertiesView
+    {
+        public BadgeCellPropertiesView()
+        {
+            InitializeComponent();
+        }
+    }
+}
