@@ -30,6 +30,7 @@ namespace ZenreVex
 
             new DatabaseModule().Initialize();
             new DataModelModule().Initialize();
+            new PopupHudEditor.EditorModule().Initialize();
             // The modules of Import and of the HUD start here too once they are in the build.
         }
 

@@ -11,6 +11,8 @@ namespace ZenreVex.Config
     /// </summary>
     [Serializable]
     [ProtoContract]
+    [Config]
+    [ViewModel(typeof(ConfigBoardGroupsViewModel))]
     public class ConfigBoardGroups : SingleFileObject<ConfigBoardGroups>
     {
         private static ConfigBoardGroups _i;

@@ -1,0 +1,10 @@
+namespace ZenreVex.FilterEditor
+{
+    public partial class BetSizingListView
+    {
+        public BetSizingListView()
+        {
+            InitializeComponent();
+        }
+    }
+}

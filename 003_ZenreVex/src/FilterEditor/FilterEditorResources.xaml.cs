@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace ZenreVex.FilterEditor
+{
+    public partial class FilterEditorResources : ResourceDictionary
+    {
+        public FilterEditorResources()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Common;
+using ZenreVex.Common;
+using ZenreVex.Model;
+
+namespace ZenreVex.PopupHudEditor
+{
+    /// <summary>
+    /// Registers the editors' services: the filter editor that other parts open filters in, and
+    /// the mass clone dialog.
+    /// </summary>
+    public class EditorModule
+    {
+        public void Initialize()
+        {
+            Workflow.RegisterInstance<IMultiEntityEditorService<Filter>>(new FilterEditorSevice());
+            Workflow.RegisterInstance<IMassCloneDialogService>(new MassCloneDialogService());
+        }
+    }
+}
