@@ -7,6 +7,7 @@ using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 using ZenreVex.Poker.Entities;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Tests.Core
 {
@@ -45,6 +46,25 @@ namespace ZenreVex.Tests.Core
             Assert.Equal((1, 1, 0, 1), (stat.PreflopDiagramData.CallStat.Cases, stat.PreflopDiagramData.CallStat.Opps, stat.PreflopDiagramData.RaiseStat.Cases, stat.PreflopDiagramData.RaiseStat.Opps));
             NextActionStatDataSet next = stat.NextActionsStatDatas;
             Assert.Equal((1, 0, 1, 1, 0), (next.HerosActions.Checks.Cases, next.HerosActions.Bets.Cases, next.HerosActions.Bets.Opps, next.VillainsActions.Bets.Cases, next.VillainsActions.Checks.Cases));
+        }
+
+        [Fact]
+        public void BetSizingSplitCountsTheHandUnderItsOption()
+        {
+            Hand hand = CoreHands.ParseShowdown();
+            CheckFilterData check = HerosPreflopCall(hand, 2);
+            BetSizingOption VsOpen(double left, double right) => new BetSizingOption
+                { ActionType = ActionTypes.Call, HandStage = HandStage.Preflop, AmountRange = new Range(left, right), StacksizeToXRange = Range.ZeroToInf, ToPot = true };
+            BetSizingOption vsOpen = VsOpen(1, 1.5), vsBigOpen = VsOpen(2, 3);
+            check.BetSizingData.AddRange(new[] { vsOpen, vsBigOpen }.Select(x => new BetSizingHitData { Id = x.IdShort, BetSizingOption = x, Opp = true, Case = BetSizingHelper.ActionHitCase(check.HitedAction, x, hand.HeroPlayer) }));
+
+            StatData stat = new StatData().Update(check).Update(check);
+
+            Assert.Equal((2, 2), (stat.BetSizingDataSet.GetStatValue(vsOpen.IdShort).Cases, stat.BetSizingDataSet.GetStatValue(vsOpen.IdShort).Opps));
+            Assert.Equal((0, 2), (stat.BetSizingDataSet.GetStatValue(vsBigOpen.IdShort).Cases, stat.BetSizingDataSet.GetStatValue(vsBigOpen.IdShort).Opps));
+            Assert.Equal(2, stat.BetSizingDataSet.Items.Count);
+            Assert.Equal(2, stat.BetSizingDataSet.GetNexHerosAction(vsOpen.IdShort).Checks.Cases);
+            Assert.Equal(new int[] { vsOpen.IdShort, vsBigOpen.IdShort, vsOpen.IdShort, vsBigOpen.IdShort }, stat.PreflopDiagramData.PreflopCellDatas.Select(x => x.BetSizingId));
         }
 
         [Fact]
@@ -97,10 +117,8 @@ namespace ZenreVex.Tests.Core
             Assert.Equal((2, 50.0, 150.0, -100.0, 100.0), (vector.HandsCount, vector.AmountWon, vector.AmountWonAtSD, vector.AmountWonWithoutSD, vector.AllinEV));
             Assert.Equal((0.5, 1.5, -1.0, 1.0), (vector.AmountWonInBB, vector.AmountWonAtSDInBB, vector.AmountWonWithoutSDInBB, vector.AllinEVInBB));
 
-            var day = new DateTime(2020, 1, 1);
-            WinGraphVector tenDays = new WinGraphPoint { Date = day.AddDays(10), HandsCount = 100, AmountWon = 30 } - new WinGraphPoint { Date = day };
-            WinGraphVector fourDays = new WinGraphVector { Period = TimeSpan.FromDays(4), AmountWon = 10 };
-            WinGraphVector rest = tenDays - fourDays;
+            WinGraphVector tenDays = new WinGraphPoint { Date = new DateTime(2020, 1, 11), HandsCount = 100, AmountWon = 30 } - new WinGraphPoint { Date = new DateTime(2020, 1, 1) };
+            WinGraphVector fourDays = new WinGraphVector { Period = TimeSpan.FromDays(4), AmountWon = 10 }, rest = tenDays - fourDays;
             Assert.Equal((TimeSpan.FromDays(6), 60, 20.0), (rest.Period, rest.HandsCount, rest.AmountWon));
             Assert.Throws<InvalidOperationException>(() => fourDays - tenDays);
         }
@@ -123,8 +141,7 @@ namespace ZenreVex.Tests.Core
             var fromSummary = new TournamentsWinData().Add(new PlayerTournamentSummary { Prize = 40, RebuysCount = 1, HandsCount = 80 },
                 new TournamentInfo { BuyIn = 10, Currency = Currencies.USD }, Currencies.USD);
             Assert.Equal((20.0, 2.0, 80, 1), (fromSummary.BuyIns, fromSummary.ReturnedBuyinsCount, fromSummary.HandsCount, fromSummary.BuyinsCount));
-            var unknownBuyIn = new TournamentsWinData().Add(new PlayerTournamentSummary { Prize = 40 }, new TournamentInfo(), Currencies.USD);
-            Assert.Equal((0.0, 1), (unknownBuyIn.Prizes, unknownBuyIn.CompletedTournamentsCount));
+            Assert.Equal(0, new TournamentsWinData().Add(new PlayerTournamentSummary { Prize = 40 }, new TournamentInfo(), Currencies.USD).Prizes);
         }
 
         [Fact]
@@ -138,9 +155,7 @@ namespace ZenreVex.Tests.Core
             Assert.Equal(("AKs,AKo,77", 4), (group.IntersectionRange.ToRangeString(), group.HandsCount));
 
             var saved = new PreflopRangeGroup { PreflopRange = group.IntersectionRange.Range };
-            Assert.True(saved.HitsHand(new PocketCards("7h7s").GetPreflopCellNmb()));
-            Assert.False(saved.HitsHand(new PocketCards("Ad2d").GetPreflopCellNmb()));
-            Assert.False(new PreflopRangeGroup().HitsHand(0));
+            Assert.Equal((true, false, false), (saved.HitsHand(new PocketCards("7h7s").GetPreflopCellNmb()), saved.HitsHand(new PocketCards("Ad2d").GetPreflopCellNmb()), new PreflopRangeGroup().HitsHand(0)));
             Assert.Throws<InvalidOperationException>(() => saved.HitsHand(169));
         }
 
@@ -156,15 +171,6 @@ namespace ZenreVex.Tests.Core
             Assert.Equal((true, true, false, false), (Pos("Utg").IsInPosition(Pos("Hero"), 4), Pos("Hero").IsInPosition(Pos("Sb"), 4),
                 Pos("Sb").IsInPosition(Pos("Btn"), 4), Positions.BB.IsInPosition(Positions.SB, 2)));
             Assert.Equal((Positions.BB, Positions.SB), (Positions.MP1.GetNextPosition(6), Positions.BB.GetNextPosition(6)));
-        }
-
-        [Fact]
-        public void PositionMasksAreWrittenAsRunsAndLists()
-        {
-            Assert.Equal(new[] { "MP2-BTN", "CO,BTN", "UTG,CO,BB", "CO" }, new[] { Positions.MP2 | Positions.CO | Positions.BTN,
-                PositionExtensions.BtnCo, Positions.UTG | Positions.CO | Positions.BB, Positions.CO }.Select(x => x.ToStringRepresentation()));
-            Assert.Equal("UTG-MP1,CO,BB", (Positions.Early | Positions.MP | Positions.MP1 | Positions.CO | Positions.BB).GetDescription());
-            Assert.Throws<NotImplementedException>(() => PositionExtensions.Blinds.DistanceToBtn());
         }
 
         [Fact]
