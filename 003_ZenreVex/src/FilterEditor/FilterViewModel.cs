@@ -267,7 +267,7 @@ namespace ZenreVex.FilterEditor
             if (!(SelectedTab is IUndoRedoScope))
                 return;
 
-            if (!SelectedTab.Cast<IUndoRedoScope>().UndoRedoManager.HasRedoOperations)
+            if (!SelectedTab.Cast<IUndoRedoScope>().UndoRedoManager.HasUndoOperations)
                 return;
 
             SelectedTab.Cast<IUndoRedoScope>().UndoRedoManager.Undo();

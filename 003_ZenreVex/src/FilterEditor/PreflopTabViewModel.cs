@@ -57,7 +57,7 @@ namespace ZenreVex.FilterEditor
             AnteRange = new RangeViewModel(options.AnteRange, Range.ZeroToInf);
             ChipsumRange = new RangeViewModel(options.ChipsumRange, Range.ZeroToInf);
             // Without a players condition the range shows 2 to 10, the whole table.
-            PlayersInHandRange = new RangeViewModel(options.PlayersInHandRange.IsZeroToInf ? new Range(2, 10) : options.PlayersInHandRange, new Range(2, 10)) { IsRightInfinityPossible = false };
+            PlayersInHandRange = new RangeViewModel(options.PlayersInHandRange ?? new Range(2, 10), new Range(2, 10)) { IsRightInfinityPossible = false };
             PlayersPosition = new PositionsDialogViewModel(options.PlayersPosition ?? Positions.None);
             IsZoom = options.IsZoom == true;
             HeroOnBB = options.HeroOnBB == true;
