@@ -405,9 +405,9 @@ namespace ZenreVex.PopupHudEditor
             var tempIndex = new { startColumn = 0, dx = 0, startRow = 0, dy = 0 };
             tempIndex = new { startColumn, dx, startRow, dy };
             // The inverse shift is pushed first, so undo moves the same cells back by -dx/-dy from
-            // the same start indices. Cells whose layout is PostflopStreet are never moved by this
-            // method.
-            UndoRedoManager.Push(c => c.ShiftCells(tempIndex.startColumn, tempIndex.startRow, -tempIndex.dx, -tempIndex.dy), this, "");
+            // where they start after this shift. Cells whose layout is PostflopStreet are never
+            // moved by this method.
+            UndoRedoManager.Push(c => c.ShiftCells(tempIndex.startColumn + tempIndex.dx, tempIndex.startRow + tempIndex.dy, -tempIndex.dx, -tempIndex.dy), this, "");
             foreach (StatsTableCellViewModel cell in Cells.Where(cell => cell.Column >= tempIndex.startColumn && cell.Row >= tempIndex.startRow && cell.Cell.LayoutType != LayoutElementType.PostflopStreet))
             {
                 cell.Column += tempIndex.dx;

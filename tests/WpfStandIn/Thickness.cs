@@ -1,0 +1,23 @@
+// Test-only stand-in for WPF's Thickness (PresentationFramework), which table cells hold.
+namespace System.Windows
+{
+    public struct Thickness
+    {
+        public Thickness(double uniformLength) : this(uniformLength, uniformLength, uniformLength, uniformLength)
+        {
+        }
+
+        public Thickness(double left, double top, double right, double bottom)
+        {
+            Left = left;
+            Top = top;
+            Right = right;
+            Bottom = bottom;
+        }
+
+        public double Left { get; set; }
+        public double Top { get; set; }
+        public double Right { get; set; }
+        public double Bottom { get; set; }
+    }
+}
