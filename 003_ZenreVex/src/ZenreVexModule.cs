@@ -5,6 +5,7 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
+using ZenreVex.Import;
 using ZenreVex.Model;
 
 namespace ZenreVex
@@ -30,8 +31,11 @@ namespace ZenreVex
 
             new DatabaseModule().Initialize();
             new DataModelModule().Initialize();
+            new ImportModule().Initialize();
+            new RangeResearch.RangeResearchModule().Initialize();
             new PopupHudEditor.EditorModule().Initialize();
-            // The modules of Import and of the HUD start here too once they are in the build.
+            // The module of the HUD starts here too once it is in the build.
+            Workflow.RegisterInstance<Replayer.IShowHandHistoryService>(new Replayer.ShowHandHistoryService());
         }
 
         /// <summary>

@@ -6,56 +6,40 @@ using ZenreVex.Poker;
 namespace ZenreVex.Common
 {
     /// <summary>
-    /// Chooses seats, from UTG to BB; the model is the chosen seats as flags (None when no seat is
-    /// chosen). Choosing or clearing a seat raises PropertyChanged of Positions.
+    /// A choice of table positions (a Positions mask), one check box per seat from UTG to BB.
+    /// An empty choice is 0, which the filters read as "any position".
     /// </summary>
-    public class PositionsDialogViewModel : ViewModelBase<Positions>
+    public class PositionsDialogViewModel : ObservableObject
     {
-        /// <summary>
-        /// The seats in the order of the table, as the dialog shows them.
-        /// </summary>
         private static readonly Positions[] Seats =
         {
-            Poker.Positions.UTG, Poker.Positions.UTG1, Poker.Positions.UTG2, Poker.Positions.MP, Poker.Positions.MP1, Poker.Positions.MP2,
-            Poker.Positions.CO, Poker.Positions.BTN, Poker.Positions.SB, Poker.Positions.BB
+            Positions.UTG, Positions.UTG1, Positions.UTG2, Positions.MP, Positions.MP1, Positions.MP2,
+            Positions.CO, Positions.BTN, Positions.SB, Positions.BB
         };
 
-        private List<PositionSelectionViewModel> _positions;
-
-        public PositionsDialogViewModel(Positions playerPositions) : base(playerPositions)
+        public PositionsDialogViewModel(Positions positions)
         {
+            Items = Seats.Select(x => new PositionItemViewModel(x, (positions & x) != 0, OnItemChanged)).ToList();
         }
 
-        public List<PositionSelectionViewModel> Positions
-        {
-            get => _positions;
-            private set
-            {
-                _positions = value;
-                RaisePropertyChanged(nameof(Positions));
-            }
-        }
+        public List<PositionItemViewModel> Items { get; }
 
         /// <summary>
-        /// "UTG, BTN", or empty when no seat is chosen.
+        /// The chosen seats as text, e.g. "CO, BTN".
         /// </summary>
-        public string Description => GetModel() == Poker.Positions.None ? string.Empty : GetModel().ToStringRepresentation();
+        public string Description => GetModel().GetDescription();
 
-        public override void SetModel(Positions model)
+        public Positions GetModel()
         {
-            Model = model;
-            Positions = Seats.Select(x => new PositionSelectionViewModel(x, (model & x) == x && x != Poker.Positions.None, OnSelectionChanged)).ToList();
+            Positions positions = 0;
+            foreach (var item in Items.Where(x => x.IsSelected))
+                positions |= item.Position;
+            return positions;
         }
 
-        public override Positions GetModel(Positions model)
+        private void OnItemChanged()
         {
-            return Positions.Where(x => x.IsSelected).Aggregate(Poker.Positions.None, (all, x) => all | x.Position);
-        }
-
-        private void OnSelectionChanged()
-        {
-            RaisePropertyChanged(nameof(Positions));
-            RaisePropertyChanged(nameof(Description));
+            RaisePropertyChanged("Description");
         }
     }
 }

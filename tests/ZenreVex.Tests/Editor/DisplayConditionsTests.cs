@@ -129,7 +129,7 @@ namespace ZenreVex.Tests.Editor
                 viewModel.Changed += () => changes++;
                 viewModel.BigBlindRange.Right = 4;
                 int afterRange = changes;
-                viewModel.HerosPositions.Positions.First().IsSelected = !viewModel.HerosPositions.Positions.First().IsSelected;
+                viewModel.HerosPositions.Items.First().IsSelected = !viewModel.HerosPositions.Items.First().IsSelected;
                 Assert.True(afterRange > 0);
                 Assert.True(changes > afterRange);
                 Assert.Equal(new Range(1, 4), viewModel.GetModel(new DisplayOptions()).BBRange);

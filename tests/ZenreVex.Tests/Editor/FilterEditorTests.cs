@@ -82,7 +82,7 @@ namespace ZenreVex.Tests.Editor
 
                 filter.PreflopTab.BigBlindRange.Right = 8;
                 filter.PreflopTab.IsZoom = false;
-                filter.PreflopTab.PlayersPosition.Positions.Find(x => x.Position == Positions.SB).IsSelected = true;
+                filter.PreflopTab.PlayersPosition.Items.Find(x => x.Position == Positions.SB).IsSelected = true;
                 filter.HandStrengthTab.ExpressionPanelPanel.AddConditionCommand.Execute(null);
                 filter.HandStrengthTab.ExpressionPanelPanel.AddConditionCommand.Execute(null);
                 filter.ActionTab.IsSelected = true;

@@ -3,9 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
 using Common;
-using Common.Compatibility;
-using Common.Extensions;
-using Common.Workflow;
+using static Common.Workflow;
 using ZenreVex.Common;
 using ZenreVex.DataView;
 using ZenreVex.Hud.Helpers;
@@ -16,7 +14,7 @@ namespace ZenreVex.Hud.Controls {
   /// Board panel for a showdown; dragging it publishes a shared event so other panels with equal
   /// delta parameters follow.
   /// </summary>
-  public class ShowdownHudBoardViewLogical : FrameworkElementLogical {
+  public partial class ShowdownHudBoardViewLogical : FrameworkElementLogical {
     private readonly HudDeltaParams m_hudDeltaParams;
     private string m_board;
     private readonly StatisticsViewContext m_viewContext;

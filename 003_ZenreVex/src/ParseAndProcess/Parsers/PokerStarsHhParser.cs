@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using ZenreVex.Common;
 using ZenreVex.ParseAndProcess.Entities.ParseParts;
-using ZenreVex.ParseAndProcess.Fluent;
 using ZenreVex.ParseAndProcess.Helpers;
 using ZenreVex.Poker;
 
@@ -15,32 +14,51 @@ namespace ZenreVex.ParseAndProcess.Parsers
 	/// Reads one hand written in the PokerStars text format (also used by converters for other
 	/// rooms, whose table names then start with the room's abbreviation and an underscore):
 	/// the header line, the table line, the seats, the posts, then the streets' actions, the
-	/// showdown and the summary.
+	/// showdown and the summary. WPN and Winamax write the same layout with their own first and
+	/// table lines, so their parsers derive from this one.
 	/// </summary>
 	public class PokerStarsHhParser
 	{
 		private static readonly Regex HandNumberRegex = new Regex(@"(?:Hand|Game) #(\d+)");
 		private static readonly Regex StakesRegex = new Regex(@"\(([^()/\d]*)(\d[\d.,]*)/([^()/\d]*)(\d[\d.,]*)(?:\s+([A-Z]{3}))?\)");
 		private static readonly Regex DateRegex = new Regex(@"\d{4}/\d{1,2}/\d{1,2}\s+\d{1,2}:\d{2}:\d{2}");
-		private static readonly Regex TableRegex = new Regex(@"^Table '(.+)' (\d+)-max.*Seat #(\d+) is the button");
+		private static readonly Regex TableRegex = new Regex(@"^Table:? '(.+)' (\d+)-max.*Seat #(\d+) is the button");
 		private static readonly Regex AmountRegex = new Regex(@"\d[\d,]*(?:\.\d+)?");
 		private static readonly Regex CardsRegex = new Regex(@"\[([^\]]*)\]");
 
-		private HandParseResult _result;
-		private readonly Dictionary<string, PlayerParsedData> _players = new Dictionary<string, PlayerParsedData>();
+		protected HandParseResult _result;
+		protected readonly Dictionary<string, PlayerParsedData> _players = new Dictionary<string, PlayerParsedData>();
 		private readonly Dictionary<string, double> _onStreet = new Dictionary<string, double>();
+		/// <summary>
+		/// What each player put in on the last street that had a post or an action.
+		/// </summary>
+		private readonly Dictionary<string, double> _onLastStreetPlayed = new Dictionary<string, double>();
+		private StreetParsedData _lastStreetPlayed;
+		private bool _hasUncalledBetLine;
 		private StreetParsedData _street;
 		private int _postsCount;
 
+		/// <summary>
+		/// The room whose format this parser reads.
+		/// </summary>
+		protected virtual Rooms Room => Rooms.PokerStars;
+
+		/// <summary>
+		/// What stands between a player's nickname and his action ("nick: folds").
+		/// </summary>
+		protected virtual string ActionSeparator => ": ";
+
 		public static bool CanParse(string hh)
 		{
-			if (string.IsNullOrWhiteSpace(hh))
-				return false;
+			return IsHandStart(HhParsers.FirstLine(hh));
+		}
 
-			string text = hh.TrimStart('\uFEFF', ' ', '\t', '\r', '\n');
-			int lineEnd = text.IndexOf('\n');
-			string firstLine = lineEnd == -1 ? text : text.Substring(0, lineEnd);
-			return firstLine.StartsWith("PokerStars ", StringComparison.Ordinal) && HandNumberRegex.IsMatch(firstLine);
+		/// <summary>
+		/// The first line of a hand of this format.
+		/// </summary>
+		public static bool IsHandStart(string line)
+		{
+			return line.StartsWith("PokerStars ", StringComparison.Ordinal) && HandNumberRegex.IsMatch(line);
 		}
 
 		/// <summary>
@@ -71,7 +89,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			if (lines.Count < 3)
 				throw new HandParsingException("Hand history is too short", hh);
 
-			_result = new HandParseResult { Hh = hh, Room = Rooms.PokerStars, HhFormatRoom = Rooms.PokerStars };
+			_result = new HandParseResult { Hh = hh, Room = Room, HhFormatRoom = Room };
 			ReadHeader(lines[0], hh);
 			ReadTable(lines[1], hh);
 
@@ -91,11 +109,13 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			if (_result.PlayersParseData.Count == 0)
 				throw new HandParsingException("No players in hand history", hh);
 
+			if (!_hasUncalledBetLine)
+				HhParsers.ReturnUncalledBet(_onLastStreetPlayed, _players);
 			_result.PlayersParseData.Sort((x, y) => x.SeatNmb.CompareTo(y.SeatNmb));
 			return _result;
 		}
 
-		private void ReadHeader(string line, string hh)
+		protected virtual void ReadHeader(string line, string hh)
 		{
 			Match number = HandNumberRegex.Match(line);
 			Match stakes = StakesRegex.Match(line);
@@ -112,27 +132,20 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			if (date.Success)
 				_result.DatePlayed = DateTime.ParseExact(Regex.Replace(date.Value, @"\s+", " "), "yyyy/M/d H:mm:ss", CultureInfo.InvariantCulture);
 
-			double small = ParseAmount(stakes.Groups[2].Value);
-			double big = ParseAmount(stakes.Groups[4].Value);
-			if (_result.IsLimit.Value)
-			{
-				// The stakes of a limit game are its small and big bets, not its blinds.
-				LimitHoldemBlinds blinds = LimitHoldemBlindsHelper.GetBlinds(big, small);
-				_result.SmallBetAmount = small;
-				_result.BigBetAmount = big;
-				_result.SBAmount = blinds.SbAmount;
-				_result.BBAmount = blinds.BbAmount;
-			}
-			else
-			{
-				_result.SBAmount = small;
-				_result.BBAmount = big;
-			}
+			SetStakes(ParseAmount(stakes.Groups[2].Value), ParseAmount(stakes.Groups[4].Value));
 
 			if (_result.IsTourney.Value)
 				_result.TournamentInfo = ReadTournamentInfo(line);
 			else
 				_result.Currency = SummaryTextHelper.ReadCurrency(stakes.Groups[5].Value + stakes.Groups[1].Value);
+		}
+
+		/// <summary>
+		/// The two stakes of the header: the blinds, or for a limit game its small and big bets.
+		/// </summary>
+		protected void SetStakes(double small, double big)
+		{
+			HhParsers.SetStakes(_result, small, big);
 		}
 
 		/// <summary>
@@ -155,7 +168,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			};
 		}
 
-		private void ReadTable(string line, string hh)
+		protected virtual void ReadTable(string line, string hh)
 		{
 			Match table = TableRegex.Match(line);
 			if (!table.Success)
@@ -215,11 +228,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			if (line.Contains("SECOND ") || line.Contains("SHOW DOWN"))
 				return false;
 
-			Streets? street = line.Contains("HOLE CARDS") ? Streets.Preflop
-				: line.Contains("FLOP") ? Streets.Flop
-				: line.Contains("TURN") ? Streets.Turn
-				: line.Contains("RIVER") ? Streets.River
-				: (Streets?)null;
+			Streets? street = ReadStreet(line);
 			if (street == null)
 				return false;
 
@@ -233,6 +242,18 @@ namespace ZenreVex.ParseAndProcess.Parsers
 			if (street != Streets.Preflop)
 				_onStreet.Clear();
 			return false;
+		}
+
+		/// <summary>
+		/// The street a "*** ... ***" line starts, or null for other sections.
+		/// </summary>
+		protected virtual Streets? ReadStreet(string line)
+		{
+			return line.Contains("HOLE CARDS") ? Streets.Preflop
+				: line.Contains("FLOP") ? Streets.Flop
+				: line.Contains("TURN") ? Streets.Turn
+				: line.Contains("RIVER") ? Streets.River
+				: (Streets?)null;
 		}
 
 		private void ReadPlayerLine(string line)
@@ -254,6 +275,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
 				int to = line.LastIndexOf(" returned to ", StringComparison.Ordinal);
 				if (to != -1 && _players.TryGetValue(line.Substring(to + " returned to ".Length), out PlayerParsedData returnedTo))
 					returnedTo.UncalledBetReturned += line.ReadDouble();
+				_hasUncalledBetLine = true;
 				return;
 			}
 
@@ -267,9 +289,9 @@ namespace ZenreVex.ParseAndProcess.Parsers
 				return;
 			}
 
-			if (!rest.StartsWith(": ", StringComparison.Ordinal))
+			if (!rest.StartsWith(ActionSeparator, StringComparison.Ordinal))
 				return;
-			rest = rest.Substring(2);
+			rest = rest.Substring(ActionSeparator.Length);
 
 			if (rest.StartsWith("posts ", StringComparison.Ordinal))
 				ReadPost(player, rest);
@@ -282,7 +304,10 @@ namespace ZenreVex.ParseAndProcess.Parsers
 		private void ReadPost(PlayerParsedData player, string post)
 		{
 			double amount = post.ReadDouble();
-			if (post.StartsWith("posts the ante", StringComparison.Ordinal))
+			// Some rooms of this format write "posts the small blind" and "posts ante".
+			if (post.StartsWith("posts the ", StringComparison.Ordinal))
+				post = "posts " + post.Substring("posts the ".Length);
+			if (post.StartsWith("posts ante", StringComparison.Ordinal))
 			{
 				player.DeadMoneyPosted += amount;
 				_result.Ante = Math.Max(_result.Ante ?? 0, amount);
@@ -395,9 +420,18 @@ namespace ZenreVex.ParseAndProcess.Parsers
 		{
 			_onStreet.TryGetValue(player.Nickname, out double already);
 			_onStreet[player.Nickname] = already + amount;
+
+			// The blinds, posted before the preflop's header, belong to the preflop.
+			if (_lastStreetPlayed != _street && !(_lastStreetPlayed == null && _street?.Street == Streets.Preflop))
+			{
+				_onLastStreetPlayed.Clear();
+				_lastStreetPlayed = _street;
+			}
+			_onLastStreetPlayed.TryGetValue(player.Nickname, out already);
+			_onLastStreetPlayed[player.Nickname] = already + amount;
 		}
 
-		private static double ParseAmount(string amount)
+		protected static double ParseAmount(string amount)
 		{
 			return double.Parse(amount.Replace(",", ""), CultureInfo.InvariantCulture);
 		}
