@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using Common;
 
 namespace ZenreVex.PopupHudEditor
 {
@@ -15,10 +16,23 @@ namespace ZenreVex.PopupHudEditor
             InitializeComponent();
         }
 
+        /// <summary>
+        /// A click on an item selects it, except a click on a table's cell: that selects the cell,
+        /// so Delete then clears cells and leaves the table where it is.
+        /// </summary>
         private void OnItemMouseDown(object sender, MouseButtonEventArgs e)
         {
-            if ((sender as FrameworkElement)?.DataContext is StatPageItemViewModel item)
-                item.IsSelected = true;
+            if (!((sender as FrameworkElement)?.DataContext is StatPageItemViewModel item))
+                return;
+
+            if ((e.OriginalSource as DependencyObject)?.FindParent<StatsTableView>() != null)
+            {
+                if (item.Content is StatsTableViewModel table && item.Parent is StatPageViewModel page)
+                    page.FocusedStatsTable = table;
+                return;
+            }
+
+            item.IsSelected = true;
         }
 
         private void OnThumbDragStarted(object sender, DragStartedEventArgs e)

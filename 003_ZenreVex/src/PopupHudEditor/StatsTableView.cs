@@ -11,7 +11,7 @@ namespace ZenreVex.PopupHudEditor
     /// StatsTableCellViewManual each (made as the cell's own container, so the cell view has its
     /// cell when it is initialized). A click focuses and selects a cell (Ctrl adds it to the
     /// selection, Shift selects the block up to the focused cell); a double click edits a text
-    /// cell. The table is told the size it was given.
+    /// cell. The table is told the size it was given, and takes dropped postflop diagrams.
     /// </summary>
     public class StatsTableView : ItemsControl
     {
@@ -35,6 +35,9 @@ namespace ZenreVex.PopupHudEditor
             };
 
             ContextMenu = CreateContextMenu();
+
+            // A postflop diagram is dropped on the table: the cell under the pointer tells where.
+            ZenreVex.Common.DragDropController.SetIsDropTarget(this, true);
         }
 
         protected override bool IsItemItsOwnContainerOverride(object item)
