@@ -12,7 +12,7 @@ namespace ZenreVex.FilterEditor
     /// Editor for one filter; it combines the five tabs and carries the name, lock state and
     /// diagram option.
     /// </summary>
-    public class FilterViewModel : ViewModelBase<Filter>
+    public partial class FilterViewModel : ViewModelBase<Filter>
     {
         public UndoRedoManager UndoRedoManager;
 
@@ -267,7 +267,7 @@ namespace ZenreVex.FilterEditor
             if (!(SelectedTab is IUndoRedoScope))
                 return;
 
-            if (!SelectedTab.Cast<IUndoRedoScope>().UndoRedoManager.HasRedoOperations)
+            if (!SelectedTab.Cast<IUndoRedoScope>().UndoRedoManager.HasUndoOperations)
                 return;
 
             SelectedTab.Cast<IUndoRedoScope>().UndoRedoManager.Undo();
