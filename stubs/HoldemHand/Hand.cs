@@ -75,26 +75,98 @@ namespace HoldemHand
             return cards;
         }
 
+        /// <summary>
+        /// The value of the best five cards, worked out from the rank and suit counts of all the
+        /// cards at once (the same value as the best of every five-card choice).
+        /// </summary>
         private static uint EvaluateBest(List<int> cards)
         {
-            uint best = 0;
-            int n = cards.Count;
-            var five = new int[5];
-            for (int a = 0; a < n - 4; a++)
-            for (int b = a + 1; b < n - 3; b++)
-            for (int c = b + 1; c < n - 2; c++)
-            for (int d = c + 1; d < n - 1; d++)
-            for (int e = d + 1; e < n; e++)
+            var rankCounts = new int[13];
+            var suitMasks = new int[4];
+            int rankMask = 0;
+            foreach (int card in cards)
             {
-                five[0] = cards[a];
-                five[1] = cards[b];
-                five[2] = cards[c];
-                five[3] = cards[d];
-                five[4] = cards[e];
-                best = Math.Max(best, EvaluateFive(five));
+                rankCounts[card / 4]++;
+                suitMasks[card % 4] |= 1 << (card / 4);
+                rankMask |= 1 << (card / 4);
             }
 
-            return best;
+            foreach (int suitMask in suitMasks)
+            {
+                if (BitCount(suitMask) < 5)
+                    continue;
+                int straightFlushHigh = StraightHigh(suitMask);
+                if (straightFlushHigh >= 0)
+                    return Value(HandTypes.StraightFlush, straightFlushHigh);
+                return Value(HandTypes.Flush, TopRanks(suitMask, 5));
+            }
+
+            int quads = -1, trips = -1, secondTrips = -1, pair = -1, secondPair = -1;
+            for (int r = 12; r >= 0; r--)
+            {
+                if (rankCounts[r] == 4 && quads < 0) quads = r;
+                else if (rankCounts[r] == 3) { if (trips < 0) trips = r; else if (secondTrips < 0) secondTrips = r; }
+                else if (rankCounts[r] == 2) { if (pair < 0) pair = r; else if (secondPair < 0) secondPair = r; }
+            }
+
+            if (quads >= 0)
+                return Value(HandTypes.FourOfAKind, quads, TopRanks(rankMask & ~(1 << quads), 1)[0]);
+            if (trips >= 0 && (secondTrips >= 0 || pair >= 0))
+                return Value(HandTypes.FullHouse, trips, Math.Max(secondTrips, pair));
+            int straightHigh = StraightHigh(rankMask);
+            if (straightHigh >= 0)
+                return Value(HandTypes.Straight, straightHigh);
+            if (trips >= 0)
+                return Value(HandTypes.Trips, new[] { trips }.Concat(TopRanks(rankMask & ~(1 << trips), 2)).ToArray());
+            if (pair >= 0 && secondPair >= 0)
+                return Value(HandTypes.TwoPair, pair, secondPair, TopRanks(rankMask & ~(1 << pair) & ~(1 << secondPair), 1)[0]);
+            if (pair >= 0)
+                return Value(HandTypes.Pair, new[] { pair }.Concat(TopRanks(rankMask & ~(1 << pair), 3)).ToArray());
+            return Value(HandTypes.HighCard, TopRanks(rankMask, 5));
+        }
+
+        private static uint Value(HandTypes type, params int[] ranks)
+        {
+            uint value = (uint)type << 20;
+            for (int i = 0; i < ranks.Length; i++)
+                value |= (uint)ranks[i] << (16 - 4 * i);
+            return value;
+        }
+
+        private static int BitCount(int mask)
+        {
+            int count = 0;
+            for (; mask != 0; mask &= mask - 1)
+                count++;
+            return count;
+        }
+
+        private static int[] TopRanks(int mask, int count)
+        {
+            var ranks = new int[count];
+            int found = 0;
+            for (int r = 12; r >= 0 && found < count; r--)
+            {
+                if ((mask & (1 << r)) != 0)
+                    ranks[found++] = r;
+            }
+            return ranks;
+        }
+
+        /// <summary>
+        /// The high rank of the best straight in the ranks, -1 if none; the wheel, A-2-3-4-5, is a
+        /// straight to the five.
+        /// </summary>
+        private static int StraightHigh(int mask)
+        {
+            for (int high = 12; high >= 4; high--)
+            {
+                int run = 0x1F << (high - 4);
+                if ((mask & run) == run)
+                    return high;
+            }
+            const int wheel = (1 << 12) | 0xF;
+            return (mask & wheel) == wheel ? 3 : -1;
         }
 
         private static uint EvaluateFive(int[] five)

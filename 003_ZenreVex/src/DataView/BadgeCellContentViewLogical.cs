@@ -8,7 +8,7 @@ namespace ZenreVex.DataView
     /// <summary>
     /// Logical element for badge cell content view.
     /// </summary>
-    public class BadgeCellContentViewLogical : FrameworkElementLogical
+    public partial class BadgeCellContentViewLogical : FrameworkElementLogical
     {
         /// <summary>
         /// Data of the badge cell content.

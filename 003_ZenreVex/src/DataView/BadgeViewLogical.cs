@@ -12,7 +12,7 @@ namespace ZenreVex.DataView
     /// <summary>
     /// Logical element for badge display.
     /// </summary>
-    public class BadgeViewLogical : FrameworkElementLogical
+    public partial class BadgeViewLogical : FrameworkElementLogical
     {
         /// <summary>
         /// Data of the displayed badge.

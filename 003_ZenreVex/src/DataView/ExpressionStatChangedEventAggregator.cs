@@ -10,7 +10,7 @@ namespace ZenreVex.DataView
     /// <summary>
     /// Forwards PSD changes as data changes for each expression stat that uses a changed filter.
     /// </summary>
-    public class ExpressionStatChangedEventAggregator : PlayerDataEventAggregator
+    public partial class ExpressionStatChangedEventAggregator : PlayerDataEventAggregator
     {
         private static Repository<ExpressionStat> _expressionStats;
 

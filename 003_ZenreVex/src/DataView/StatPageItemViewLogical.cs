@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Common;
-using Common.MovingHelper;
+using static Common.MovingHelper;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Entities;
@@ -17,7 +17,7 @@ using MaterialGglDesign;
 
 namespace ZenreVex.DataView
 {
-	public class StatPageItemViewLogical : BorderLogical, IDoubleClickObserver
+	public partial class StatPageItemViewLogical : BorderLogical, IDoubleClickObserver
 	{
 		public readonly StatisticsViewContext Context;
 

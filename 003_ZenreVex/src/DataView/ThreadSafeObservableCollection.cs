@@ -10,7 +10,7 @@ namespace ZenreVex.DataView
     /// Raises CollectionChanged per subscriber, marshalling to the subscriber's dispatcher when the
     /// caller is on another thread.
     /// </summary>
-    public class ThreadSafeObservableCollection<T> : ObservableCollection<T>
+    public partial class ThreadSafeObservableCollection<T> : ObservableCollection<T>
     {
         public override event NotifyCollectionChangedEventHandler CollectionChanged;
 

@@ -1,0 +1,9 @@
+namespace ZenreVex.DataView.HandList
+{
+    /// <summary>
+    /// Tells a hand view whose hand it is shown for: the player in focus of each hand of the list.
+    /// </summary>
+    public interface IFocusedPlayerProvider
+    {
+    }
+}

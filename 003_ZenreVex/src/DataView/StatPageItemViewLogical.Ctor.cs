@@ -1,0 +1,18 @@
+using Common;
+using ZenreVex.Hud;
+
+namespace ZenreVex.DataView
+{
+	public partial class StatPageItemViewLogical
+	{
+		/// <summary>
+		/// In the HUD a panel follows the moves of the same panel on other tables, so it listens to
+		/// every panel's move.
+		/// </summary>
+		public StatPageItemViewLogical(StatisticsViewContext context)
+		{
+			Context = context;
+			Workflow.EventAggregator.GetEvent<StatPageItemMovedInHud>().Subscribe(OnStatPageItemMoved);
+		}
+	}
+}
