@@ -40,6 +40,43 @@ namespace Common
             return items.Where(x => !EqualityComparer<T>.Default.Equals(x, excluded));
         }
 
+        /// <summary>
+        /// The items until reading the next one throws: the enumeration then ends there, and the
+        /// exception goes to onException (when given) instead of the caller.
+        /// </summary>
+        public static IEnumerable<T> CatchExceptions<T>(this IEnumerable<T> items, Action<Exception> onException)
+        {
+            IEnumerator<T> enumerator;
+            try
+            {
+                enumerator = items.GetEnumerator();
+            }
+            catch (Exception e)
+            {
+                onException?.Invoke(e);
+                yield break;
+            }
+
+            using (enumerator)
+            {
+                while (true)
+                {
+                    try
+                    {
+                        if (!enumerator.MoveNext())
+                            yield break;
+                    }
+                    catch (Exception e)
+                    {
+                        onException?.Invoke(e);
+                        yield break;
+                    }
+
+                    yield return enumerator.Current;
+                }
+            }
+        }
+
         public static bool IsDistinct<T>(this IEnumerable<T> items)
         {
             var seen = new HashSet<T>();

@@ -55,7 +55,7 @@ namespace ZenreVex.DataModel
         public List<double> ProfitByHands;
     }
 
-    public class PreflopRangeGroupData
+    public partial class PreflopRangeGroupData
     {
         public PreflopRangeGroup Group;
         public PreflopRangeHoldem IntersectionRange;

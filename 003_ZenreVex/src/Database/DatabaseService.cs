@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Npgsql;
 using ZenreVex.Database.Queries;
+using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 
 namespace ZenreVex.Database
@@ -77,6 +79,31 @@ namespace ZenreVex.Database
         {
             return "select 1 from handhistory where room_id = @room and gamenumber = @gamenumber limit 1".ExecuteScalar(
                 new NpgsqlParameter("room", (short)room), new NpgsqlParameter("gamenumber", gameNumber)) != null;
+        }
+
+        /// <summary>
+        /// The stored hands whose id is greater than the given one, in the order of their ids, read
+        /// one by one as the caller goes on; hands whose text no longer parses are left out.
+        /// </summary>
+        public static IEnumerable<Hand> GetHandsWithIdGreaterThan(int handId)
+        {
+            using (var connection = ConnectionProvider.OpenConnection())
+            using (var command = new NpgsqlCommand("select hh_id, hh from handhistory where hh_id > @id order by hh_id", connection))
+            {
+                command.Parameters.Add(new NpgsqlParameter("id", handId));
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        Hand hand = Hand.FromHandHistory(reader.GetString(1));
+                        if (hand == null)
+                            continue;
+
+                        hand.IdInDatabase = reader.GetInt32(0);
+                        yield return hand;
+                    }
+                }
+            }
         }
 
         public static bool IsHandHistoryConstistent
