@@ -1,13 +1,11 @@
 using System.Linq;
 using System.Windows.Controls;
-using ZenreVex.Converters;
 using Common;
 using System.Windows;
 using ZenreVex.Model;
 using ZenreVex.DataModel;
 using System.Windows.Media;
 using ZenreVex.ParseAndProcess;
-using ZenreVex.Project;
 using Gurock.SmartInspect;
 using ZenreVex.Common;
 using ZenreVex.Import;
