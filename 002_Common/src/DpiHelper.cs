@@ -86,6 +86,12 @@ namespace Common
             return point.Shift(delta.X, delta.Y);
         }
 
+        /// <summary>A point given in fractions of a size, in that size's units: (0.5, 0.25) of 800x600 is (400, 150).</summary>
+        public static Point Scale(this Point point, double width, double height)
+        {
+            return new Point(point.X * width, point.Y * height);
+        }
+
         public static Thickness Shift(this Thickness thickness, double dx, double dy)
         {
             return new Thickness(thickness.Left + dx, thickness.Top + dy, thickness.Right, thickness.Bottom);
