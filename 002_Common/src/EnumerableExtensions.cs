@@ -92,6 +92,14 @@ namespace Common
         }
 
         /// <summary>
+        /// The items in the order of orderKey, each value of key once (its first item).
+        /// </summary>
+        public static IEnumerable<T> DistinctBy<T, TKey>(this IEnumerable<T> items, Func<T, IComparable> orderKey, Func<T, TKey> key)
+        {
+            return items.OrderBy(orderKey).GroupBy(key).Select(g => g.First());
+        }
+
+        /// <summary>
         /// Sorts the list in place by the key, keeping the order of equal keys, and returns it.
         /// </summary>
         public static List<T> SortBy<T, TKey>(this List<T> list, Func<T, TKey> key)

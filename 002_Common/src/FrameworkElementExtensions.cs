@@ -19,6 +19,15 @@ namespace Common
         }
 
         /// <summary>
+        /// Sets the maximum height and returns the element.
+        /// </summary>
+        public static T WithMaxHeight<T>(this T element, double maxHeight) where T : FrameworkElement
+        {
+            element.MaxHeight = maxHeight;
+            return element;
+        }
+
+        /// <summary>
         /// Sets the same padding on all sides and returns the border.
         /// </summary>
         public static Border WithPadding(this Border border, double padding)
@@ -33,6 +42,16 @@ namespace Common
         public static T AlignToCenter<T>(this T element) where T : FrameworkElement
         {
             element.HorizontalAlignment = HorizontalAlignment.Center;
+            return element;
+        }
+
+        /// <summary>
+        /// Puts the element in the top left corner of its parent, at its own size, and returns it.
+        /// </summary>
+        public static T AlignLeftTop<T>(this T element) where T : FrameworkElement
+        {
+            element.HorizontalAlignment = HorizontalAlignment.Left;
+            element.VerticalAlignment = VerticalAlignment.Top;
             return element;
         }
 
@@ -80,6 +99,14 @@ namespace Common
         public static void AddChild(this Panel panel, UIElement child)
         {
             panel.Children.Add(child);
+        }
+
+        /// <summary>
+        /// Puts the element alone in a wrap panel and returns the panel.
+        /// </summary>
+        public static FrameworkElement PackedIntoWrapPanel(this FrameworkElement element)
+        {
+            return new WrapPanel { Children = { element } };
         }
     }
 }

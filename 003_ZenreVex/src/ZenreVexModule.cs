@@ -34,7 +34,9 @@ namespace ZenreVex
             new ImportModule().Initialize();
             new RangeResearch.RangeResearchModule().Initialize();
             new PopupHudEditor.EditorModule().Initialize();
-            // The module of the HUD starts here too once it is in the build.
+            // The badges the HUD gives and takes, heard from its start on.
+            Workflow.RegisterInstance(new BadgesCache());
+            new Hud.HudModule().Initialize();
             Workflow.RegisterInstance<Replayer.IShowHandHistoryService>(new Replayer.ShowHandHistoryService());
         }
 

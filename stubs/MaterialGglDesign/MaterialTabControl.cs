@@ -9,5 +9,9 @@ namespace MaterialGglDesign
     /// </summary>
     public class MaterialTabControl : TabControl
     {
+        /// <summary>
+        /// Whether switching tabs animates the content; this stand-in never animates.
+        /// </summary>
+        public bool IsContentSwitchAnimated { get; set; } = true;
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ProtoBuf;
+using ZenreVex.Common;
+using ZenreVex.Model;
 
 namespace ZenreVex.DataModel
 {
@@ -111,7 +113,9 @@ namespace ZenreVex.DataModel
 
             var cells = groupsIds.Select(groupId =>
             {
-                var groupHands = hands.Where(x => x.FilterGroupId == groupId);
+                // The hands hold their group by its ShortId (see BuildStatsHelper).
+                int shortId = groupId.GetEntity<FilterGroup>()?.ShortId ?? -1;
+                var groupHands = hands.Where(x => x.FilterGroupId == shortId);
                 if (toSort)
                 {
                     groupHands = groupHands.OrderByDescending(x => x.HandId);

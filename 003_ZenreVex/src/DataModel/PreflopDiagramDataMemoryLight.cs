@@ -117,5 +117,44 @@ namespace ZenreVex.DataModel
         {
             return new PreflopDiagramDataMemoryLight().AddData(this);
         }
+
+        /// <summary>
+        /// The hands of the diagram split by cell into raises and calls. vsHero keeps only the hands
+        /// played against the hero, a betSizingId other than 0 only that sizing's hands, range only
+        /// the cells it holds (null: all), excludeIfFacedRaiseOrBet leaves out the hands where a
+        /// villain raised or bet next; with toSort each cell lists its newest hands first, and with
+        /// distinctHands a stored hand is listed once per cell (it is kept once per bet sizing).
+        /// </summary>
+        public PreflopDiagramDataProxy GetDataProxy(bool vsHero, int betSizingId, bool toSort, bool[] range, bool excludeIfFacedRaiseOrBet, bool distinctHands)
+        {
+            var proxy = new PreflopDiagramDataProxy();
+            IEnumerable<PreflopCellHandData> hands = (PreflopCellDatas ?? new List<PreflopCellHandData>())
+                .Where(x => !vsHero || x.VsHero)
+                .Where(x => betSizingId == 0 || x.BetSizingId == betSizingId)
+                .Where(x => range == null || range[x.CellNmb])
+                .Where(x => !excludeIfFacedRaiseOrBet || !x.VillainRaisedOrBet);
+            if (toSort)
+                hands = hands.OrderByDescending(x => x.HandId);
+
+            foreach (PreflopCellHandData hand in hands)
+            {
+                Dictionary<byte, List<int>> cells = hand.IsRaise ? proxy.RaiseHands : proxy.CallHands;
+                if (!cells.TryGetValue(hand.CellNmb, out List<int> ids))
+                    cells.Add(hand.CellNmb, ids = new List<int>());
+                if (!distinctHands || hand.HandId == 0 || !ids.Contains(hand.HandId))
+                    ids.Add(hand.HandId);
+            }
+
+            return proxy;
+        }
+
+        /// <summary>
+        /// The stored hands of the diagram, newest first, each once. The diagram keeps no favourite
+        /// marks, so favoritesOnly leaves the list as it is.
+        /// </summary>
+        public List<int> GetHandsIdsAll(bool? favoritesOnly)
+        {
+            return (PreflopCellDatas ?? new List<PreflopCellHandData>()).Select(x => x.HandId).Where(x => x != 0).Distinct().OrderByDescending(x => x).ToList();
+        }
     }
 }

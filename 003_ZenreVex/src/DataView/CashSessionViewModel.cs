@@ -13,7 +13,7 @@ namespace ZenreVex.DataView
     /// View model for one cash session: copies its start, end, length and winnings into bindable
     /// properties and builds the win graph and the hand tabs from it.
     /// </summary>
-    public class CashSessionViewModel : ObservableObject
+    public partial class CashSessionViewModel : ObservableObject
     {
         private IPlayersProvider _players;
         private CashSession _cashSession;

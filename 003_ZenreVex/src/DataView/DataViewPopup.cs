@@ -15,7 +15,7 @@ using System.Windows.Media.Effects;
 
 namespace ZenreVex.DataView
 {
-    public class PopupWindowLogical : FrameworkElementLogical
+    public partial class PopupWindowLogical : FrameworkElementLogical
     {
         public bool PinOnMoved;
         public override FrameworkElement GetRootView()
@@ -23,7 +23,7 @@ namespace ZenreVex.DataView
 			var wnd = new Window() { AllowsTransparency = true, WindowStyle = WindowStyle.None, Background = Brushes.Transparent, SizeToContent = SizeToContent.WidthAndHeight, SnapsToDevicePixels = true };
 			MovingHelper.SetEnabled(wnd, true);
 			MovingHelper.SetMoveByLeftMouse(wnd, true);
-			MovingHelper.SetContainerType(wnd, MovingHelper.ContainerTypes.Holdem);
+			MovingHelper.SetContainerType(wnd, MovingHelper.ContainerTypes.Desktop);
 			WindowPositionHelper.SetAdjustPositionToFitMonitor(wnd, true);
 			// Once moved, the window becomes pinned when this flag is set.
 			if (PinOnMoved)
@@ -57,7 +57,7 @@ namespace ZenreVex.DataView
         }
     }
 
-    public class TextCellContentViewLogical : TextBlockLogical
+    public partial class TextCellContentViewLogical : TextBlockLogical
     {
         readonly Model.TextCellContent _textCellContent;
         protected readonly StatisticsViewData Data;
@@ -106,7 +106,7 @@ namespace ZenreVex.DataView
         }
     }
 
-    public class MainPopupLogical : PopupViewLogical
+    public partial class MainPopupLogical : PopupViewLogical
     {
 
         public StatisticsViewData Data { get; set; }
@@ -147,7 +147,7 @@ namespace ZenreVex.DataView
                 DataContext = new MainPopupViewModel(Data, Context),
                 Background = Popup.Background.ToBrush(),
                 TabsPlacement = Popup.TabsPlacement,
-                TabStripPlacement = Popup.TabsPlacement == PopupTabsPlacement.Down ? Dock.Top : (Popup.TabsPlacement == PopupTabsPlacement.LeftTop ? Dock.Left : Dock.Bottom),
+                TabStripPlacement = Popup.TabsPlacement == PopupTabsPlacement.Down ? System.Windows.Controls.Dock.Top : (Popup.TabsPlacement == PopupTabsPlacement.LeftTop ? System.Windows.Controls.Dock.Left : System.Windows.Controls.Dock.Bottom),
                 IsContentSwitchAnimated = false
             };
             

@@ -16,7 +16,7 @@ using Color = System.Windows.Media.Color;
 
 namespace ZenreVex.DataView
 {
-    public class FilterCellContentViewLogical : FrameworkElementLogical, IAssignPopupHelper
+    public partial class FilterCellContentViewLogical : FrameworkElementLogical, IAssignPopupHelper
     {
         private readonly int _posOneRealIndex;
         private readonly int _posTwoRealIndex;

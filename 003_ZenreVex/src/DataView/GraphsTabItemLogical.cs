@@ -9,7 +9,7 @@ using MaterialGglDesign;
 
 namespace ZenreVex.DataView
 {
-    public class GraphsTabItemLogical : FrameworkElementLogical
+    public partial class GraphsTabItemLogical : FrameworkElementLogical
     {
         private readonly PlayerStatisticsData _playerStatisticsData;
         private readonly bool _isTournament;

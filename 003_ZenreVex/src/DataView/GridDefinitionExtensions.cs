@@ -41,5 +41,25 @@ namespace ZenreVex.DataView
             grid.Children.Add(element);
             return grid;
         }
+
+        /// <summary>
+        /// Adds a row of the given height (e.g. Star, 1) below the grid's rows.
+        /// </summary>
+        public static Grid AddRow(this Grid grid, GridUnitType unitType, double value)
+        {
+            grid.RowDefinitions.Add(new GridLength(value, unitType).ToRowDefinition());
+            return grid;
+        }
+
+        /// <summary>
+        /// Adds the element to the grid's cell (column, row) and returns the grid.
+        /// </summary>
+        public static Grid Add(this Grid grid, UIElement element, int column, int row)
+        {
+            Grid.SetColumn(element, column);
+            Grid.SetRow(element, row);
+            grid.Children.Add(element);
+            return grid;
+        }
     }
 }

@@ -20,6 +20,11 @@ namespace ZenreVex.DataView
 
         public IReplayerHandListProvider ReplayerHandListProvider { get; set; }
 
+        /// <summary>
+        /// The view shows when the hand was played.
+        /// </summary>
+        public bool DisplayDatePlayed { get; set; }
+
         public static HandViewPropsBuilder Create(Hand hand)
         {
             return new HandViewPropsBuilder(hand);

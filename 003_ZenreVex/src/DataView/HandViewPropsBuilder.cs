@@ -31,6 +31,12 @@ namespace ZenreVex.DataView
             return this;
         }
 
+        public HandViewPropsBuilder DisplayDatePlayed(bool display)
+        {
+            props.DisplayDatePlayed = display;
+            return this;
+        }
+
         public HandViewProps Build()
         {
             return props;

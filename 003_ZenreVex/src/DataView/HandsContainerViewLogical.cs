@@ -15,7 +15,7 @@ namespace ZenreVex.DataView
     /// <summary>
     /// Logical element for containers of hand list views.
     /// </summary>
-    public class HandsContainerViewLogical : FrameworkElementLogical
+    public partial class HandsContainerViewLogical : FrameworkElementLogical
     {
         private readonly StatisticsViewData statisticsViewData;
         private readonly StatisticsViewContext statisticsViewContext;

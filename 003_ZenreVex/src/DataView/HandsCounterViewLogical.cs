@@ -9,7 +9,7 @@ namespace ZenreVex.DataView
     /// Builds the hand counter cell view, with a 15 pixel minimum width so the cell stays visible
     /// when its count is short.
     /// </summary>
-    public class HandsCounterViewLogical : FrameworkElementLogical
+    public partial class HandsCounterViewLogical : FrameworkElementLogical
     {
         private readonly HandsCounterCellContent _counterCellContent;
         private readonly NicknameRoom _nickname;

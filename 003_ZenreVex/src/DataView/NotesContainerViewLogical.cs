@@ -7,7 +7,7 @@ using System.Windows;
 
 namespace ZenreVex.DataView
 {
-    public class NotesContainerViewLogical : FrameworkElementLogical
+    public partial class NotesContainerViewLogical : FrameworkElementLogical
     {
         readonly NotesContainer container;
         readonly StatisticsViewData data;

@@ -7,7 +7,7 @@ namespace ZenreVex.DataView
     /// <summary>
     /// Places a notes icon for the player, using their statistics data and game-type option.
     /// </summary>
-    public class NotesIconViewLogical : FrameworkElementLogical
+    public partial class NotesIconViewLogical : FrameworkElementLogical
     {
         private readonly StatisticsViewData _statisticsViewData;
         private readonly StatisticsViewContext _statisticsViewContext;

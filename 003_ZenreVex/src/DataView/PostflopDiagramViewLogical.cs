@@ -17,7 +17,7 @@ using MaterialGglDesign;
 
 namespace ZenreVex.DataView
 {
-    public class PostflopDiagramViewLogical : FrameworkElementLogical
+    public partial class PostflopDiagramViewLogical : FrameworkElementLogical
     {
         public static BrushCache PostflopDigramBrushCache = new BrushCache();
         

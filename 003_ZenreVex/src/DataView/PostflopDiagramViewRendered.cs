@@ -13,7 +13,7 @@ namespace ZenreVex.DataView
     /// <summary>
     /// Rendered postflop diagram view.
     /// </summary>
-    public class PostflopDiagramViewRendered : Border, Common.IDrawnElementsHitTester
+    public partial class PostflopDiagramViewRendered : Border, Common.IDrawnElementsHitTester
     {
         /// <summary>
         /// Logical view with the data.

@@ -12,7 +12,7 @@ namespace ZenreVex.DataView
     /// <summary>
     /// Render ready data layout for one cell in preflop diagram.
     /// </summary>
-    public class PreflopDiagramCellRenderData
+    public partial class PreflopDiagramCellRenderData
     {
         /// <summary>
         /// <c>true</c> for preflop raise diagram, <c>false</c> for call preflop diagram and <c>null</c> for join preflop diagram.

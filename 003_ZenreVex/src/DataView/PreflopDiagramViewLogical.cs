@@ -25,7 +25,7 @@ using ZenreVex.Properties;
 
 namespace ZenreVex.DataView
 {
-	public class PreflopDiagramViewLogical : GridLogical
+	public partial class PreflopDiagramViewLogical : GridLogical
 	{
 		private readonly StatisticsViewData data;
 		private readonly StatisticsViewContext context;

@@ -9,7 +9,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex.DataView
 {
-    public class PreflopStatPopupView : StatPopupView
+    public partial class PreflopStatPopupView : StatPopupView
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private FrameworkElement LineBehindViews()

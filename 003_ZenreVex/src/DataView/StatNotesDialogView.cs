@@ -17,7 +17,7 @@ namespace ZenreVex.DataView
     /// Dialog for writing stat notes; hands from the recent-hands menu can be clicked into the note
     /// being edited.
     /// </summary>
-    public class StatNotesDialogView : Control
+    public partial class StatNotesDialogView : Control
     {
         readonly StatisticsViewData _statisticsViewData;
         readonly StatisticsViewContext _statisticsViewContext;

@@ -61,7 +61,7 @@ namespace ZenreVex.DataView
         public bool IsLive { get; set; }
 
         /// <summary>The stats shown are of the hands played at this table only.</summary>
-        public bool IsTableStatsMode { get; private set; }
+        public bool IsTableStatsMode { get; set; }
 
         /// <summary>The player's statistics at this table, used in table statistics mode.</summary>
         public PlayerStatisticsData TablePsd { get; set; }

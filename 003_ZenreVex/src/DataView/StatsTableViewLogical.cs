@@ -17,7 +17,7 @@ using MaterialGglDesign;
 
 namespace ZenreVex.DataView
 {
-  public class StatsTableViewLogical : GridLogical
+  public partial class StatsTableViewLogical : GridLogical
   {      
     public StatsTable StatTable { get; set; }
 
@@ -99,7 +99,7 @@ namespace ZenreVex.DataView
       BorderLogical cellView = new BorderLogical(contentLogical)
       {                
         Background = cell.Background?.Value?.Background ?? "Transparent",
-        BorderBrush = cell.BorderThickness.IsDefault() ? null : cell.Border?.Value?.Brush,
+        BorderBrush = cell.BorderThickness.IsDefault() ? null : cell.Border?.Value?.BorderBrush,
         BorderThickness = cell.BorderThickness.ToThickness()
       }.SetColumnRow(cell.Column, cell.Row, cell.ColumnSpan, cell.RowSpan);
 

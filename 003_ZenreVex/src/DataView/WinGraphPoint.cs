@@ -3,7 +3,9 @@ namespace ZenreVex.DataView
     /// <summary>
     /// A point of the win graph as drawn: X and the amounts are fractions of the graph's width and
     /// height, from its top-left corner, so the lines scale with the view.
-    /// (ZenreVex.DataModel.WinGraphPoint is the cumulative result these are made from.)
+    /// WinGraphReportViewModel makes them from the hands' running totals. A value type, as the
+    /// graph controls take it as WinGraphPoint? (ZenreVex.DataModel.WinGraphPoint is another
+    /// thing: a stored cumulative result in money, a class).
     /// </summary>
     public struct WinGraphPoint
     {

@@ -25,6 +25,7 @@ namespace ZenreVex.Database
 
             Workflow.RegisterInstance(new PlayerNotesProvider());
             Workflow.RegisterInstance(new QuickNotesService());
+            Workflow.RegisterInstance<ZenreVex.Import.IUncheckedHandsService>(new ZenreVex.Import.UncheckedHandsService());
             
             var colorMarkersRepository = new ColorMarkersRepository();
             // Markers load synchronously before registration, so the provider built below starts

@@ -7,6 +7,7 @@ using NpgsqlTypes;
 using ZenreVex.Common;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
+using ZenreVex.DataView;
 using ZenreVex.Import.Helpers;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
@@ -60,13 +61,18 @@ namespace ZenreVex.Import
                 });
             }
 
+            var changed = new List<PsdChangedEventArgs>();
             lock (_sync)
             {
                 foreach (PlayerCheckData checkData in handData.PlayerDatas)
                 {
                     PlayerStatisticsData psd = GetPsdForUpdate(checkData.Player);
                     if (markPsdAsChangedByAutoImport)
+                    {
                         psd.IsChangedByAutoImport = true;
+                        changed.Add(new PsdChangedEventArgs { Player = checkData.Player, GameType = hand.GameType, GameTypeOption = hand.GameTypeOption,
+                            ChangedFiltersIds = checkData.FilterDatas.Keys.ToList(), Psd = psd, PlayerCheckData = checkData, Hand = hand });
+                    }
                     PlayerStatisticsDataHelper.SaveCheckData(psd, checkData);
                     psd.GetReportData().Add(CreateReportData(hand, hand.FindPlayer(checkData.Player.Nickname)));
                     if (hand.IsTourney)
@@ -75,6 +81,9 @@ namespace ZenreVex.Import
                     _newHands[checkData.Player] = count + 1;
                 }
             }
+
+            // The HUD's and popups' stat cells of these players hear of their new statistics.
+            changed.ForEach(x => Workflow.EventAggregator?.GetEvent<PsdChanged>().Publish(x));
         }
 
         public PlayerStatisticsData GetPsd(string nickname, Rooms room, long tournamentId)

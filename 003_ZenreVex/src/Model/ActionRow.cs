@@ -11,6 +11,6 @@ namespace ZenreVex.Model
     public class ActionRow
     {
         [ProtoMember(1)]
-        public List<ActionInFilter> Actions = new List<ActionInFilter>();
+        public List<ActionInFilter> Actions { get; set; } = new List<ActionInFilter>();
     }
 }

@@ -11,12 +11,12 @@ namespace ZenreVex.Model
     public class StreetFilterOptions
     {
         [ProtoMember(1, IsRequired = true)]
-        public Streets Street;
+        public Streets Street { get; set; }
 
         [ProtoMember(2)]
         public StreetDetails StreetDetails;
 
         [ProtoMember(3)]
-        public List<ActionRow> ActionRows = new List<ActionRow>();
+        public List<ActionRow> ActionRows { get; set; } = new List<ActionRow>();
     }
 }

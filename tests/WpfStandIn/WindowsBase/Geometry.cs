@@ -37,6 +37,10 @@ namespace System.Windows
             Height = height;
         }
 
+        public Rect(Point location, Size size) : this(location.X, location.Y, size.Width, size.Height)
+        {
+        }
+
         public double X { get; set; }
 
         public double Y { get; set; }
@@ -44,6 +48,10 @@ namespace System.Windows
         public double Width { get; set; }
 
         public double Height { get; set; }
+
+        public static Rect Empty => new Rect { X = double.PositiveInfinity, Y = double.PositiveInfinity, Width = double.NegativeInfinity, Height = double.NegativeInfinity };
+
+        public bool IsEmpty => Width < 0;
 
         public double Left => X;
 

@@ -34,11 +34,14 @@ namespace ZenreVex.Common
             }
         }
 
+        /// <summary>
+        /// No options (an item saved without a border) are edited as a new, empty border.
+        /// </summary>
         public override void SetModel(BorderOptions model)
         {
-            Model = model;
-            BorderBrush = model.BorderBrush;
-            EdgeValue = model.EdgeValue;
+            Model = model ?? new BorderOptions();
+            BorderBrush = Model.BorderBrush;
+            EdgeValue = Model.EdgeValue;
         }
 
         public override BorderOptions GetModel(BorderOptions model)

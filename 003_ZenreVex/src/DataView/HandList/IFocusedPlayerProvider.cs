@@ -1,3 +1,5 @@
+using ZenreVex.ParseAndProcess;
+
 namespace ZenreVex.DataView.HandList
 {
     /// <summary>
@@ -5,5 +7,9 @@ namespace ZenreVex.DataView.HandList
     /// </summary>
     public interface IFocusedPlayerProvider
     {
+        /// <summary>
+        /// The nickname of the player in focus in the hand.
+        /// </summary>
+        string GetPlayerInFocus(Hand hand);
     }
 }

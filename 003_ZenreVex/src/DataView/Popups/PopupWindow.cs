@@ -16,7 +16,7 @@ namespace ZenreVex.DataView
         private readonly ScrollViewer rootScrollViewer;
         private bool enableRootScrollViewer = true;
 
-        public PopupWindow(int left, int top)
+        public PopupWindow(double left, double top)
         {
             WindowStyle = WindowStyle.None;
             ResizeMode = ResizeMode.NoResize;

@@ -18,6 +18,15 @@ namespace ZenreVex.DataView
         public static void SetCloseAfterNote(Window wnd, bool value) => wnd.SetValue(CloseAfterNoteProperty, value);
 
         /// <summary>
+        /// Runs the collection once the window is closed, so the memory of its views is given back.
+        /// </summary>
+        public static T ToForceGCOnClosed<T>(this T window, System.Action collect) where T : Window
+        {
+            window.Closed += (s, e) => collect();
+            return window;
+        }
+
+        /// <summary>
         /// The window closes once a note is written from it.
         /// </summary>
         public static T ToCloseAfterNote<T>(this T wnd) where T : Window
@@ -34,6 +43,20 @@ namespace ZenreVex.DataView
         {
             if (value)
                 wnd.MouseLeftButtonUp += (s, e) => CloseOnClick(wnd, e);
+            return wnd;
+        }
+
+        /// <summary>
+        /// As ToCloseOnLeftClick; the window closes only while canClose allows it (null: always).
+        /// </summary>
+        public static T ToCloseOnLeftClick<T>(this T wnd, bool value, System.Func<bool> canClose) where T : Window
+        {
+            if (value)
+                wnd.MouseLeftButtonUp += (s, e) =>
+                {
+                    if (canClose == null || canClose())
+                        CloseOnClick(wnd, e);
+                };
             return wnd;
         }
 

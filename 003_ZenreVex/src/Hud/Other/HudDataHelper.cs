@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
+using Common.Mediator;
+using ZenreVex.Database;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
 using ZenreVex.Logging;
@@ -82,10 +84,35 @@ namespace ZenreVex.Hud.Остальное
                 string nickname = deanonimManager?.GetNickname(hand.TableHwnd, player.SeatNmb) ?? player.Nickname;
                 PlayerStatisticsData psd = psdCache.GetPsd(hand.TableHwnd, new NicknameRoom { Nickname = nickname, Room = hand.Room });
                 if (psd != null)
+                {
                     hudData.Psds[player.Nickname] = psd;
+                    PublishBadges(new NicknameRoom { Nickname = player.Nickname, Room = hand.Room }, psd, gameType);
+                }
             }
 
             return hudData;
+        }
+
+        /// <summary>
+        /// Gives or takes each badge whose expression, on the player's statistics of the game type
+        /// as the HUD shows them, now holds or no longer holds.
+        /// </summary>
+        private static void PublishBadges(NicknameRoom player, PlayerStatisticsData psd, GameTypeOption gameType)
+        {
+            BadgesCache badgesCache = Workflow.Get<BadgesCache>();
+            GameTypeStatData data = psd.GetGameTypeData(gameType.Id) ?? new GameTypeStatData();
+            foreach (Badge badge in Workflow.Get<Repository<Badge>>().ListObjects.Where(x => x.StatisticalExpression != null))
+            {
+                bool isActive = ExpressionHelper.TryEvaluate(badge.StatisticalExpression, data) is bool holds && holds;
+                if (isActive == badgesCache.IsActive(player, badge.Id, gameType.GameType))
+                    continue;
+
+                var args = new PlayersBadgeEventArgs { Player = player, BadgeId = badge.Id, GameTypeOption = gameType };
+                if (isActive)
+                    Workflow.EventAggregator.GetEvent<PlayersBadgeActivated>().Publish(args);
+                else
+                    Workflow.EventAggregator.GetEvent<PlayersBadgeDeactivated>().Publish(args);
+            }
         }
 
         /// <summary>

@@ -1,0 +1,16 @@
+using ZenreVex.DataModel;
+
+namespace ZenreVex.DataView
+{
+    public partial class GraphsTabItemLogical
+    {
+        /// <summary>
+        /// The graphs tab of a player's popup: his cash or tournament win graphs by period.
+        /// </summary>
+        public GraphsTabItemLogical(PlayerStatisticsData playerStatisticsData, bool isTournament)
+        {
+            _playerStatisticsData = playerStatisticsData;
+            _isTournament = isTournament;
+        }
+    }
+}
