@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Common;
@@ -45,6 +46,7 @@ namespace ZenreVex.DataView
             context.IsMainPopup = true;
             context.IsHud = false;
             context.PopupProfile = popupProfile;
+            context.NoteGroups = GetNoteGroups(popupProfile);
 
             var data = new StatisticsViewData
             {
@@ -68,7 +70,16 @@ namespace ZenreVex.DataView
             return window;
         }
 
-        private static PopupProfile GetBasePopupProfile()
+        /// <summary>
+        /// The note groups that quick notes go to: one per notes container of the profile's pages.
+        /// </summary>
+        public static List<NoteGroup> GetNoteGroups(PopupProfile popupProfile)
+        {
+            return popupProfile?.Popup?.StatPages.SelectMany(x => x.StatPageItems).Select(x => x.Content).OfType<NotesContainer>()
+                       .Select(x => new NoteGroup { Id = x.Id, Title = x.NoteGroupTitle }).ToList() ?? new List<NoteGroup>();
+        }
+
+        public static PopupProfile GetBasePopupProfile()
         {
             var profiles = Workflow.Get<Repository<PopupProfile>>()?.ListObjects;
             return profiles?.FirstOrDefault(x => x.IsBase && x.Popup != null) ?? profiles?.FirstOrDefault(x => x.Popup != null);

@@ -237,6 +237,7 @@ namespace ZenreVex.Hud
                 IsAnonimousTable = Hand.IsAnonimousTable,
                 IsHudOnHero = player != null && player.IsHero,
                 TableHudManager = _tableHudManager,
+                NoteGroups = StatisticsPopupService.GetNoteGroups(StatisticsPopupService.GetBasePopupProfile()),
             };
             context.TableStatsMode(player != null && _hudData.PlayersInTableStatsMode.Contains(player.Nickname));
             return context;

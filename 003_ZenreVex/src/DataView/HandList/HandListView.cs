@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using ZenreVex.Replayer;
 
 namespace ZenreVex.DataView.HandList
 {
@@ -27,6 +28,12 @@ namespace ZenreVex.DataView.HandList
             BorderThickness = new Thickness(0);
             ScrollViewer.SetHorizontalScrollBarVisibility(this, ScrollBarVisibility.Disabled);
             AddHandler(ScrollViewer.ScrollChangedEvent, new ScrollChangedEventHandler(OnScrollChanged));
+            // A double click replays the hand, with the list's hands to step through.
+            MouseDoubleClick += (s, e) =>
+            {
+                if (SelectedItem is HandViewProps hand)
+                    ReplayerService.ShowReplayer(ReplayerViewProps.Create(hand).Build());
+            };
         }
 
         public static HandListView Create(List<HandIdViewProps> hands)
