@@ -6,6 +6,7 @@ using System.Threading;
 using Common;
 using Xunit;
 using ZenreVex.Config;
+using ZenreVex.DataView;
 using ZenreVex.Import;
 using ZenreVex.ParseAndProcess;
 
@@ -13,7 +14,7 @@ namespace ZenreVex.Tests.Import
 {
     /// <summary>
     /// Job 3: a hand history file that appears in a watched folder is imported with its stats
-    /// built, HandAutoImported is published, and the file is moved to the archive.
+    /// built, HandAutoImported and the players' PsdChanged are published, and the file is moved to the archive.
     /// </summary>
     [Collection("Database")]
     public class AutoImportTests
@@ -35,6 +36,9 @@ namespace ZenreVex.Tests.Import
                 var imported = new List<Hand>();
                 Action<Hand> onImported = x => { lock (imported) imported.Add(x); };
                 Workflow.EventAggregator.GetEvent<HandAutoImported>().Subscribe(onImported);
+                var changed = new List<PsdChangedEventArgs>();
+                Action<PsdChangedEventArgs> onChanged = x => { lock (changed) changed.Add(x); };
+                Workflow.EventAggregator.GetEvent<PsdChanged>().Subscribe(onChanged);
                 var worker = new AutoImportWorker { Interval = TimeSpan.FromMilliseconds(100), ArchiveMinAge = TimeSpan.Zero };
                 try
                 {
@@ -53,6 +57,7 @@ namespace ZenreVex.Tests.Import
                 {
                     worker.Stop();
                     Workflow.EventAggregator.GetEvent<HandAutoImported>().Unsubscribe(onImported);
+                    Workflow.EventAggregator.GetEvent<PsdChanged>().Unsubscribe(onChanged);
                     config.AutoImportFolders = new List<string>();
                     config.EnableArchive = false;
                 }
@@ -61,6 +66,8 @@ namespace ZenreVex.Tests.Import
                 Assert.Equal(1, env.Count("handhistory"));
                 Assert.False(new UnbuiltHandsProvider().HasUnbuiltHands());
                 Assert.Equal(1, env.Stat("Hero", 11).Cases);
+                // The stat cells of the hand's players hear of their new statistics.
+                Assert.Contains(changed, x => x.Player.Nickname == "Hero" && x.ChangedFiltersIds.Contains(11) && x.Psd != null);
                 Assert.Empty(Directory.GetFiles(watched));
                 Assert.True(File.Exists(Path.Combine(archive, "table.txt")));
             }

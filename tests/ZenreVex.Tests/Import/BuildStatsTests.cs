@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using Common;
 using Xunit;
+using ZenreVex.Common;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.Import;
@@ -72,6 +73,29 @@ namespace ZenreVex.Tests.Import
                 Assert.False(unbuilt.HasBuiltHands());
                 Assert.Equal(2, unbuilt.GetUnbuiltHandsCount());
                 Assert.Null(Workflow.Get<PsdCache>().GetPsd(new NicknameRoom { Nickname = "Hero", Room = Rooms.PokerStars }));
+            }
+        }
+
+        /// <summary>
+        /// The postflop bar: a hand is counted in the filter group it hits, stored by the group's
+        /// ShortId and found again by the group's id.
+        /// </summary>
+        [Fact]
+        public void PostflopHandsAreFoundInTheirFilterGroup()
+        {
+            Filter cbet = OpenRaise(12);
+            cbet.Streets.Add(new StreetFilterOptions { Street = Streets.Flop, ActionRows = new List<ActionRow> { new ActionRow { Actions = new List<ActionInFilter> { new ActionInFilter(ActionTypes.Bet, true) } } } });
+            cbet.GroupsIds = new List<int> { 40 };
+            using (var env = new ImportEnvironment(OpenRaise(11), cbet))
+            using (new Core.CoreHands.Registrations().Add(new Repository<FilterGroup>(env.Folder + "/groups")))
+            {
+                Workflow.Get<Repository<FilterGroup>>().ListObjects.Add(new FilterGroup { Id = 40, FilterId = 11, ShortId = 3, Abbreviation = "OR" });
+                string file = env.Write("ps.txt", HandHistories.PokerStars(101));
+                ImportHelper.ImportLightFromFiles(new[] { file }, CancellationToken.None, null, DateTime.MinValue);
+                ImportHelper.BuildStats(new UnbuiltHandsProvider().GetUnbuiltHands(), CancellationToken.None, null);
+
+                PostflopDiagramCellDataProxy cell = Assert.Single(env.Stat("Hero", 12).GetPostlopDiagramDataProxy(cbet).ListCellDataProxies);
+                Assert.Equal((40, 1), (cell.FilterGroupId, cell.Hands.Count));
             }
         }
     }
