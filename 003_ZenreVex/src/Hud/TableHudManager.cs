@@ -633,7 +633,7 @@ namespace ZenreVex.Hud
 						CurrentHudData.HandSource,
 						CurrentHudData.PlayerOnPrefferedSeat,
 						Log, _playersInTableStatsMode.ToList(),
-						null,
+						gameType,
 						CurrentHudData.ReplayerViewModel);
 			}
 			else
@@ -643,7 +643,7 @@ namespace ZenreVex.Hud
 							CurrentHudData.HandSource,
 							CurrentHudData.PlayerOnPrefferedSeat,
 							Log, _playersInTableStatsMode.ToList(),
-							null,
+							gameType,
 							CurrentHudData.ReplayerViewModel);
 			}
 

@@ -13,7 +13,6 @@ namespace Common.Hooks
         private const uint EVENT_OBJECT_DESTROY = 0x8001;
         private const uint EVENT_OBJECT_LOCATIONCHANGE = 0x800B;
         private const uint WINEVENT_OUTOFCONTEXT = 0x0000;
-        private const uint WINEVENT_SKIPOWNPROCESS = 0x0002;
         private const int OBJID_WINDOW = 0;
         private const int CHILDID_SELF = 0;
 
@@ -51,8 +50,9 @@ namespace Common.Hooks
             GetWindowThreadProcessId(windowOfProcess, out uint processId);
             if (processId != 0)
             {
+                // The program's own process is not skipped: the replayer's HUD sits over its own window.
                 _hook = SetWinEventHook(EVENT_OBJECT_DESTROY, EVENT_OBJECT_LOCATIONCHANGE, IntPtr.Zero, _callback, processId, 0,
-                    WINEVENT_OUTOFCONTEXT | WINEVENT_SKIPOWNPROCESS);
+                    WINEVENT_OUTOFCONTEXT);
             }
         }
 

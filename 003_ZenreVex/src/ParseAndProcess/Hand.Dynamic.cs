@@ -41,8 +41,9 @@ public partial class Hand
     /// </summary>
     public void Process(IRegHelper regHelper)
     {
-        HeroPlayerByConfig = HeroPlayer;
-        HeroPlayerSitOuted = HeroPlayer != null && HeroPlayer.IsSittingOut ? HeroPlayer : null;
+        // A live hand may name its hero only through the known hero name, not by a dealt line.
+        HeroPlayerByConfig = HeroPlayer ?? Players.FirstOrDefault(x => x.Name == Heroname);
+        HeroPlayerSitOuted = HeroPlayerByConfig != null && HeroPlayerByConfig.IsSittingOut ? HeroPlayerByConfig : null;
 
         PlayerInHand sb = Players.FirstOrDefault(x => x.Position == Positions.SB && !x.IsSittingOut);
         PlayerInHand bb = PlayerOnBB ?? Players.FirstOrDefault(x => x.Position == Positions.BB && !x.IsSittingOut);

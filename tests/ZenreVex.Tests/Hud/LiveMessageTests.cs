@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using ZenreVex.Database;
 using Xunit;
 using ZenreVex.Hud;
 using ZenreVex.ParseAndProcess;
@@ -69,6 +71,30 @@ namespace ZenreVex.Tests.Hud
 
             Assert.Null(helper.OnReceived(CoreHands.Showdown));
             Assert.Null(helper.OnReceived("HANDLE=2A\r\nnot a hand history"));
+        }
+
+        private class KnownHero : IHeronameProvider
+        {
+            public string GetHeroname() => "Hero";
+        }
+
+        private class NoRegulars : IRegHelper
+        {
+            public bool IsReg(NicknameRoom player) => false;
+        }
+
+        [Fact]
+        public void LiveHandWithoutDealtLineFindsHeroByKnownName()
+        {
+            // The hand as written before the hero's cards are shown: no "Dealt to" line.
+            string[] lines = CoreHands.Showdown.Split('\n');
+            string running = string.Join("\n", lines.TakeWhile(x => !x.StartsWith("Btn: folds")).Where(x => !x.StartsWith("Dealt to")));
+            Hand hand = new DynamicHandHelperHh(Rooms.PokerStars, SideSoftware.StarsHelper, new KnownHero()).OnReceived("HANDLE=2A\r\n" + running);
+            Assert.Null(hand.HeroPlayer);
+
+            hand.Process(new NoRegulars());
+            Assert.Equal("Hero", hand.HeroPlayerByConfig?.Nickname);
+            Assert.Null(hand.HeroPlayerSitOuted);
         }
 
         [Fact]
