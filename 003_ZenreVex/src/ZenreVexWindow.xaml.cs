@@ -1,6 +1,11 @@
+using System.Collections.Generic;
 using System.Windows;
 using Common;
 using ZenreVex.Config;
+using ZenreVex.Database;
+using ZenreVex.DataModel;
+using ZenreVex.DataView;
+using ZenreVex.Poker;
 using ZenreVex.Import;
 using ZenreVex.RangeResearch;
 using ZenreVex.Telemetry;
@@ -42,6 +47,22 @@ namespace ZenreVex
         private void OnRangeResearch(object sender, RoutedEventArgs e)
         {
             new RangeResearchWindow { Owner = this }.Show();
+        }
+
+        /// <summary>
+        /// Opens the hero's reports: the hands of his name in each room, taken together.
+        /// </summary>
+        private void OnReports(object sender, RoutedEventArgs e)
+        {
+            var psd = new PlayerStatisticsData();
+            foreach (KeyValuePair<Rooms, string> hero in ConfigHeronames.I.Heronames)
+            {
+                PlayerStatisticsData heroPsd = Workflow.Get<PsdCache>().GetPsd(hero.Value.ToNicknameRoom(hero.Key));
+                if (heroPsd != null)
+                    psd.AddData(heroPsd, true);
+            }
+
+            new ReportsWindow(new ReportsViewModel(psd)) { Owner = this }.Show();
         }
     }
 }

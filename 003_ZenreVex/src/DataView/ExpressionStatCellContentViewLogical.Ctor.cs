@@ -5,7 +5,14 @@ namespace ZenreVex.DataView
   public partial class ExpressionStatCellContentViewLogical
   {
     /// <summary>
-    /// The cell's value is evaluated at once from the player's stats of the game type.
+    /// Shared by all expression cells: it hears each change of statistics once.
+    /// </summary>
+    private static readonly ExpressionStatChangedEventAggregator statChanged = new ExpressionStatChangedEventAggregator();
+
+    /// <summary>
+    /// The cell's value is evaluated at once from the player's stats of the game type, and again
+    /// when new hands change a filter of its expression (of any game type: the changes carry the
+    /// hand's own game type, not the option's).
     /// </summary>
     public ExpressionStatCellContentViewLogical(StatCellContent<ExpressionStat> cell, StatisticsViewData data, StatisticsViewContext context)
     {
@@ -15,6 +22,19 @@ namespace ZenreVex.DataView
       VerticalAlignment = cell.VerticalAlignment;
       HorizontalAlignment = cell.HorizontalAlignment;
       Update();
+      statChanged.Subscribe(cell.EntityId, data.Player, null, OnStatChanged);
+    }
+
+    private void OnStatChanged()
+    {
+      if (IsRemovedFromVisualTree)
+      {
+        statChanged.Unsubscribe(OnStatChanged);
+        return;
+      }
+
+      Update();
+      RequiresUpdate = true;
     }
   }
 }

@@ -30,7 +30,7 @@ namespace ZenreVex.DataView
             Orientation = Orientation.Vertical;
 
             AddChild(GetHeaderTextBlock(Filter?.Name));
-            AddChild(StatTextBlock($"{Data.StatData.StatValue.ValueString} ({Data.StatData.Cases}/{Data.StatData.Opportunities})", Data.StatData.Opportunities))
+            AddChild(new TextBlock { Text = $"{Data.StatData.StatValue.ValueString} ({Data.StatData.Cases}/{Data.StatData.Opportunities})", Foreground = Brushes.White })
                 .WithMargin(0, 4, 0, 0);
         }
 

@@ -57,9 +57,7 @@ namespace ZenreVex.DataView
                 CurrentHand = currentHand,
                 Hand = currentHand,
                 PlayerInHand = currentHand?.Players.FirstOrDefault(x => x.Nickname == nickname),
-                // The popup's notes containers show the player's notes.
-                PlayerNotes = new PlayerNotes { Player = player, Notes = Workflow.Get<PlayerNotesProvider>().GetNotes(player) },
-            };
+            }.WithNotes(Workflow.Get<PlayerNotesProvider>().GetNotes(player));
 
             Window window = ManualPopupHelper.OpenMainPopup(data, context, popupProfile, firstSelectedTabIndex ?? 0);
             if (window != null && isPinned)

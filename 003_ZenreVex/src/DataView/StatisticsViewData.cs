@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ZenreVex.DataModel;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
@@ -50,6 +51,17 @@ namespace ZenreVex.DataView
         public StatisticsViewData Clone()
         {
             return (StatisticsViewData)MemberwiseClone();
+        }
+
+        /// <summary>
+        /// The player's notes: the notes containers show them and his stats with notes get the note
+        /// marker.
+        /// </summary>
+        public StatisticsViewData WithNotes(List<Note> notes)
+        {
+            PlayerNotes = new PlayerNotes { Player = Player, Notes = notes };
+            FilterIdsWithNotes = new HashSet<int>(notes.Where(x => x.FilterId != 0).Select(x => x.FilterId));
+            return this;
         }
 
         public StatisticsViewData WithStatData(StatData statData)

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Common;
 using ZenreVex.Config;
+using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.DataView;
 using ZenreVex.Entities;
@@ -36,6 +37,7 @@ namespace ZenreVex.Hud
         private readonly List<ShowdownHudSeatViewLogical> _showdownSeats = new List<ShowdownHudSeatViewLogical>();
         private ShowdownHudBoardViewLogical _showdownBoard;
         private HudMenuLogical _menu;
+        private readonly PlayerStacksizeDataChangedEventAggregator _stacksizeChanged = new PlayerStacksizeDataChangedEventAggregator();
 
         static HudViewLogical()
         {
@@ -93,6 +95,7 @@ namespace ZenreVex.Hud
                     continue;
                 item.Data = CreateData(player, item.Data?.Psd);
                 item.RequiresUpdate = true;
+                _stacksizeChanged.OnStacksizeDataChanged(player, Hand.Room);
             }
             RequiresUpdate = true;
         }
@@ -237,6 +240,7 @@ namespace ZenreVex.Hud
                 IsAnonimousTable = Hand.IsAnonimousTable,
                 IsHudOnHero = player != null && player.IsHero,
                 TableHudManager = _tableHudManager,
+                PlayerStacksizeDataChangedEventAggregator = _stacksizeChanged,
                 NoteGroups = StatisticsPopupService.GetNoteGroups(StatisticsPopupService.GetBasePopupProfile()),
             };
             context.TableStatsMode(player != null && _hudData.PlayersInTableStatsMode.Contains(player.Nickname));
@@ -245,15 +249,16 @@ namespace ZenreVex.Hud
 
         private StatisticsViewData CreateData(PlayerInHand player, PlayerStatisticsData psd)
         {
+            var nicknameRoom = new NicknameRoom { Nickname = player.Nickname, Room = Hand.Room };
             return new StatisticsViewData
             {
-                Player = new NicknameRoom { Nickname = player.Nickname, Room = Hand.Room },
+                Player = nicknameRoom,
                 Psd = psd,
                 GameTypeOption = _hudData.GameTypeOption,
                 GameTypeStatData = _hudData.GameTypeOption == null ? null : psd?.GetGameTypeData(_hudData.GameTypeOption.Id),
                 Hand = Hand,
                 PlayerInHand = player,
-            };
+            }.WithNotes(Workflow.Get<PlayerNotesProvider>().GetNotes(nicknameRoom));
         }
     }
 }
