@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using Common;
+using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
@@ -55,14 +57,16 @@ namespace ZenreVex
         private void OnReports(object sender, RoutedEventArgs e)
         {
             var psd = new PlayerStatisticsData();
+            var heroes = new List<NicknameRoom>();
             foreach (KeyValuePair<Rooms, string> hero in ConfigHeronames.I.Heronames)
             {
-                PlayerStatisticsData heroPsd = Workflow.Get<PsdCache>().GetPsd(hero.Value.ToNicknameRoom(hero.Key));
+                heroes.Add(hero.Value.ToNicknameRoom(hero.Key));
+                PlayerStatisticsData heroPsd = Workflow.Get<PsdCache>().GetPsd(heroes.Last());
                 if (heroPsd != null)
                     psd.AddData(heroPsd, true);
             }
 
-            new ReportsWindow(new ReportsViewModel(psd)) { Owner = this }.Show();
+            new ReportsWindow(new ReportsViewModel(psd, null, new MultiplePlayerProvider(heroes))) { Owner = this }.Show();
         }
     }
 }

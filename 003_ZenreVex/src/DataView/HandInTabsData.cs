@@ -6,10 +6,10 @@ namespace ZenreVex.DataView
     /// </summary>
     public class HandInTabsData
     {
-        public HandViewProps HandViewProps;
+        public HandViewProps HandViewProps { get; set; }
 
-        public double NetWon;
+        public double NetWon { get; set; }
 
-        public double EvNetWon;
+        public double EvNetWon { get; set; }
     }
 }

@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Common;
 using ZenreVex.DataModel;
+using ZenreVex.Common;
 using ZenreVex.DataView.Reports;
+using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
@@ -16,10 +18,18 @@ namespace ZenreVex.DataView
         private ReportGroupingOption selectedGrouping;
         private bool isTourney;
         private List<WinningsReportRow> rows = new List<WinningsReportRow>();
+        private readonly IPlayersProvider players;
+        private List<CashSessionViewModel> sessions = new List<CashSessionViewModel>();
+        private CashSessionViewModel selectedSession;
 
-        public ReportsViewModel(PlayerStatisticsData psd, ReportFiltersStateInfo savedFilterState = null)
+        /// <summary>
+        /// players: whose hands these are (the cash sessions' hands name them); by default the
+        /// psd's player.
+        /// </summary>
+        public ReportsViewModel(PlayerStatisticsData psd, ReportFiltersStateInfo savedFilterState = null, IPlayersProvider players = null)
         {
             this.psd = psd;
+            this.players = players ?? new MultiplePlayerProvider(new List<NicknameRoom> { psd.Player });
             Groupings = new List<ReportGroupingOption>
             {
                 new ReportGroupingOption("Results", new ResultsReportPolicy(), null),
@@ -70,6 +80,34 @@ namespace ZenreVex.DataView
             }
         }
 
+        /// <summary>
+        /// The cash sessions of the filtered hands; none for tournaments.
+        /// </summary>
+        public List<CashSessionViewModel> Sessions
+        {
+            get => sessions;
+            private set
+            {
+                sessions = value;
+                RaisePropertyChanged("Sessions");
+            }
+        }
+
+        /// <summary>
+        /// The session whose detail is shown; its graph and hands load when it is chosen.
+        /// </summary>
+        public CashSessionViewModel SelectedSession
+        {
+            get => selectedSession;
+            set
+            {
+                selectedSession = value;
+                RaisePropertyChanged("SelectedSession");
+                selectedSession?.Graph.LoadAsync();
+                selectedSession?.Hands.LoadAsync();
+            }
+        }
+
         public void OnReportFiltersStateChanged(ReportFiltersStateInfo state, bool toRefreshReports)
         {
             if (toRefreshReports)
@@ -101,6 +139,8 @@ namespace ZenreVex.DataView
             }
 
             Rows = BuildRows(hands, SelectedGrouping);
+            Sessions = IsTourney ? new List<CashSessionViewModel>()
+                : SessionsHelper.GetCashSessions(hands).Select(x => new CashSessionViewModel(x, players)).ToList();
         }
 
         /// <summary>

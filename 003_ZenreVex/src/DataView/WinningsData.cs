@@ -5,16 +5,14 @@ using ZenreVex.DataModel;
 namespace ZenreVex.DataView
 {
     /// <summary>
-    /// What a player won over a set of hands: the hands' results summed, as a winnings report row
-    /// sums them.
+    /// What a player won over a set of hands: the hands' results summed, shown as a winnings report
+    /// row shows them.
     /// </summary>
-    public class WinningsData
+    public class WinningsData : WinningsReportRow
     {
         public WinningsData(IEnumerable<ReportHandData> handDatas)
         {
             Winnings = handDatas.Aggregate(new WinGraphVector(), (v, h) => v + h);
         }
-
-        public WinGraphVector Winnings { get; }
     }
 }
