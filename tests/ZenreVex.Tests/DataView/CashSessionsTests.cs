@@ -21,17 +21,20 @@ namespace ZenreVex.Tests.DataView
                 new ReportHandData { HandId = 3, Date = start.AddMinutes(50), AmountWon = 200, BBAmount = 100 }
             };
 
-            List<CashSession> sessions = SessionsHelper.GetCashSessions(hands);
+            // The reports window's cash sessions of the player's hands.
+            var psd = new PlayerStatisticsData { Player = new NicknameRoom { Nickname = "Hero", Room = Rooms.PokerStars } }
+                .AddReportData(hands, new List<ReportHandData>());
+            List<CashSessionViewModel> sessions = new ReportsViewModel(psd).Sessions;
 
             Assert.Equal(2, sessions.Count);
             Assert.Equal(start, sessions[0].DateStarts);
-            Assert.Equal(start.AddMinutes(10), sessions[0].DateEnds);
-            Assert.Equal(2, sessions[0].WinningsData.Winnings.HandsCount);
-            Assert.Equal(50, sessions[0].WinningsData.Winnings.AmountWon);
-            Assert.Equal(new[] { 3 }, sessions[1].HandDatas.ConvertAll(h => h.HandId));
+            Assert.Equal(TimeSpan.FromMinutes(10), sessions[0].Length);
+            Assert.Equal(2, sessions[0].WinningsData.HandsCount);
+            Assert.Equal(50, sessions[0].WinningsData.AmountWon);
+            Assert.Equal(new[] { 3 }, sessions[1].CashSession.HandDatas.ConvertAll(h => h.HandId));
 
             // Net won in big blinds: 0, 1, 0.5, drawn from the top (1 bb) to the bottom (0).
-            var points = WinGraphReportViewModel.GetPoints(sessions[0].HandDatas, new WinGraphOptions { AmountUnits = AmountUnits.BigBlind });
+            var points = WinGraphReportViewModel.GetPoints(sessions[0].CashSession.HandDatas, new WinGraphOptions { AmountUnits = AmountUnits.BigBlind });
             Assert.Equal(new[] { 0, 0.5, 1 }, points.ConvertAll(p => p.X));
             Assert.Equal(new[] { 1, 0, 0.5 }, points.ConvertAll(p => p.AmountWon));
         }
