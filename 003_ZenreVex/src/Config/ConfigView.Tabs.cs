@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using ZenreVex.Database;
 using ZenreVex.Common;
 
 namespace ZenreVex.Config
@@ -10,7 +13,7 @@ namespace ZenreVex.Config
         private readonly ConfigPlayerAliasesViewModel _aliases;
 
         /// <summary>
-        /// The settings: one tab per settings page, then the aliases tab.
+        /// The settings: one tab per settings page, the database tab, then the aliases tab.
         /// </summary>
         public ConfigView()
         {
@@ -31,6 +34,16 @@ namespace ZenreVex.Config
                     }
                 });
             }
+
+            // The database in use, and the switch to another (which restarts the program).
+            var database = new StackPanel { Margin = new Thickness(8), DataContext = new ConfigDatabaseViewModel { DatabaseName = ConfigDbServer.I.DatabaseName } };
+            var databaseName = new TextBlock();
+            databaseName.SetBinding(TextBlock.TextProperty, "DatabaseName");
+            var changeDatabase = new Button { Content = "Change database", HorizontalAlignment = HorizontalAlignment.Left, Margin = new Thickness(0, 8, 0, 0) };
+            changeDatabase.SetBinding(ButtonBase.CommandProperty, "ChangeDatabaseCommand");
+            database.Children.Add(databaseName);
+            database.Children.Add(changeDatabase);
+            tabs.Items.Insert(_pages.Count, new TabItem { Header = "Database", Content = database });
 
             _aliases = new ConfigPlayerAliasesViewModel();
             AliasesTab.Header = "Aliases";
