@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using Common;
 using System.Windows.Controls;
@@ -10,7 +11,7 @@ namespace ZenreVex.DataView
     /// <summary>
     /// The details of one stat in a popup, top to bottom: the filter's name with the stat's value
     /// and cases of its opportunities, then what the derived view adds (ranges, bet sizings, next
-    /// actions).
+    /// actions), then the player's notes on the stat.
     /// </summary>
     public class StatPopupView : StackPanel
     {
@@ -32,6 +33,18 @@ namespace ZenreVex.DataView
             AddChild(GetHeaderTextBlock(Filter?.Name));
             AddChild(new TextBlock { Text = $"{Data.StatData.StatValue.ValueString} ({Data.StatData.Cases}/{Data.StatData.Opportunities})", Foreground = Brushes.White })
                 .WithMargin(0, 4, 0, 0);
+
+            // Last, below what the derived view adds: the player's notes on the stat, saved when
+            // the popup closes.
+            Loaded += (s, e) =>
+            {
+                if (Children.OfType<StatNotesDialogView>().Any())
+                    return;
+                AddChild(new StatNotesDialogView(Data, Context, FilterId)).WithMargin(0, 8, 0, 0);
+                Window window = Window.GetWindow(this);
+                SaveNotesInWindowHelper.SetEnabled(window, true);
+                SaveNotesInWindowHelper.SetPlayer(window, Data.Player);
+            };
         }
 
         public T AddChild<T>(T child) where T : UIElement
