@@ -35,7 +35,8 @@ namespace ZenreVex.PopupHudEditor
 
             FiltersTreeView.Header = "Filters, badges, stats";
             FiltersTreeView.Content = new EditorEntitiesView { DataContext = new EditorEntitiesViewModel() };
-            FiltersTreeView.Width = ConfigPopupHudEditor.I.FiltersTreeWidth;
+            // A panel never dragged starts at the least width, so a drag changes (and saves) its width.
+            FiltersTreeView.Width = double.IsNaN(ConfigPopupHudEditor.I.FiltersTreeWidth) ? minTableViewWidth : ConfigPopupHudEditor.I.FiltersTreeWidth;
             FiltersTreeView.MaxWidth = double.IsNaN(ConfigPopupHudEditor.I.FiltersTreeWidth) ? minTableViewWidth : ConfigPopupHudEditor.I.FiltersTreeWidth;
 
             var properties = new ContentControl();
@@ -43,7 +44,7 @@ namespace ZenreVex.PopupHudEditor
             properties.SetBinding(ContentControl.ContentProperty, new Binding(nameof(EditorViewModel.SelectedItem)));
             PropertiesView.Header = "Properties";
             PropertiesView.Content = new ScrollViewer { Content = properties, VerticalScrollBarVisibility = ScrollBarVisibility.Auto };
-            PropertiesView.Width = ConfigPopupHudEditor.I.PropertiesPanelWidth;
+            PropertiesView.Width = double.IsNaN(ConfigPopupHudEditor.I.PropertiesPanelWidth) ? minTableViewWidth : ConfigPopupHudEditor.I.PropertiesPanelWidth;
             PropertiesView.MaxWidth = double.IsNaN(ConfigPopupHudEditor.I.PropertiesPanelWidth) ? minTableViewWidth : ConfigPopupHudEditor.I.PropertiesPanelWidth;
 
             KeyDown += OnWindowKeyDown;

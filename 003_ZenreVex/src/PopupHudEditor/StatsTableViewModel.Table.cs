@@ -146,6 +146,7 @@ namespace ZenreVex.PopupHudEditor
         public ICommand DeleteColumnCommand { get; private set; }
         public ICommand DeleteRowCommand { get; private set; }
         public ICommand MassCloneCommand { get; private set; }
+        public ICommand SetBorderCommand { get; private set; }
 
         private void InitCommands()
         {
@@ -163,6 +164,8 @@ namespace ZenreVex.PopupHudEditor
             DeleteColumnCommand = new RelayCommand(DeleteColumnExecute, () => FocusedCell != null && ColumnsCount > 1);
             DeleteRowCommand = new RelayCommand(DeleteRowExecute, () => FocusedCell != null && RowsCount > 1);
             MassCloneCommand = new RelayCommand(MassCloneExecute, () => GetSelectedFilterIds().Any());
+            // The border edited on a cell is drawn around the block of the selected cells.
+            SetBorderCommand = new RelayCommand<StatsTableCellViewModel>(x => SetBorderToSelectedCells(x.Border.Value.GetModel(new BorderOptions()), null), x => x != null && SelectedCells.Count > 0);
         }
 
         /// <summary>

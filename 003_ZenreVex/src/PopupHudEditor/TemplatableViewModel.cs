@@ -90,15 +90,15 @@ namespace ZenreVex.PopupHudEditor
         }
 
         /// <summary>
-        /// Follows the template when one is given, else takes the custom value; undo puts back the
-        /// previous choice.
+        /// Follows the template when one is given, else takes a copy of the custom value (one value
+        /// may be given to several cells); undo puts back the previous choice.
         /// </summary>
         public void SetValuesUndoable(T customValue, Template<T> template)
         {
             Templatable<T> previous = GetModel(new Templatable<T>()).CloneByProto();
             _undoRedoManager?.Push(x => x.SetModelUndoable(previous), this, "SetTemplatableValue");
 
-            var model = new Templatable<T>(template != null ? Model.CustomValue : customValue)
+            var model = new Templatable<T>(template != null ? Model.CustomValue : customValue?.CloneByProto())
             {
                 TemplateId = template?.Id ?? 0
             };
