@@ -26,5 +26,12 @@ namespace ZenreVex.DataView
             badgeActivated.Subscribe(badgeCellContent.BadgeId, player, gameType, OnBadgeActivated);
             badgeDeactivated.Subscribe(badgeCellContent.BadgeId, player, gameType, OnBadgeDeactivated);
         }
+
+        /// <summary>A cell replaced by the next hand's HUD stops following the badge.</summary>
+        public void StopFollowingBadge()
+        {
+            badgeActivated.Unsubscribe(OnBadgeActivated);
+            badgeDeactivated.Unsubscribe(OnBadgeDeactivated);
+        }
     }
 }

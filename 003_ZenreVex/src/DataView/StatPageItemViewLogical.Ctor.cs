@@ -14,5 +14,11 @@ namespace ZenreVex.DataView
 			Context = context;
 			Workflow.EventAggregator.GetEvent<StatPageItemMovedInHud>().Subscribe(OnStatPageItemMoved);
 		}
+
+		/// <summary>A panel replaced by the next hand's HUD stops following the moves.</summary>
+		public void StopFollowingMoves()
+		{
+			Workflow.EventAggregator.GetEvent<StatPageItemMovedInHud>().Unsubscribe(OnStatPageItemMoved);
+		}
 	}
 }

@@ -13,5 +13,11 @@ namespace ZenreVex.Hud
             this.context = context;
             Workflow.EventAggregator.GetEvent<HudMenuMoved>().Subscribe(EventHandler);
         }
+
+        /// <summary>A menu replaced by the next hand's HUD stops following the moves.</summary>
+        public void StopFollowingMoves()
+        {
+            Workflow.EventAggregator.GetEvent<HudMenuMoved>().Unsubscribe(EventHandler);
+        }
     }
 }

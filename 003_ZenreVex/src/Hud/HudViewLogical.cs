@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using Common;
@@ -37,6 +38,7 @@ namespace ZenreVex.Hud
         private readonly List<ShowdownHudSeatViewLogical> _showdownSeats = new List<ShowdownHudSeatViewLogical>();
         private ShowdownHudBoardViewLogical _showdownBoard;
         private HudMenuLogical _menu;
+        private static readonly ConditionalWeakTable<TableHudManager, HudViewLogical> Shown = new ConditionalWeakTable<TableHudManager, HudViewLogical>();
         private readonly PlayerStacksizeDataChangedEventAggregator _stacksizeChanged = new PlayerStacksizeDataChangedEventAggregator();
 
         static HudViewLogical()
@@ -59,6 +61,46 @@ namespace ZenreVex.Hud
             BuildChildren();
             if (hudData.ShowdownHudInfo != null)
                 HandleShowdownHudInfoChanged(hudData.ShowdownHudInfo);
+
+            // This HUD takes the place of the table's HUD of the previous hand.
+            if (tableHudManager != null)
+            {
+                if (Shown.TryGetValue(tableHudManager, out HudViewLogical previous))
+                    previous.Detach();
+                Shown.AddOrUpdate(tableHudManager, this);
+            }
+        }
+
+        /// <summary>
+        /// A replaced HUD leaves the events: its panels stop following the moves and badges, and its
+        /// cells, marked as removed, drop their statistics subscriptions.
+        /// </summary>
+        private void Detach()
+        {
+            foreach (FrameworkElementLogical element in Descendants(this))
+            {
+                element.IsRemovedFromVisualTree = true;
+                (element as StatPageItemViewLogical)?.StopFollowingMoves();
+                (element as HudMenuLogical)?.StopFollowingMoves();
+                (element as ShowdownHudSeatViewLogical)?.StopFollowingMoves();
+                (element as ShowdownHudBoardViewLogical)?.StopFollowingMoves();
+                (element as BadgeCellContentViewLogical)?.StopFollowingBadge();
+            }
+        }
+
+        /// <summary>
+        /// The HUD of a closed table leaves the events.
+        /// </summary>
+        public static void OnTableClosed(TableHudManager tableHudManager)
+        {
+            if (Shown.TryGetValue(tableHudManager, out HudViewLogical shown))
+                shown.Detach();
+            Shown.Remove(tableHudManager);
+        }
+
+        private static IEnumerable<FrameworkElementLogical> Descendants(FrameworkElementLogical element)
+        {
+            return new[] { element }.Concat((element.Children ?? new List<FrameworkElementLogical>()).SelectMany(Descendants));
         }
 
         private Hand Hand => _hudData.Hand;

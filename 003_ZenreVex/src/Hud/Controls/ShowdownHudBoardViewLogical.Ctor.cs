@@ -15,5 +15,11 @@ namespace ZenreVex.Hud.Controls
             m_hudDeltaParams = hudDeltaParams;
             Workflow.EventAggregator.GetEvent<ShowdownBoardViewMoved>().Subscribe(OnViewMoved);
         }
+
+        /// <summary>A panel replaced by the next hand's HUD stops following the moves.</summary>
+        public void StopFollowingMoves()
+        {
+            Workflow.EventAggregator.GetEvent<ShowdownBoardViewMoved>().Unsubscribe(OnViewMoved);
+        }
     }
 }

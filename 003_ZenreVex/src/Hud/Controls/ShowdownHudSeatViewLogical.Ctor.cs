@@ -16,5 +16,11 @@ namespace ZenreVex.Hud.Controls
             HudDeltaParams = hudDeltaParams;
             Workflow.EventAggregator.GetEvent<ShowdownSeatViewMoved>().Subscribe(OnControlMoved);
         }
+
+        /// <summary>A panel replaced by the next hand's HUD stops following the moves.</summary>
+        public void StopFollowingMoves()
+        {
+            Workflow.EventAggregator.GetEvent<ShowdownSeatViewMoved>().Unsubscribe(OnControlMoved);
+        }
     }
 }

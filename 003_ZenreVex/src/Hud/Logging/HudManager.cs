@@ -153,6 +153,7 @@ namespace ZenreVex.Logging
             }
 
             manager.Dispose();
+            HudViewLogical.OnTableClosed(manager);
             _messagesReceiver.RemoveTable(tableHwnd);
             Workflow.Get<TablesPsdCache>()?.RemoveTable(tableHwnd);
             Workflow.Get<DeanonimManager>()?.OnTableClosed(tableHwnd);
