@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
@@ -6,6 +7,7 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
+using ZenreVex.Poker;
 
 namespace ZenreVex.FilterEditor
 {
@@ -72,20 +74,70 @@ namespace ZenreVex.FilterEditor
             }
         }
 
+        /// <summary>
+        /// The actions that can be added: each type, made by the player or by a villain.
+        /// </summary>
+        public List<ActionInFilter> ActionChoices { get; } = Enum.GetValues(typeof(ActionTypes)).Cast<ActionTypes>()
+            .Where(x => x != ActionTypes.None)
+            .SelectMany(x => new[] { new ActionInFilter(x, true), new ActionInFilter(x, false) })
+            .ToList();
+
+        public ICommand AddActionCommand => new RelayCommand<ActionInFilter>(AddAction, x => x != null && SelectedStreet != null);
+
+        public ICommand AddActionRowCommand => new RelayCommand(() => InsertActionRow(SelectedStreet, SelectedStreet.ActionRows.Count, new ActionRow()), () => SelectedStreet != null);
+
         public ICommand RemoveActionRowCommand => new RelayCommand<ActionRow>(RemoveActionRow, x => x != null);
 
         public ICommand ClearStreetCommand => new RelayCommand<StreetFilterOptions>(ClearStreet, x => x != null && x.ActionRows.Count > 0);
 
+        /// <summary>
+        /// Every street is shown, those the filter has no conditions on empty.
+        /// </summary>
         public override void SetModel(Filter model)
         {
-            Streets = new ObservableCollection<StreetFilterOptions>((model.Streets ?? new System.Collections.Generic.List<StreetFilterOptions>()).Select(x => x.CloneByProto()));
+            List<StreetFilterOptions> streets = model.Streets ?? new List<StreetFilterOptions>();
+            Streets = new ObservableCollection<StreetFilterOptions>(new[] { Poker.Streets.Preflop, Poker.Streets.Flop, Poker.Streets.Turn, Poker.Streets.River }
+                .Select(x => streets.FirstOrDefault(y => y.Street == x)?.CloneByProto() ?? new StreetFilterOptions { Street = x }));
             SelectedStreet = Streets.FirstOrDefault();
         }
 
+        /// <summary>
+        /// The filter gets back the streets that have conditions.
+        /// </summary>
         public override Filter GetModel(Filter model)
         {
-            model.Streets = Streets.Select(x => x.CloneByProto()).ToList();
+            model.Streets = Streets.Where(x => x.ActionRows.Count > 0).Select(x => x.CloneByProto()).ToList();
             return model;
+        }
+
+        /// <summary>
+        /// Adds a copy of the chosen action to the end of the selected street's last row (a first
+        /// row when it has none), as an undo step.
+        /// </summary>
+        public void AddAction(ActionInFilter choice)
+        {
+            using (new UndoTransaction(UndoRedoManager, nameof(AddAction)))
+            {
+                if (SelectedStreet.ActionRows.Count == 0)
+                    InsertActionRow(SelectedStreet, 0, new ActionRow());
+                ActionRow row = SelectedStreet.ActionRows.Last();
+                InsertAction(row, row.Actions.Count, choice.CloneByProto());
+            }
+        }
+
+        private void RemoveAction(ActionRow row, int index)
+        {
+            ActionInFilter action = row.Actions[index];
+            UndoRedoManager.Push(x => x.InsertAction(row, index, action), this, nameof(RemoveAction));
+            row.Actions.RemoveAt(index);
+            Refresh();
+        }
+
+        private void InsertAction(ActionRow row, int index, ActionInFilter action)
+        {
+            UndoRedoManager.Push(x => x.RemoveAction(row, index), this, nameof(InsertAction));
+            row.Actions.Insert(index, action);
+            Refresh();
         }
 
         public void RemoveActionRow(ActionRow row)
@@ -121,7 +173,9 @@ namespace ZenreVex.FilterEditor
         private void Refresh()
         {
             // The rows are plain model lists, so the views are told to read them again.
+            StreetFilterOptions selected = SelectedStreet;
             Streets = new ObservableCollection<StreetFilterOptions>(Streets);
+            SelectedStreet = selected;
             RaisePropertyChanged(nameof(IsDefault));
         }
     }

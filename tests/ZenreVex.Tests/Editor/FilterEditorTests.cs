@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 using ZenreVex.FilterEditor;
@@ -65,6 +66,31 @@ namespace ZenreVex.Tests.Editor
                 filter.ActionTab.IsSelected = true;
                 filter.UndoExecute();
                 Assert.Single(filter.GetModel(new Filter()).BetSizing.BetSizingOptions);
+            }
+        }
+
+        [Fact]
+        public void ActionsGoToTheSelectedStreetsLastRowAndOnlyStreetsWithRowsAreSaved()
+        {
+            using (new EditorWorkDir())
+            {
+                var filter = new FilterViewModel(new Filter { Id = 4, Name = "Cbet" });
+                FilterActionTabViewModel actions = filter.ActionTab;
+                actions.IsSelected = true;
+                actions.SelectedStreet = actions.Streets.First(x => x.Street == Streets.Flop);
+                actions.AddActionCommand.Execute(actions.ActionChoices.First(x => x.Type == ActionTypes.Bet && x.IsPlayersAction));
+                actions.AddActionCommand.Execute(actions.ActionChoices.First(x => x.Type == ActionTypes.Call && !x.IsPlayersAction));
+
+                StreetFilterOptions flop = Assert.Single(filter.GetModel(new Filter()).Streets);
+                Assert.Equal(Streets.Flop, flop.Street);
+                Assert.Equal(new[] { (ActionTypes.Bet, true), (ActionTypes.Call, false) },
+                    Assert.Single(flop.ActionRows).Actions.Select(x => (x.Type, x.IsPlayersAction)));
+
+                // Each click is one undo step; the first also took away the row it made.
+                filter.UndoExecute();
+                Assert.Single(Assert.Single(filter.GetModel(new Filter()).Streets).ActionRows[0].Actions);
+                filter.UndoExecute();
+                Assert.Empty(filter.GetModel(new Filter()).Streets);
             }
         }
 
