@@ -3,6 +3,7 @@ using System.Linq;
 using Common;
 using ZenreVex.DataModel;
 using ZenreVex.Common;
+using ZenreVex.Database;
 using ZenreVex.DataView.Reports;
 using ZenreVex.Poker;
 
@@ -21,6 +22,8 @@ namespace ZenreVex.DataView
         private readonly IPlayersProvider players;
         private List<CashSessionViewModel> sessions = new List<CashSessionViewModel>();
         private CashSessionViewModel selectedSession;
+        private List<LastTournamentsReportRow> lastTournaments = new List<LastTournamentsReportRow>();
+        private List<TournamentWinningsRow> buyinRows = new List<TournamentWinningsRow>();
 
         /// <summary>
         /// players: whose hands these are (the cash sessions' hands name them); by default the
@@ -37,7 +40,9 @@ namespace ZenreVex.DataView
                 new ReportGroupingOption(Properties.Poker.Positions, new PositionsReportPolicy(), new PositionsReportSorter()),
                 new ReportGroupingOption(Properties.Poker.Positions + " (9max)", new PositionsFullRingReportPolicy(), new PositionsReportSorter()),
                 new ReportGroupingOption(Properties.Poker.BigBlindSize, new BbAmountReportPolicy(), null),
-                new ReportGroupingOption(Properties.Poker.FishCount, new FishCountReportPolicy(), new FishCountReportSorter())
+                new ReportGroupingOption(Properties.Poker.FishCount, new FishCountReportPolicy(), new FishCountReportSorter()),
+                new ReportGroupingOption("Stack size", new StacksizeReportPolicy(), new StacksizeReportSorter(), new StacksizeReportRowTitleConverter()),
+                new ReportGroupingOption("Big pots", new BigPotsReportPolicy(), null)
             };
             selectedGrouping = Groupings[0];
             Filter = new ReportFilterStateViewModel(this, savedFilterState);
@@ -108,6 +113,32 @@ namespace ZenreVex.DataView
             }
         }
 
+        /// <summary>
+        /// The tournaments of the filtered hands, the latest first; none for cash.
+        /// </summary>
+        public List<LastTournamentsReportRow> LastTournaments
+        {
+            get => lastTournaments;
+            private set
+            {
+                lastTournaments = value;
+                RaisePropertyChanged("LastTournaments");
+            }
+        }
+
+        /// <summary>
+        /// The net won of those tournaments by buy-in.
+        /// </summary>
+        public List<TournamentWinningsRow> BuyinRows
+        {
+            get => buyinRows;
+            private set
+            {
+                buyinRows = value;
+                RaisePropertyChanged("BuyinRows");
+            }
+        }
+
         public void OnReportFiltersStateChanged(ReportFiltersStateInfo state, bool toRefreshReports)
         {
             if (toRefreshReports)
@@ -141,6 +172,45 @@ namespace ZenreVex.DataView
             Rows = BuildRows(hands, SelectedGrouping);
             Sessions = IsTourney ? new List<CashSessionViewModel>()
                 : SessionsHelper.GetCashSessions(hands).Select(x => new CashSessionViewModel(x, players)).ToList();
+            LastTournaments = IsTourney ? GetLastTournaments(hands) : new List<LastTournamentsReportRow>();
+            BuyinRows = BuildBuyinRows(LastTournaments);
+        }
+
+        /// <summary>
+        /// One row per known tournament of the hands, with its net won in dollars: the prize less
+        /// the buy-ins (without a summary, the one buy-in is lost). A tournament starts at its
+        /// summary's date, or else at its first hand.
+        /// </summary>
+        private List<LastTournamentsReportRow> GetLastTournaments(List<ReportHandData> hands)
+        {
+            var tournamentInfos = Workflow.Get<TournamentInfoRepository>();
+            var result = new List<LastTournamentsReportRow>();
+            foreach (long tournamentId in hands.Select(h => h.TournamentId).Distinct())
+            {
+                TournamentInfo info = tournamentInfos?.Get(tournamentId);
+                if (info == null)
+                    continue;
+
+                PlayerTournamentSummary summary = psd.TournamentSummaries.GetSummary(tournamentId);
+                double netWon = (summary?.Prize ?? 0) - ((summary?.TotalMoneyInvested(info) ?? info.BuyIn) ?? 0);
+                result.Add(new LastTournamentsReportRow { TournamentInfo = info, Summary = summary, Type = TournamentType.FromTournamentInfo(info), NetWon = netWon.ConvertCurrencies(info.Currency, Currencies.USD) });
+            }
+
+            return result.OrderByDescending(r => r.Summary?.DateStart ?? r.GetReportHandDatas(hands).First().Date).ToList();
+        }
+
+        /// <summary>
+        /// The tournaments' net won summed by buy-in, the cheapest first. The buy-in's total is the
+        /// tournament's whole price; its rake, while unknown, counts as none.
+        /// </summary>
+        public static List<TournamentWinningsRow> BuildBuyinRows(IEnumerable<LastTournamentsReportRow> tournaments)
+        {
+            var result = tournaments
+                .GroupBy(t => new BuyinRake { BuyIn = t.TournamentInfo.BuyIn - (t.TournamentInfo.Rake ?? 0), Rake = t.TournamentInfo.Rake ?? 0, Currency = t.TournamentInfo.Currency })
+                .Select(g => new TournamentWinningsRow { Title = g.Key, NetWon = g.Sum(t => t.NetWon) })
+                .ToList();
+            result.Sort(new BuyinReportSorter().Compare);
+            return result;
         }
 
         /// <summary>
@@ -148,8 +218,14 @@ namespace ZenreVex.DataView
         /// </summary>
         public static List<WinningsReportRow> BuildRows(IEnumerable<ReportHandData> hands, ReportGroupingOption grouping)
         {
+            var converter = grouping.TitleConverter;
             var result = hands.GroupBy(grouping.Policy.GetGroup)
-                .Select(g => new WinningsReportRow { Title = g.Key, Winnings = g.Aggregate(new WinGraphVector(), (v, h) => v + h) })
+                .Select(g => new WinningsReportRow
+                {
+                    Title = g.Key,
+                    TitleText = converter != null && converter.CanConvert(g.Key) ? converter.Convert(g.Key) : g.Key?.ToString(),
+                    Winnings = g.Aggregate(new WinGraphVector(), (v, h) => v + h)
+                })
                 .ToList();
 
             if (grouping.Sorter != null)

@@ -10,6 +10,11 @@ namespace ZenreVex.DataView
     {
         public object Title { get; set; }
 
+        /// <summary>
+        /// The title as shown: the grouping's converter's text, or the key's own.
+        /// </summary>
+        public string TitleText { get; set; }
+
         public WinGraphVector Winnings { get; set; }
 
         public int HandsCount => Winnings.HandsCount;

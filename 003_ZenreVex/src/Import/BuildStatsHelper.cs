@@ -246,7 +246,7 @@ namespace ZenreVex.Import
                 TableSize = hand.TableSize,
                 InitialPlayersCount = hand.ActivePlayersCount,
                 BBAmount = (int)System.Math.Round(hand.BBAmount * unit),
-                InitialStackSize = player.InitialStacksizeInBB,
+                InitialStackSize = System.Math.Round(player.InitialStacksize * unit),
                 Position = player.Position,
                 PositionOfFirstRaiser = hand.PositionOfFirstRaiser,
                 HoleCardsCellNmb = player.PocketCards != null ? (byte?)player.PocketCards.GetPreflopCellNmb() : null,

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Common;
 using Xunit;
@@ -56,6 +57,9 @@ namespace ZenreVex.Tests.Import
                 Assert.Equal((0, 1), (env.Stat("Villain2", 11).Cases, env.Stat("Villain2", 11).Opportunities));
                 Assert.Equal(0.35f, env.Stat("Hero", 11).AmountWon, 3);
                 Assert.Equal(2, Convert.ToInt32("select hands_count from player_pdi where nickname = 'Hero'".ExecuteScalar()));
+                // Report rows keep the starting stack in the unit of the big blind: $10 is 100 bb.
+                ReportHandData row = env.Psd("Hero").ReportData.CashDatas.First(x => x.Date.Minute == 0);
+                Assert.Equal(100, row.InitialStackSize / row.BBAmount);
 
                 var baseStats = new PlayersBaseStatsRepository();
                 baseStats.LoadInBackground();
