@@ -183,6 +183,31 @@ namespace ZenreVex.Tests.Config
         }
 
         [Fact]
+        public void RoomOptionsPageSavesThePreferredSeatsOfTheRoomsThatHaveAny()
+        {
+            using (new ConfigWorkDir())
+            {
+                var page = new ConfigRoomOptionsViewModel(new ConfigRoomOptions());
+                RoomOptionsViewModel stars = page.Rooms.Single(x => x.Room == Rooms.PokerStars);
+                stars.SeatOptions.AddNewItemCommand.Execute(null);
+                stars.SeatOptions.AddNewItemCommand.Execute(null);
+                (stars.SeatOptions.Items[0].TableSize, stars.SeatOptions.Items[0].PreferedSeat) = (6, 4);
+                (stars.SeatOptions.Items[1].TableSize, stars.SeatOptions.Items[1].PreferedSeat) = (9, 5);
+                var winamax = page.Rooms.Single(x => x.Room == Rooms.Winamax).SeatOptions;
+                winamax.AddNewItemCommand.Execute(null);
+                winamax.RemoveItemCommand.Execute(winamax.Items[0]);
+                page.Save();
+
+                ConfigRoomOptions saved = new ConfigRoomOptions().Load();
+                Assert.Equal(new[] { Rooms.PokerStars }, saved.Options.Select(x => x.Room));
+                // A table size without an option takes the nearest one's seat.
+                Assert.Equal(new int?[] { 4, 5, 4, null }, new[] { saved.GetPreferedSeat(Rooms.PokerStars, 6), saved.GetPreferedSeat(Rooms.PokerStars, 9),
+                    saved.GetPreferedSeat(Rooms.PokerStars, 7), saved.GetPreferedSeat(Rooms.Winamax, 6) });
+                Assert.Equal(2, new ConfigRoomOptionsViewModel(saved).Rooms.Single(x => x.Room == Rooms.PokerStars).SeatOptions.Items.Count);
+            }
+        }
+
+        [Fact]
         public void DatabaseSwitchQuotesEachArgumentEscapingQuotesAndTrailingBackslashes()
         {
             MethodInfo quote = typeof(ConfigDatabaseViewModel).GetMethod("QuoteArgument", BindingFlags.NonPublic | BindingFlags.Static);

@@ -5,6 +5,7 @@ using Common;
 using Common.Mediator;
 using ZenreVex.Database;
 using ZenreVex.Common;
+using ZenreVex.Config;
 using ZenreVex.DataModel;
 using ZenreVex.Logging;
 using ZenreVex.Model;
@@ -68,6 +69,7 @@ namespace ZenreVex.Hud.Остальное
                 HandSource = handSource,
                 TableHwnd = hand.TableHwnd,
                 PlayerOnPrefferedSeat = playerOnPrefferedSeat,
+                PreferedSeat = ConfigRoomOptions.I.GetPreferedSeat(hand.Room, hand.TableSize),
                 GameTypeOption = gameType,
                 HudProfile = proxy.ProfileId.GetEntity<HudProfile>(),
                 HudPopupProxy = proxy,
