@@ -83,7 +83,7 @@ namespace ZenreVex.DataView
                     // Last picks the latest entry for this hand id; if the hand is no longer in
                     // the postflop data this throws instead of leaving the group empty.
                     filterGroup = postflopHands?.Last(x => x.HandId == hand.IdInDatabase).FilterGroupId
-                        .Cast<int>().GetEntity<FilterGroup>();
+                        .GetFilterGroupLongId().GetEntity<FilterGroup>();
                 }
                 else
                     filterGroup = null;

@@ -224,7 +224,8 @@ namespace ZenreVex.DataView
                 {
                     Title = g.Key,
                     TitleText = converter != null && converter.CanConvert(g.Key) ? converter.Convert(g.Key) : g.Key?.ToString(),
-                    Winnings = g.Aggregate(new WinGraphVector(), (v, h) => v + h)
+                    Winnings = g.Aggregate(new WinGraphVector(), (v, h) => v + h),
+                    IsTourney = g.First().IsTourney
                 })
                 .ToList();
 

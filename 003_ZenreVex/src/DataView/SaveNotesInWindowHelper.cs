@@ -103,15 +103,22 @@ namespace ZenreVex.DataView
             }
         }
 
-        private static IEnumerable<NotesListView> FindNotesLists(DependencyObject parent)
+        /// <summary>
+        /// Through the logical tree too: the pages of a popup's tabs that are not selected are out
+        /// of the visual tree. Each element is looked into once.
+        /// </summary>
+        private static IEnumerable<NotesListView> FindNotesLists(DependencyObject parent, HashSet<DependencyObject> seen = null)
         {
-            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
+            seen = seen ?? new HashSet<DependencyObject> { parent };
+            IEnumerable<DependencyObject> children = LogicalTreeHelper.GetChildren(parent).OfType<DependencyObject>();
+            if (parent is Visual)
+                children = children.Concat(Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(parent)).Select(i => VisualTreeHelper.GetChild(parent, i)));
+            foreach (DependencyObject child in children.Where(seen.Add).ToList())
             {
-                DependencyObject child = VisualTreeHelper.GetChild(parent, i);
                 if (child is NotesListView list)
                     yield return list;
                 else
-                    foreach (NotesListView inner in FindNotesLists(child))
+                    foreach (NotesListView inner in FindNotesLists(child, seen))
                         yield return inner;
             }
         }

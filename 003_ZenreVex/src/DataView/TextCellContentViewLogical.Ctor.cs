@@ -6,8 +6,8 @@ namespace ZenreVex.DataView
     public partial class TextCellContentViewLogical
     {
         /// <summary>
-        /// The cell's text in its font, coloured at once by the stat it depends on (see
-        /// OnColorDependancyFilterDataChanged).
+        /// The cell's text in its font, coloured by the stat it depends on at once and again when
+        /// new hands change that stat (see OnColorDependancyFilterDataChanged).
         /// </summary>
         public TextCellContentViewLogical(TextCellContent textCellContent, StatisticsViewData data, StatisticsViewContext context)
         {
@@ -20,6 +20,7 @@ namespace ZenreVex.DataView
             VerticalAlignment = textCellContent.VerticalAlignment;
             Opacity = 1;
             OnColorDependancyFilterDataChanged();
+            FilterStatChangedSubscription.Subscribe(this, data.Player, textCellContent.ColorRangesDependancyId, OnColorDependancyFilterDataChanged);
         }
     }
 }

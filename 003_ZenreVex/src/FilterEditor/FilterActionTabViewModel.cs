@@ -102,11 +102,11 @@ namespace ZenreVex.FilterEditor
         }
 
         /// <summary>
-        /// The filter gets back the streets that have conditions.
+        /// The filter gets back the streets that have conditions: rows, or details of the street's start.
         /// </summary>
         public override Filter GetModel(Filter model)
         {
-            model.Streets = Streets.Where(x => x.ActionRows.Count > 0).Select(x => x.CloneByProto()).ToList();
+            model.Streets = Streets.Where(x => x.ActionRows.Count > 0 || x.StreetDetails != null).Select(x => x.CloneByProto()).ToList();
             return model;
         }
 

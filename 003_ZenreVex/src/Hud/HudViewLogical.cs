@@ -226,6 +226,10 @@ namespace ZenreVex.Hud
                             SeatNmbInHud = hudSeat,
                             HudDeltaParams = CreateDeltaParams(hudSeat, GetItemGuid(proxy.ProfileId, i)),
                         };
+                        // The panel shows its content (stats table, diagram, notes) as a popup's item does.
+                        FrameworkElementLogical content = StatPageItemContentLogical.Create(statPageItem.Content, item.Data, item.Context);
+                        if (content != null)
+                            item.AddLogicalChild(content);
                         Place(item, origin, statPageItem.Bounds);
                         _seatItems.Add(item);
                     }

@@ -30,7 +30,8 @@ namespace ZenreVex.Tests.DataView
             Assert.Equal(start, sessions[0].DateStarts);
             Assert.Equal(TimeSpan.FromMinutes(10), sessions[0].Length);
             Assert.Equal(2, sessions[0].WinningsData.HandsCount);
-            Assert.Equal(50, sessions[0].WinningsData.AmountWon);
+            // 50 cents won, shown in dollars.
+            Assert.Equal(0.5, sessions[0].WinningsData.AmountWon);
             Assert.Equal(new[] { 3 }, sessions[1].CashSession.HandDatas.ConvertAll(h => h.HandId));
 
             // Net won in big blinds: 0, 1, 0.5, drawn from the top (1 bb) to the bottom (0).

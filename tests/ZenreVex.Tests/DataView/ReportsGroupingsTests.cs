@@ -50,9 +50,12 @@ namespace ZenreVex.Tests.DataView
 
                 reports.SelectedGrouping = reports.Groupings.Single(g => g.Name == "Big pots");
                 Assert.Equal(new[] { "Big wins", "Other pots", "Big losses" }, reports.Rows.Select(r => r.TitleText));
+                // Cash rows show the hands' cents in dollars, tournament rows their chips.
+                Assert.Equal(new[] { 25.0, -3, -22 }, reports.Rows.Select(r => r.AmountWon));
 
                 reports.IsTourney = true;
                 Assert.Equal(new[] { "Other pots", "Big losses", "Other pots" }, tourneys.Select(h => reports.SelectedGrouping.Policy.GetGroup(h)));
+                Assert.Equal(new[] { 150.0, -500 }, reports.Rows.Select(r => r.AmountWon));
 
                 // The latest first; 11 won 30 for two buy-ins, 12 has no summary yet.
                 Assert.Equal(new[] { 13, 12, 11 }, reports.LastTournaments.Select(t => t.TournamentInfo.Id));

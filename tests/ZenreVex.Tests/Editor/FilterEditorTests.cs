@@ -156,5 +156,19 @@ namespace ZenreVex.Tests.Editor
                 packs.SetValue(null, before);
             }
         }
+
+        [Fact]
+        public void AStreetWithOnlyItsStartConditionsIsKept()
+        {
+            using (new EditorWorkDir())
+            {
+                var source = new Filter { Id = 5, Name = "Multiway flop" };
+                source.Streets.Add(new StreetFilterOptions { Street = Streets.Flop, StreetDetails = new StreetDetails { InitialPlayersCountRange = new Range(3, 6) } });
+                var filter = new FilterViewModel(source);
+
+                StreetFilterOptions flop = Assert.Single(filter.GetModel(new Filter()).Streets);
+                Assert.Equal(new Range(3, 6), flop.StreetDetails.InitialPlayersCountRange);
+            }
+        }
     }
 }
