@@ -11,6 +11,9 @@ namespace ZenreVex.DataView
         {
             _playerStatisticsData = playerStatisticsData;
             _isTournament = isTournament;
+            // The tab has no logical children (its content is made with it), but the popup's
+            // build reads its FirstChild.
+            Children = new System.Collections.Generic.List<FrameworkElementLogical>();
         }
     }
 }

@@ -39,8 +39,9 @@ namespace ZenreVex.DataView
 
         /// <summary>
         /// Makes the views of the node and of all its children not made yet, the node's view put
-        /// into parentView (its parent's view). A node whose view exists keeps it. The build stops
-        /// when toCancel says so (a HUD update that is no longer wanted).
+        /// into parentView (its parent's view, or for a root the panel to hold it). A node whose
+        /// view exists keeps it. The build stops when toCancel says so (a HUD update that is no
+        /// longer wanted).
         /// </summary>
         public static FrameworkElement BuildVisualTree(FrameworkElement parentView, FrameworkElementLogical logical, Func<bool> toCancel)
         {
@@ -53,8 +54,11 @@ namespace ZenreVex.DataView
                 view = logical.GetRootView();
                 logical.RootView = view;
                 view.SetLogicalView(logical);
-                if (parentView != null)
-                    logical.Parent?.AddChild(parentView, view);
+                // A root (a HUD's tree rebuilt for a new hand) goes straight into the panel given.
+                if (logical.Parent != null && parentView != null)
+                    logical.Parent.AddChild(parentView, view);
+                else if (parentView is Panel panel)
+                    panel.Children.Add(view);
             }
 
             BuildNotInitializedChildren(view, logical, toCancel);

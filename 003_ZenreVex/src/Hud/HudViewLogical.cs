@@ -303,6 +303,11 @@ namespace ZenreVex.Hud
                 GameTypeOption = _hudData.GameTypeOption,
                 GameTypeStatData = _hudData.GameTypeOption == null ? null : psd?.GetGameTypeData(_hudData.GameTypeOption.Id),
                 Hand = Hand,
+                // The cells' display options are judged on the hand at the table and on the
+                // player's sample and kind.
+                CurrentHand = Hand,
+                HandsCount = Workflow.Get<PlayersBaseStatsRepository>().GetBaseStats(nicknameRoom)?.Hands ?? 0,
+                IsReg = Workflow.Get<IRegHelper>().IsReg(nicknameRoom),
                 PlayerInHand = player,
             }.WithNotes(Workflow.Get<PlayerNotesProvider>().GetNotes(nicknameRoom));
         }

@@ -21,6 +21,21 @@ namespace ZenreVex.PopupHudEditor
 
         private string _searchText;
 
+        /// <summary>
+        /// An entity saved elsewhere (a new filter from the filter editor, a cell's clone) is
+        /// listed at once.
+        /// </summary>
+        public EditorEntitiesViewModel()
+        {
+            Workflow.EventAggregator.GetEvent<MultiEntitySaved<Filter>>().Subscribe(_ =>
+            {
+                RaisePropertyChanged(nameof(Filters));
+                RaisePropertyChanged(nameof(PostflopDiagrams));
+            });
+            Workflow.EventAggregator.GetEvent<MultiEntitySaved<Badge>>().Subscribe(_ => RaisePropertyChanged(nameof(Badges)));
+            Workflow.EventAggregator.GetEvent<MultiEntitySaved<ExpressionStat>>().Subscribe(_ => RaisePropertyChanged(nameof(ExpressionStats)));
+        }
+
         public string SearchText
         {
             get => _searchText;

@@ -3,7 +3,9 @@ using System.Linq;
 using System.Reflection;
 using Xunit;
 using ZenreVex.FilterEditor;
+using ZenreVex.Import;
 using ZenreVex.Model;
+using ZenreVex.PopupHudEditor;
 using ZenreVex.Poker;
 using Range = ZenreVex.Common.Range;
 
@@ -154,6 +156,24 @@ namespace ZenreVex.Tests.Editor
             finally
             {
                 packs.SetValue(null, before);
+            }
+        }
+
+        [Fact]
+        public void ANewFilterSavedInTheEditorIsListedInTheHudEditorAndBuiltInTheStats()
+        {
+            using (var dir = new EditorWorkDir())
+            {
+                var panel = new EditorEntitiesViewModel();
+                var changed = new List<string>();
+                panel.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+                var editor = new FilterEditorViewModel(new Filter());
+                editor.SaveExecute();
+
+                Assert.Contains(nameof(EditorEntitiesViewModel.Filters), changed);
+                Assert.Equal("New filter", Assert.Single(panel.Filters).Name);
+                Assert.Equal(editor.Filter.Model.Id, Assert.Single(new PreparedFiltersRepository().GetFiltersGraph().RootNodes).Filter.Id);
             }
         }
 

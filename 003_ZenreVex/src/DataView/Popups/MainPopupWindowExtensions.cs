@@ -14,7 +14,7 @@ namespace ZenreVex.DataView
         public static T ToOpenMainPopupOnClickWithoutMove<T>(this T wnd, NicknameRoom player, GameTypeOption gameTypeOption,
             StatisticsViewContext context, Hand currentHand) where T : Window
         {
-            wnd.MouseLeftButtonUp += (s, e) =>
+            WindowAttachedProperties.AfterMoving(wnd, () => wnd.MouseLeftButtonUp += (s, e) =>
             {
                 if (e.Handled)
                     return;
@@ -26,7 +26,7 @@ namespace ZenreVex.DataView
                         c.IsAssignedPopup = false;
                     }),
                     currentHand);
-            };
+            });
             return wnd;
         }
     }

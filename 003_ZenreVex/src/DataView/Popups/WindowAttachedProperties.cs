@@ -41,9 +41,7 @@ namespace ZenreVex.DataView
         /// </summary>
         public static T ToCloseOnLeftClick<T>(this T wnd, bool value = true) where T : Window
         {
-            if (value)
-                wnd.MouseLeftButtonUp += (s, e) => CloseOnClick(wnd, e);
-            return wnd;
+            return wnd.ToCloseOnLeftClick(value, null);
         }
 
         /// <summary>
@@ -52,18 +50,14 @@ namespace ZenreVex.DataView
         public static T ToCloseOnLeftClick<T>(this T wnd, bool value, System.Func<bool> canClose) where T : Window
         {
             if (value)
-                wnd.MouseLeftButtonUp += (s, e) =>
-                {
-                    if (canClose == null || canClose())
-                        CloseOnClick(wnd, e);
-                };
+                AfterMoving(wnd, () => CloseOnClick(wnd, UIElement.MouseLeftButtonDownEvent, UIElement.MouseLeftButtonUpEvent, canClose));
             return wnd;
         }
 
         public static T ToCloseOnRightClick<T>(this T wnd, bool value = true) where T : Window
         {
             if (value)
-                wnd.MouseRightButtonUp += (s, e) => CloseOnClick(wnd, e);
+                AfterMoving(wnd, () => CloseOnClick(wnd, UIElement.MouseRightButtonDownEvent, UIElement.MouseRightButtonUpEvent, null));
             return wnd;
         }
 
@@ -107,6 +101,15 @@ namespace ZenreVex.DataView
             return wnd;
         }
 
+        /// <summary>
+        /// Adds a click handler once the window is loaded, after the release handler that
+        /// MovingHelper adds then, so the release of a drag comes to it already handled.
+        /// </summary>
+        internal static void AfterMoving(Window wnd, System.Action addHandler)
+        {
+            wnd.Loaded += (s, e) => addHandler();
+        }
+
         private static void PinOnClick(Window wnd, MouseButtonEventArgs e)
         {
             if (e.Handled || PinableWindowHelper.GetIsPinned(wnd))
@@ -116,14 +119,25 @@ namespace ZenreVex.DataView
             e.Handled = true;
         }
 
-        private static void CloseOnClick(Window wnd, MouseButtonEventArgs e)
+        /// <summary>
+        /// A click on the window itself or on content that takes no clicks: a press that a tab, a
+        /// button or a text box took doesn't close the window, nor does the release of a drag,
+        /// which MovingHelper marks handled.
+        /// </summary>
+        private static void CloseOnClick(Window wnd, RoutedEvent down, RoutedEvent up, System.Func<bool> canClose)
         {
-            // A drag marks its release handled, so a moved window stays open.
-            if (e.Handled)
-                return;
+            bool pressed = false;
+            wnd.AddHandler(down, new MouseButtonEventHandler((s, e) => pressed = true));
+            wnd.AddHandler(up, new MouseButtonEventHandler((s, e) =>
+            {
+                bool click = pressed;
+                pressed = false;
+                if (!click || e.Handled || (canClose != null && !canClose()))
+                    return;
 
-            e.Handled = true;
-            wnd.Close();
+                e.Handled = true;
+                wnd.Close();
+            }));
         }
     }
 }
