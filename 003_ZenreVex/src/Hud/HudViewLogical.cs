@@ -135,7 +135,10 @@ namespace ZenreVex.Hud
                 PlayerInHand player = Hand.FindPlayer(item.Player.Nickname);
                 if (player == null)
                     continue;
+                bool wasFolded = item.Data?.PlayerInHand?.IsFolded == true;
                 item.Data = CreateData(player, item.Data?.Psd);
+                if (!hudData.IsInitialHandState)
+                    FollowHand(item, player, wasFolded);
                 item.RequiresUpdate = true;
                 _stacksizeChanged.OnStacksizeDataChanged(player, Hand.Room);
             }
@@ -230,6 +233,8 @@ namespace ZenreVex.Hud
                         FrameworkElementLogical content = StatPageItemContentLogical.Create(statPageItem.Content, item.Data, item.Context);
                         if (content != null)
                             item.AddLogicalChild(content);
+                        if (!_hudData.IsInitialHandState)
+                            FollowHand(item, player, false);
                         Place(item, origin, statPageItem.Bounds);
                         _seatItems.Add(item);
                     }
@@ -241,6 +246,29 @@ namespace ZenreVex.Hud
                     Place(showdownSeat, origin, Rect.Empty);
                     _showdownSeats.Add(showdownSeat);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The panel's stat tables take the player's state in the hand: cells with dynamic display
+        /// options show or hide by it; with HideHudIfFolded his cells leave when he has just folded,
+        /// and come back when the replayer steps the fold back. A hand at its start (or a finished
+        /// hand shown for the next one) is left as the tables decided at their start.
+        /// </summary>
+        private void FollowHand(StatPageItemViewLogical item, PlayerInHand player, bool wasFolded)
+        {
+            List<StatsTableViewLogical> tables = Descendants(item).OfType<StatsTableViewLogical>().ToList();
+            PlayerDynamicDisplayData data = PlayerDynamicDisplayDataBuilder.Build(Hand, player, tables
+                .SelectMany(x => x.ShownCells.Keys.Concat(x.NotShownCells)).Where(x => x.DisplayOptions != null)
+                .SelectMany(x => x.DisplayOptions.GetDisplayFiltersIds()).Distinct());
+            foreach (StatsTableViewLogical table in tables)
+            {
+                if (wasFolded && !player.IsFolded)
+                    table.OnPlayerFoldRollback(data);
+                else
+                    table.OnDynamicDisplayDataChanged(data);
+                if (!wasFolded && player.IsFolded && ConfigHudGeneral.I.HideHudIfFolded)
+                    table.OnPlayerFolded();
             }
         }
 
