@@ -12,6 +12,7 @@ using ZenreVex.DataView;
 using ZenreVex.Entities;
 using ZenreVex.Hud.Controls;
 using ZenreVex.Hud.Entities;
+using ZenreVex.Hud.Остальное;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
@@ -75,9 +76,11 @@ namespace ZenreVex.Hud
         /// A replaced HUD leaves the events: its panels stop following the moves and badges, and its
         /// cells, marked as removed, drop their statistics subscriptions.
         /// </summary>
-        private void Detach()
+        private void Detach() => Detach(this);
+
+        private static void Detach(FrameworkElementLogical root)
         {
-            foreach (FrameworkElementLogical element in Descendants(this))
+            foreach (FrameworkElementLogical element in Descendants(root))
             {
                 element.IsRemovedFromVisualTree = true;
                 (element as StatPageItemViewLogical)?.StopFollowingMoves();
@@ -158,11 +161,28 @@ namespace ZenreVex.Hud
             RequiresUpdate = _showdownBoard?.RequiresUpdate == true || _showdownSeats.Any(x => x.RequiresUpdate);
         }
 
-        /// <summary>The player's panels show his statistics at this table only, or all of them again.</summary>
+        /// <summary>
+        /// The player's panels show his statistics at this table only, or all of them again: each
+        /// is replaced by a new one for the mode, whose view the next update of the tree draws in
+        /// place of the old one's (a panel's view is drawn for its mode only when made).
+        /// </summary>
         public void HandleTableStatsModeSwitch(string nickname, bool isTableStatsModeActivated)
         {
-            foreach (StatPageItemViewLogical item in _seatItems.Where(x => x.Player.Nickname == nickname))
-                item.RequiresUpdate = true;
+            PlayerInHand player = Hand.FindPlayer(nickname);
+            List<StatPageItemViewLogical> items = _seatItems.Where(x => x.Player.Nickname == nickname).ToList();
+            if (player == null || items.Count == 0)
+                return;
+
+            var nicknameRoom = new NicknameRoom { Nickname = nickname, Room = Hand.Room };
+            PlayerStatisticsData psd = HudDataHelper.GetTablePsd(_hudData.TableHwnd, nicknameRoom, isTableStatsModeActivated)
+                ?? Workflow.Get<TablesPsdCache>().GetPsd(_hudData.TableHwnd, nicknameRoom);
+            foreach (StatPageItemViewLogical item in items)
+            {
+                Detach(item);
+                RemoveLogicalChild(item);
+                _seatItems.Remove(item);
+                AddSeatItem(player, psd, item.SeatNmbInHud, _hudData.HudPopupProxy.SeatPage.StatPageItems.IndexOf(item.StatPageItem));
+            }
             RequiresUpdate = true;
         }
 
@@ -219,25 +239,7 @@ namespace ZenreVex.Hud
                 if (proxy?.SeatPage != null && _hudData.Psds.TryGetValue(player.Nickname, out PlayerStatisticsData psd))
                 {
                     for (int i = 0; i < proxy.SeatPage.StatPageItems.Count; i++)
-                    {
-                        StatPageItem statPageItem = proxy.SeatPage.StatPageItems[i];
-                        var item = new StatPageItemViewLogical(CreateContext(player))
-                        {
-                            StatPageItem = statPageItem,
-                            Data = CreateData(player, psd),
-                            Player = new NicknameRoom { Nickname = player.Nickname, Room = Hand.Room },
-                            SeatNmbInHud = hudSeat,
-                            HudDeltaParams = CreateDeltaParams(hudSeat, GetItemGuid(proxy.ProfileId, i)),
-                        };
-                        // The panel shows its content (stats table, diagram, notes) as a popup's item does.
-                        FrameworkElementLogical content = StatPageItemContentLogical.Create(statPageItem.Content, item.Data, item.Context);
-                        if (content != null)
-                            item.AddLogicalChild(content);
-                        if (!_hudData.IsInitialHandState)
-                            FollowHand(item, player, false);
-                        Place(item, origin, statPageItem.Bounds);
-                        _seatItems.Add(item);
-                    }
+                        AddSeatItem(player, psd, hudSeat, i);
                 }
 
                 if (_showdownBoard != null && !player.IsHero)
@@ -247,6 +249,32 @@ namespace ZenreVex.Hud
                     _showdownSeats.Add(showdownSeat);
                 }
             }
+        }
+
+        /// <summary>A panel of the profile's seat page at the player's seat in the HUD.</summary>
+        private void AddSeatItem(PlayerInHand player, PlayerStatisticsData psd, int hudSeat, int itemIndex)
+        {
+            HudPopupProxy proxy = _hudData.HudPopupProxy;
+            StatPageItem statPageItem = proxy.SeatPage.StatPageItems[itemIndex];
+            var item = new StatPageItemViewLogical(CreateContext(player))
+            {
+                StatPageItem = statPageItem,
+                Data = CreateData(player, psd),
+                Player = new NicknameRoom { Nickname = player.Nickname, Room = Hand.Room },
+                SeatNmbInHud = hudSeat,
+                HudDeltaParams = CreateDeltaParams(hudSeat, GetItemGuid(proxy.ProfileId, itemIndex)),
+            };
+            // In table statistics mode its hands counters count his hands at this table, as its popup does.
+            item.Context.TablePsd = item.Context.IsTableStatsMode ? psd : null;
+            // The panel shows its content (stats table, diagram, notes) as a popup's item does.
+            FrameworkElementLogical content = StatPageItemContentLogical.Create(statPageItem.Content, item.Data, item.Context);
+            if (content != null)
+                item.AddLogicalChild(content);
+            if (!_hudData.IsInitialHandState)
+                FollowHand(item, player, false);
+            Point origin = HudSeatLayout.GetSeatOrigin(hudSeat, Hand.TableSize, _hudTableArea.PrescaledClientArea, _hudTableArea.PrescaledArea);
+            Place(item, origin, statPageItem.Bounds);
+            _seatItems.Add(item);
         }
 
         /// <summary>

@@ -4,6 +4,8 @@ using System.Linq;
 using Common;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
+using ZenreVex.Import;
+using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 
 namespace ZenreVex.Hud
@@ -16,6 +18,10 @@ namespace ZenreVex.Hud
     {
         private readonly Dictionary<IntPtr, Dictionary<string, PlayerStatisticsData>> _tables =
             new Dictionary<IntPtr, Dictionary<string, PlayerStatisticsData>>();
+
+        // The statistics of the hands played at each table, for its table statistics mode: kept
+        // in memory while the table is open, never saved.
+        private readonly Dictionary<IntPtr, BuildStatsHelper> _tableStats = new Dictionary<IntPtr, BuildStatsHelper>();
 
         /// <summary>
         /// The player's statistics, read through the program's statistics provider the first time
@@ -74,11 +80,46 @@ namespace ZenreVex.Hud
             }
         }
 
-        /// <summary>Forgets a table that was closed.</summary>
+        /// <summary>
+        /// Counts an auto-imported hand in the statistics at its table of the players dealt in.
+        /// Runs on the import's thread.
+        /// </summary>
+        public void OnHandImported(IntPtr tableHwnd, Hand hand)
+        {
+            BuildStatsHelper stats;
+            lock (_tables)
+            {
+                if (!_tableStats.TryGetValue(tableHwnd, out stats))
+                    _tableStats[tableHwnd] = stats = new BuildStatsHelper(null);
+            }
+            stats.HandleHand(hand, false);
+        }
+
+        /// <summary>
+        /// The player's statistics at this table only; null when no hand of his at the table was
+        /// counted.
+        /// </summary>
+        public PlayerStatisticsData GetTablePsd(IntPtr tableHwnd, NicknameRoom player)
+        {
+            BuildStatsHelper stats;
+            lock (_tables)
+            {
+                if (!_tableStats.TryGetValue(tableHwnd, out stats))
+                    return null;
+            }
+            // Each counted hand adds the player's report row.
+            PlayerStatisticsData psd = stats.GetPsd(player.Nickname, player.Room, 0);
+            return psd.ReportData != null ? psd : null;
+        }
+
+        /// <summary>Forgets a table that was closed, and its statistics.</summary>
         public void RemoveTable(IntPtr tableHwnd)
         {
             lock (_tables)
+            {
                 _tables.Remove(tableHwnd);
+                _tableStats.Remove(tableHwnd);
+            }
         }
     }
 }

@@ -57,6 +57,8 @@ namespace ZenreVex.Logging
                 }
 
                 hand.TableHwnd = tableHwnd;
+                // The table's own statistics take the hand before its HUD shows them.
+                Workflow.Get<TablesPsdCache>()?.OnHandImported(tableHwnd, hand);
                 TableHudManager tableHudManager = GetOrCreate(tableHwnd, hand.Room);
                 tableHudManager.OnHandAutoImported(hand);
 

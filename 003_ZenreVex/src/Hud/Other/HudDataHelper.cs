@@ -87,12 +87,22 @@ namespace ZenreVex.Hud.Остальное
                 PlayerStatisticsData psd = psdCache.GetPsd(hand.TableHwnd, new NicknameRoom { Nickname = nickname, Room = hand.Room });
                 if (psd != null)
                 {
-                    hudData.Psds[player.Nickname] = psd;
+                    hudData.Psds[player.Nickname] = GetTablePsd(hand.TableHwnd, new NicknameRoom { Nickname = player.Nickname, Room = hand.Room },
+                        hudData.PlayersInTableStatsMode.Contains(player.Nickname)) ?? psd;
                     PublishBadges(new NicknameRoom { Nickname = player.Nickname, Room = hand.Room }, psd, gameType);
                 }
             }
 
             return hudData;
+        }
+
+        /// <summary>
+        /// In table statistics mode, the player's statistics at this table only; null when the
+        /// table has none for him or the mode is off, so his statistics of all tables are shown.
+        /// </summary>
+        public static PlayerStatisticsData GetTablePsd(IntPtr tableHwnd, NicknameRoom player, bool isTableStatsMode)
+        {
+            return isTableStatsMode ? Workflow.Get<TablesPsdCache>().GetTablePsd(tableHwnd, player) : null;
         }
 
         /// <summary>
