@@ -143,8 +143,10 @@ namespace ZenreVex.Hud
                 if (!hudData.IsInitialHandState)
                     FollowHand(item, player, wasFolded);
                 item.RequiresUpdate = true;
-                _stacksizeChanged.OnStacksizeDataChanged(player, Hand.Room);
             }
+            // Each player's stack size views hear his new stack once, whatever number of panels he has.
+            foreach (PlayerInHand player in Hand.Players)
+                _stacksizeChanged.OnStacksizeDataChanged(player, Hand.Room);
             RequiresUpdate = true;
         }
 
@@ -181,7 +183,7 @@ namespace ZenreVex.Hud
                 Detach(item);
                 RemoveLogicalChild(item);
                 _seatItems.Remove(item);
-                AddSeatItem(player, psd, item.SeatNmbInHud, _hudData.HudPopupProxy.SeatPage.StatPageItems.IndexOf(item.StatPageItem));
+                AddSeatItem(player, psd, item.SeatNmbInHud, item.StatPageItem, item.HudDeltaParams.ElementGuid);
             }
             RequiresUpdate = true;
         }
@@ -192,6 +194,7 @@ namespace ZenreVex.Hud
             _hudTableArea = hudTableArea;
             foreach (FrameworkElementLogical child in Children)
             {
+                SetPlace(child);
                 if (child.RootView != null)
                     child.RootView.Margin = child.Margin;
             }
@@ -217,14 +220,12 @@ namespace ZenreVex.Hud
                 IsReplayer = IsReplayer,
                 HudDeltaParams = CreateDeltaParams(0, MenuGuid),
             };
-            Place(_menu, new Point(_hudTableArea.PrescaledGapX, _hudTableArea.PrescaledGapY), Rect.Empty);
+            Place(_menu);
 
             if (ConfigHudGeneral.I.ShowLastShowdown)
             {
                 _showdownBoard = new ShowdownHudBoardViewLogical(CreateContext(null), CreateDeltaParams(0, ShowdownBoardGuid));
-                Rect client = _hudTableArea.PrescaledClientArea;
-                Place(_showdownBoard, new Point(client.Left - _hudTableArea.PrescaledArea.Left + client.Width * 0.4,
-                    client.Top - _hudTableArea.PrescaledArea.Top + client.Height * 0.35), Rect.Empty);
+                Place(_showdownBoard);
             }
 
             // With the hero folded the HUD may step aside until the next hand.
@@ -234,35 +235,32 @@ namespace ZenreVex.Hud
             foreach (PlayerInHand player in Hand.Players.Where(x => !x.IsSittingOut))
             {
                 int hudSeat = HudSeatLayout.GetHudSeat(player.SeatNmb, tableSize, _hudData.PlayerOnPrefferedSeat?.SeatNmb, _hudData.PreferedSeat);
-                Point origin = HudSeatLayout.GetSeatOrigin(hudSeat, tableSize, _hudTableArea.PrescaledClientArea, _hudTableArea.PrescaledArea);
 
                 if (proxy?.SeatPage != null && _hudData.Psds.TryGetValue(player.Nickname, out PlayerStatisticsData psd))
                 {
                     for (int i = 0; i < proxy.SeatPage.StatPageItems.Count; i++)
-                        AddSeatItem(player, psd, hudSeat, i);
+                        AddSeatItem(player, psd, hudSeat, proxy.SeatPage.StatPageItems[i], GetItemGuid(proxy.ProfileId, i));
                 }
 
                 if (_showdownBoard != null && !player.IsHero)
                 {
                     var showdownSeat = new ShowdownHudSeatViewLogical(player.SeatNmb, CreateContext(player), CreateDeltaParams(hudSeat, ShowdownSeatGuid));
-                    Place(showdownSeat, origin, Rect.Empty);
+                    Place(showdownSeat);
                     _showdownSeats.Add(showdownSeat);
                 }
             }
         }
 
         /// <summary>A panel of the profile's seat page at the player's seat in the HUD.</summary>
-        private void AddSeatItem(PlayerInHand player, PlayerStatisticsData psd, int hudSeat, int itemIndex)
+        private void AddSeatItem(PlayerInHand player, PlayerStatisticsData psd, int hudSeat, StatPageItem statPageItem, Guid itemGuid)
         {
-            HudPopupProxy proxy = _hudData.HudPopupProxy;
-            StatPageItem statPageItem = proxy.SeatPage.StatPageItems[itemIndex];
             var item = new StatPageItemViewLogical(CreateContext(player))
             {
                 StatPageItem = statPageItem,
                 Data = CreateData(player, psd),
                 Player = new NicknameRoom { Nickname = player.Nickname, Room = Hand.Room },
                 SeatNmbInHud = hudSeat,
-                HudDeltaParams = CreateDeltaParams(hudSeat, GetItemGuid(proxy.ProfileId, itemIndex)),
+                HudDeltaParams = CreateDeltaParams(hudSeat, itemGuid),
             };
             // In table statistics mode its hands counters count his hands at this table, as its popup does.
             item.Context.TablePsd = item.Context.IsTableStatsMode ? psd : null;
@@ -272,8 +270,7 @@ namespace ZenreVex.Hud
                 item.AddLogicalChild(content);
             if (!_hudData.IsInitialHandState)
                 FollowHand(item, player, false);
-            Point origin = HudSeatLayout.GetSeatOrigin(hudSeat, Hand.TableSize, _hudTableArea.PrescaledClientArea, _hudTableArea.PrescaledArea);
-            Place(item, origin, statPageItem.Bounds);
+            Place(item);
             _seatItems.Add(item);
         }
 
@@ -286,6 +283,7 @@ namespace ZenreVex.Hud
         private void FollowHand(StatPageItemViewLogical item, PlayerInHand player, bool wasFolded)
         {
             List<StatsTableViewLogical> tables = Descendants(item).OfType<StatsTableViewLogical>().ToList();
+            List<FrameworkElementLogical> cells = tables.SelectMany(x => x.Children).ToList();
             PlayerDynamicDisplayData data = PlayerDynamicDisplayDataBuilder.Build(Hand, player, tables
                 .SelectMany(x => x.ShownCells.Keys.Concat(x.NotShownCells)).Where(x => x.DisplayOptions != null)
                 .SelectMany(x => x.DisplayOptions.GetDisplayFiltersIds()).Distinct());
@@ -298,18 +296,36 @@ namespace ZenreVex.Hud
                 if (!wasFolded && player.IsFolded && ConfigHudGeneral.I.HideHudIfFolded)
                     table.OnPlayerFolded();
             }
+            // The cells the tables took out leave the events as a replaced HUD's do (one shown
+            // again is made anew).
+            foreach (FrameworkElementLogical cell in cells.Except(tables.SelectMany(x => x.Children)))
+                Detach(cell);
         }
 
-        /// <summary>Adds the element at its place: the origin, its bounds in the profile and the user's offset.</summary>
-        private void Place(FrameworkElementLogical element, Point origin, Rect bounds)
+        private void Place(FrameworkElementLogical element)
+        {
+            SetPlace(element);
+            AddLogicalChild(element);
+        }
+
+        /// <summary>
+        /// The element's place in the HUD's area: the origin (the menu's at the gaps, the board's
+        /// on the table's middle, the others' at their seat), its bounds in the profile and the
+        /// user's offset.
+        /// </summary>
+        private void SetPlace(FrameworkElementLogical element)
         {
             HudDeltaParams pars = (element as StatPageItemViewLogical)?.HudDeltaParams ?? (element as HudMenuLogical)?.HudDeltaParams
-                ?? (element as ShowdownHudBoardViewLogical)?.HudDeltaParams ?? (element as ShowdownHudSeatViewLogical)?.HudDeltaParams;
-            Point delta = pars == null ? new Point() : HudUserDeltas.GetDelta(pars);
-            Point position = HudSeatLayout.GetPanelPosition(origin, bounds, delta, _hudTableArea.PrescaledClientAreaSize);
+                ?? (element as ShowdownHudBoardViewLogical)?.HudDeltaParams ?? ((ShowdownHudSeatViewLogical)element).HudDeltaParams;
+            Rect client = _hudTableArea.PrescaledClientArea;
+            Rect area = _hudTableArea.PrescaledArea;
+            Point origin = pars.ElementGuid == MenuGuid ? new Point(_hudTableArea.PrescaledGapX, _hudTableArea.PrescaledGapY)
+                : pars.ElementGuid == ShowdownBoardGuid ? new Point(client.Left - area.Left + client.Width * 0.4, client.Top - area.Top + client.Height * 0.35)
+                : HudSeatLayout.GetSeatOrigin(pars.SeatNmb, Hand.TableSize, client, area);
+            Rect bounds = (element as StatPageItemViewLogical)?.StatPageItem.Bounds ?? Rect.Empty;
+            Point position = HudSeatLayout.GetPanelPosition(origin, bounds, HudUserDeltas.GetDelta(pars), _hudTableArea.PrescaledClientAreaSize);
             element.AlignTopLeft();
             element.Margin = new Thickness(position.X, position.Y, 0, 0);
-            AddLogicalChild(element);
         }
 
         /// <summary>A panel of a profile is the same panel on every table: the profile's id and the panel's place in its page.</summary>

@@ -31,6 +31,9 @@ namespace ZenreVex.Replayer
             {
                 viewModel.CurrentHandChanged -= ShowHand;
                 _tableHudManager?.Dispose();
+                // Its HUD leaves the events, as a closed table's does.
+                if (_tableHudManager != null)
+                    HudViewLogical.OnTableClosed(_tableHudManager);
             };
             ShowHand(viewModel);
         }
