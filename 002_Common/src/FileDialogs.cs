@@ -1,9 +1,11 @@
+using System.Windows;
 using Microsoft.Win32;
 
 namespace Common
 {
     /// <summary>
-    /// IFileDialogs through the system's Open file and Open folder dialogs.
+    /// IFileDialogs through the system's Open file and Open folder dialogs, shown on the
+    /// program's UI thread also when a worker asks for them (the import page does).
     /// </summary>
     public class FileDialogs : IFileDialogs
     {
@@ -14,6 +16,9 @@ namespace Common
 
         public string ChooseDirectory(string path)
         {
+            if (Application.Current?.Dispatcher.CheckAccess() == false)
+                return Application.Current.Dispatcher.Invoke(() => ChooseDirectory(path));
+
             var dialog = new OpenFolderDialog();
             if (!string.IsNullOrWhiteSpace(path))
                 dialog.InitialDirectory = path;
@@ -23,6 +28,9 @@ namespace Common
 
         public string[] ChooseFiles(bool multiselect, string filter)
         {
+            if (Application.Current?.Dispatcher.CheckAccess() == false)
+                return Application.Current.Dispatcher.Invoke(() => ChooseFiles(multiselect, filter));
+
             var dialog = new OpenFileDialog { Multiselect = multiselect };
             if (filter != null)
                 dialog.Filter = filter;

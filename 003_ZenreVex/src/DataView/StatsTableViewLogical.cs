@@ -440,10 +440,10 @@ namespace ZenreVex.DataView
     [MethodImpl(MethodImplOptions.NoInlining)]
     public Thickness GetPadding(StatsTableCell cell)
     {
-      // With a custom gap in the HUD the cell padding is ignored. Example: GapBetweenStatsY 5
-      // gives left 5 and top 2.
+      // With a custom gap in the HUD the cell padding is ignored. Example: GapBetweenStatsX 1
+      // and GapBetweenStatsY 5 give left 1 and top 2.
       if (ConfigHudGeneral.I.CustomGapBetweenStats && this.context.IsHud)
-        return new Thickness(ConfigHudGeneral.I.GapBetweenStatsY,ConfigHudGeneral.I.GapBetweenStatsY - 3, 0, 0);
+        return new Thickness(ConfigHudGeneral.I.GapBetweenStatsX,ConfigHudGeneral.I.GapBetweenStatsY - 3, 0, 0);
 
       return cell.Padding.ToThickness();
     }

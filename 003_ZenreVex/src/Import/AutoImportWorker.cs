@@ -135,6 +135,10 @@ namespace ZenreVex.Import
 
         private void ArchiveImportedFiles()
         {
+            // Without archiving no file is opened: a file held alone would stop the room writing it.
+            if (!ConfigAutoImport.I.EnableArchive)
+                return;
+
             foreach (string file in _importedFiles.Where(x => DateTime.Now - x.Value >= ArchiveMinAge).Select(x => x.Key).ToList())
             {
                 // A file changed since its import is imported again before it goes.
@@ -161,7 +165,8 @@ namespace ZenreVex.Import
                     continue;
                 }
 
-                _helper.ArchiveFile(file, stream);
+                using (stream)
+                    _helper.ArchiveFile(file, stream);
             }
         }
 

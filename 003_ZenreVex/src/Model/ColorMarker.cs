@@ -14,10 +14,10 @@ namespace ZenreVex.Model
         public Guid Id = Guid.NewGuid();
 
         [ProtoMember(2, IsRequired = true)]
-        public string Color = "Red";
+        public string Color { get; set; } = "Red";
 
         [ProtoMember(3)]
-        public string Description;
+        public string Description { get; set; }
 
         /// <summary>
         /// Players with this marker count as regulars.

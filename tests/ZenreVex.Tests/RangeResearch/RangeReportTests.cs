@@ -188,6 +188,8 @@ namespace ZenreVex.Tests.RangeResearch
                 // Stop pressed once the players are found, as their data starts loading.
                 var stop = new CancellationTokenSource();
                 var observer = new RangeReportBuildObserver(3);
+                // Working from the build's start, so Stop is offered before the search begins.
+                Assert.True(observer.IsWorking);
                 observer.OperationChanged += () =>
                 {
                     if (observer.CurrentOperationDescription == Properties.RangeResearch.LoadingPlayersData)
@@ -202,6 +204,7 @@ namespace ZenreVex.Tests.RangeResearch
                 Assert.Null(data.Data.GetStatData(FilterId));
 
                 Save(report, data, observer);
+                Assert.False(observer.IsWorking);
                 RangeReportResultHeader header = service.GetReportHeader(report.Id);
                 Assert.Equal((3, 0), (header.PlayersFound, header.PlayersLoaded));
                 Assert.Equal(3, service.GetReportData(report.Id, ImportEnvironment.GameTypeId, null).PlayersFound);

@@ -7,8 +7,8 @@ namespace ZenreVex.Common.Controls.CustomControls
     /// <summary>
     /// The progress of a range report's build as its progress view shows it: players looked
     /// through of all the players (playersCount), then players whose data is loaded of those found,
-    /// or hands gone through of all the hands; it works from the search's start until the result
-    /// is saved.
+    /// or hands gone through of all the hands; it works from its creation, as the build begins (so
+    /// Stop is offered and Build is not at once), until the result is saved.
     /// </summary>
     public class RangeReportBuildObserver : ProgressObserver, IRangeReportBuildObserver
     {
@@ -32,6 +32,7 @@ namespace ZenreVex.Common.Controls.CustomControls
         public RangeReportBuildObserver(int playersCount)
         {
             _playersCount = playersCount;
+            OnPreviewStarted();
         }
 
         public int PlayersProcessedWhileFinding => _playersProcessedWhileFinding;
