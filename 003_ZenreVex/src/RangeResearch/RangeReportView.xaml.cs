@@ -31,6 +31,7 @@ namespace ZenreVex.RangeResearch
             ReportHeader.Header = Properties.RangeResearch.Report;
             ReportGameTypeText.Text = Properties.RangeResearch.GameType;
             PlayersHeader.Header = Properties.RangeResearch.Players;
+            ShowPopupButton.Content = Properties.RangeResearch.CustomPopup;
             StatHeader.Header = Properties.Common.Stat;
             ValueHeader.Header = Properties.RangeResearch.Value;
             CasesHeader.Header = Properties.RangeResearch.Cases;

@@ -6,6 +6,8 @@ using Xunit;
 using ZenreVex.Common;
 using ZenreVex.Common.Controls.CustomControls;
 using ZenreVex.Database;
+using ZenreVex.DataModel;
+using ZenreVex.DataView;
 using ZenreVex.Import;
 using ZenreVex.Model;
 using ZenreVex.Poker;
@@ -216,6 +218,39 @@ namespace ZenreVex.Tests.RangeResearch
                 Assert.Equal((0, 0), CasesOpps(nothing));
                 Assert.Equal(0, nothingObserver.HandsProcessed);
             }
+        }
+
+        /// <summary>
+        /// A result opens in the report's popup with the found players' stats of the game type
+        /// shown: a custom postflop filter as its one stat, on a page of its diagram; a custom
+        /// popup as it is.
+        /// </summary>
+        [Fact]
+        public void ResultOpensInTheReportsPopup()
+        {
+            RangeReport report = NewReport();
+            report.CustomFilter = new Filter { Id = 12, Name = "Flop bet", Streets = { new StreetFilterOptions { Street = Streets.Flop } } };
+            var data = new RangeReportResultData { Data = new GameTypeStatData() };
+            var result = new RangeReportResultViewModel(new RangeReportResult { Header = new RangeReportResultHeader { Report = report }, Data = data });
+
+            StatisticsViewContext context = result.GetPopupContext();
+            Assert.True(context.IsRangeResearchReport && context.IsRangeResearchSingleStatReport && !context.IsMainPopup);
+            Assert.Same(report, context.RangeReseachReport);
+            Assert.Same(report.CustomFilter, context.RangeResearchReportCustomFilter);
+            StatPage page = context.PopupProfile.Popup.StatPages.Single();
+            Assert.Equal("Flop bet", page.Title);
+            Assert.Equal(12, context.PopupProfile.Popup.GetAllCells().Select(x => x.Content).OfType<PostflopDiagramCellContent>().Single().FilterId);
+
+            StatisticsViewData viewData = result.GetPopupData();
+            Assert.Same(data.Data, viewData.GameTypeStatData);
+            Assert.Same(result.GameType, viewData.GameTypeOption);
+            Assert.Equal(("Report", viewData.Player), (viewData.Nickname, viewData.Psd.Player));
+
+            report.CustomFilter = null;
+            report.CustomPopup = new Popup(new StatPage());
+            context = result.GetPopupContext();
+            Assert.Same(report.CustomPopup, context.PopupProfile.Popup);
+            Assert.True(context.IsMainPopup && !context.IsRangeResearchSingleStatReport);
         }
 
         private sealed class LoadingObserver : IReportLoadingObserver

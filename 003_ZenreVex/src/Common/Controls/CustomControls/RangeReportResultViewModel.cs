@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Input;
 using Common;
 using ZenreVex.DataModel;
+using ZenreVex.DataView;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using ZenreVex.RangeResearch;
@@ -12,7 +14,8 @@ namespace ZenreVex.Common.Controls.CustomControls
     /// A range report's result as its tab shows it: the players found and, for each stat the
     /// report shows, the value, cases and opportunities of them all. The data can be seen in
     /// another game type; it is then read through the reports' service. Marking it not loaded
-    /// (IsLoaded = false) reads it again, by the report its header holds now.
+    /// (IsLoaded = false) reads it again, by the report its header holds now. The data can also
+    /// be opened in the report's popup (ShowPopupCommand).
     /// </summary>
     public class RangeReportResultViewModel : ObservableObject, IReportLoadingObserver
     {
@@ -84,6 +87,59 @@ namespace ZenreVex.Common.Controls.CustomControls
                 _isSelected = value;
                 RaisePropertyChanged(nameof(IsSelected));
             }
+        }
+
+        /// <summary>
+        /// Opens the data shown in the report's popup, pinned (see MainPopupView).
+        /// </summary>
+        public ICommand ShowPopupCommand => new RelayCommand(() =>
+        {
+            StatisticsViewContext context = GetPopupContext();
+            if (context.PopupProfile?.Popup != null)
+                ManualPopupHelper.OpenMainPopup(GetPopupData(), context, context.PopupProfile);
+        }, () => Result.Data?.Data != null);
+
+        /// <summary>
+        /// The report's popup: its custom popup, one page of its custom filter's diagram, or the
+        /// chosen popup profile.
+        /// </summary>
+        public StatisticsViewContext GetPopupContext()
+        {
+            RangeReport report = Result.Header.Report;
+            PopupProfile profile = report.IsCustomFilterReport ? new PopupProfile { Popup = new Popup(GetSingleStatPage(report.CustomFilter)) }
+                : report.IsCustomPopupReport ? new PopupProfile { Popup = report.CustomPopup }
+                : report.PopupProfileId.GetEntity<PopupProfile>();
+            return new StatisticsViewContext
+            {
+                IsMainPopup = !report.IsCustomFilterReport,
+                IsRangeResearchReport = true,
+                IsRangeResearchSingleStatReport = report.IsCustomFilterReport,
+                RangeReseachReport = report,
+                RangeResearchReportCustomFilter = report.CustomFilter,
+                PopupProfile = profile,
+                NoteGroups = StatisticsPopupService.GetNoteGroups(profile),
+            };
+        }
+
+        /// <summary>
+        /// The found players' stats together, in the game type shown, as those of one player named
+        /// after the report (the popup's title; the popup's hands find their player by the filter).
+        /// </summary>
+        public StatisticsViewData GetPopupData()
+        {
+            var player = new NicknameRoom { Nickname = Result.Header.Report.Name ?? string.Empty };
+            return new StatisticsViewData { Player = player, Psd = new PlayerStatisticsData { Player = player }, GameTypeOption = _gameType, GameTypeStatData = Result.Data?.Data };
+        }
+
+        /// <summary>
+        /// The filter's range diagram when it is a preflop filter, else its postflop diagram.
+        /// </summary>
+        private static StatPage GetSingleStatPage(Filter filter)
+        {
+            ProtoObject content = filter.IsPreflopFilter()
+                ? new PreflopDiagramOptions(filter.Id) { SizeId = PreflopDiagramAllowedSizes.GetMaxSize().Id }
+                : new StatsTable { RowCount = 1, ColumnCount = 1, Cells = new List<StatsTableCell> { new StatsTableCell { Content = new PostflopDiagramCellContent { FilterId = filter.Id } } } };
+            return new StatPage { Name = filter.Name, StatPageItems = { new StatPageItem { Content = content } } };
         }
 
         public void OnPlayerDataLoaded()
