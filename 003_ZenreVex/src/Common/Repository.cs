@@ -107,7 +107,8 @@ namespace ZenreVex.Common
         }
 
         /// <summary>
-        /// Takes the entity (any listed one with its id) out of the list and deletes its file.
+        /// Takes the entity (any listed one with its id) out of the list, deletes its file and
+        /// tells the program (MultiEntityDeleted).
         /// </summary>
         public void RemoveAndDeleteObject(T entity)
         {
@@ -119,6 +120,8 @@ namespace ZenreVex.Common
                     File.Delete(path);
                 _files.Remove(entity.Id);
             }
+
+            Workflow.EventAggregator.GetEvent<MultiEntityDeleted<T>>().Publish(entity);
         }
     }
 }

@@ -38,6 +38,9 @@ namespace ZenreVex.Tests.Config
                 var created = new List<string>();
                 Action<PlayerAlias> onCreated = x => created.Add(x.Name);
                 Workflow.EventAggregator.GetEvent<MultiEntityCreated<PlayerAlias>>().Subscribe(onCreated);
+                var deleted = new List<string>();
+                Action<PlayerAlias> onDeleted = x => deleted.Add(x.Name);
+                Workflow.EventAggregator.GetEvent<MultiEntityDeleted<PlayerAlias>>().Subscribe(onDeleted);
                 try
                 {
                     var tab = new ConfigPlayerAliasesViewModel(new Repository<PlayerAlias>());
@@ -57,9 +60,12 @@ namespace ZenreVex.Tests.Config
                 finally
                 {
                     Workflow.EventAggregator.GetEvent<MultiEntityCreated<PlayerAlias>>().Unsubscribe(onCreated);
+                    Workflow.EventAggregator.GetEvent<MultiEntityDeleted<PlayerAlias>>().Unsubscribe(onDeleted);
                 }
 
                 Assert.Equal(new[] { "Fish", "new name" }, created);
+                // The deleted ones are announced too (the range research lists drop them).
+                Assert.Equal(new[] { "new name", "Old" }, deleted.OrderBy(x => x));
                 List<PlayerAlias> saved = new Repository<PlayerAlias>().ListObjects.OrderBy(x => x.Name).ToList();
                 Assert.Equal(new[] { "Fish", "Reg" }, saved.Select(x => x.Name));
                 Assert.Equal(new[] { "fish1", "fish2" }, saved[0].Players.Select(x => x.Nickname));
