@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using ProtoBuf;
@@ -131,8 +132,8 @@ namespace ZenreVex.DataView
         public IEnumerable<FrameworkElementLogical> GetAllChildren()
         {
             // Depth-first pre-order: each child comes before its own descendants, e.g. A, A1, A2,
-            // B. Every node in the subtree needs a non-null Children list.
-            foreach(var child in Children)
+            // B. A node without a Children list has none.
+            foreach(var child in Children ?? Enumerable.Empty<FrameworkElementLogical>())
             {
                 yield return child;
                 foreach(var gChild in child.GetAllChildren())

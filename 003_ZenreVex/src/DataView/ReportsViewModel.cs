@@ -220,11 +220,10 @@ namespace ZenreVex.DataView
         {
             var converter = grouping.TitleConverter;
             var result = hands.GroupBy(grouping.Policy.GetGroup)
-                .Select(g => new WinningsReportRow
+                .Select(g => (WinningsReportRow)new WinningsData(g)
                 {
                     Title = g.Key,
                     TitleText = converter != null && converter.CanConvert(g.Key) ? converter.Convert(g.Key) : g.Key?.ToString(),
-                    Winnings = g.Aggregate(new WinGraphVector(), (v, h) => v + h),
                     IsTourney = g.First().IsTourney
                 })
                 .ToList();

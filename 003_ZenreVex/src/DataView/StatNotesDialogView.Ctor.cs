@@ -18,7 +18,7 @@ namespace ZenreVex.DataView
             FilterId = filterId;
 
             if (data.PlayerNotes == null)
-                data.PlayerNotes = new PlayerNotes { Player = data.Player, Notes = Workflow.Get<PlayerNotesProvider>().GetNotes(data.Player) };
+                data.WithNotes(Workflow.Get<PlayerNotesProvider>().GetNotes(data.Player));
 
             StatNotesList = new StatNotesListView(data.PlayerNotes, filterId);
             StatNotesList.Visibility = StatNotesList.Children.Count > 0 ? Visibility.Visible : Visibility.Collapsed;

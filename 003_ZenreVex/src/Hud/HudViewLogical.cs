@@ -80,7 +80,7 @@ namespace ZenreVex.Hud
 
         private static void Detach(FrameworkElementLogical root)
         {
-            foreach (FrameworkElementLogical element in Descendants(root))
+            foreach (FrameworkElementLogical element in new[] { root }.Concat(root.GetAllChildren()))
             {
                 element.IsRemovedFromVisualTree = true;
                 (element as StatPageItemViewLogical)?.StopFollowingMoves();
@@ -99,11 +99,6 @@ namespace ZenreVex.Hud
             if (Shown.TryGetValue(tableHudManager, out HudViewLogical shown))
                 shown.Detach();
             Shown.Remove(tableHudManager);
-        }
-
-        private static IEnumerable<FrameworkElementLogical> Descendants(FrameworkElementLogical element)
-        {
-            return new[] { element }.Concat((element.Children ?? new List<FrameworkElementLogical>()).SelectMany(Descendants));
         }
 
         private Hand Hand => _hudData.Hand;
@@ -282,7 +277,7 @@ namespace ZenreVex.Hud
         /// </summary>
         private void FollowHand(StatPageItemViewLogical item, PlayerInHand player, bool wasFolded)
         {
-            List<StatsTableViewLogical> tables = Descendants(item).OfType<StatsTableViewLogical>().ToList();
+            List<StatsTableViewLogical> tables = item.GetAllChildren().OfType<StatsTableViewLogical>().ToList();
             List<FrameworkElementLogical> cells = tables.SelectMany(x => x.Children).ToList();
             PlayerDynamicDisplayData data = PlayerDynamicDisplayDataBuilder.Build(Hand, player, tables
                 .SelectMany(x => x.ShownCells.Keys.Concat(x.NotShownCells)).Where(x => x.DisplayOptions != null)
