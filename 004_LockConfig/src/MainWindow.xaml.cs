@@ -14,7 +14,7 @@ namespace LockConfig
 
         private static double? ParseNullable(string text)
         {
-            return string.IsNullOrWhiteSpace(text) ? (double?)null : double.Parse(text, CultureInfo.InvariantCulture);
+            return string.IsNullOrWhiteSpace(text) ? (double?)null : double.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);
         }
 
         private void LockButton_OnClick(object sender, RoutedEventArgs e)

@@ -23,6 +23,11 @@ namespace ZenreVex.Config
 
 		#endregion
 
+		public ConfigNotesViewModel()
+		{
+			AvailableFontSizes = new List<double> { 8, 9, 10, 11, 12, 13, 14, 16, 18, 20, 24 };
+		}
+
 		#region Methods
 
 		/// <summary>
