@@ -131,8 +131,8 @@ namespace ZenreVex.Import
         }
 
         /// <summary>
-        /// The most particular of the user's game type options whose game the hand is of; null
-        /// when none is.
+        /// The most particular of the user's game type options whose game the hand is of (a subtype
+        /// before its parent); null when none is.
         /// </summary>
         public static GameTypeOption FindGameTypeOption(Hand hand)
         {
@@ -143,10 +143,14 @@ namespace ZenreVex.Import
 
         private static bool Fits(GameType option, GameType game)
         {
-            return (!game.IsHoldem || option.IsHoldem) && (!game.IsOmaha || option.IsOmaha)
-                && (!game.IsNoLimit || option.IsNoLimit || option.IsNoLimitOrPotLimit) && (!game.IsPotLimit || option.IsPotLimit || option.IsNoLimitOrPotLimit)
-                && (!game.IsLimit || option.IsLimit)
-                && (!game.IsCash || option.IsCash) && (!game.IsTourney || option.IsTourney)
+            // Games, limits or kinds of which the option sets none stand for all of them.
+            bool anyGame = !option.IsHoldem && !option.IsOmaha;
+            bool anyLimit = !option.IsNoLimit && !option.IsPotLimit && !option.IsLimit && !option.IsNoLimitOrPotLimit;
+            bool anyKind = !option.IsCash && !option.IsTourney;
+            return (anyGame || (!game.IsHoldem || option.IsHoldem) && (!game.IsOmaha || option.IsOmaha))
+                && (anyLimit || (!game.IsNoLimit || option.IsNoLimit || option.IsNoLimitOrPotLimit) && (!game.IsPotLimit || option.IsPotLimit || option.IsNoLimitOrPotLimit)
+                    && (!game.IsLimit || option.IsLimit))
+                && (anyKind || (!game.IsCash || option.IsCash) && (!game.IsTourney || option.IsTourney))
                 && (!option.IsZoom || game.IsZoom) && (!option.IsCap || game.IsCap)
                 && Contains(option.PlayersInHandRange, game.PlayersInHandRange.Left)
                 && Contains(option.TableSizeRange, game.TableSizeRange.Left)

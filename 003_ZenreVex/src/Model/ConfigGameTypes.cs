@@ -1,14 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using ProtoBuf;
 
 namespace ZenreVex.Model
 {
     /// <summary>
-    /// The user's game type options, saved in their own settings file.
+    /// The user's game type options, saved in their own settings file; the settings window's
+    /// game types page edits them.
     /// </summary>
     [ProtoContract]
+    [global::Common.Config]
+    [global::Common.ViewModel(typeof(ZenreVex.Config.ConfigGameTypesViewModel))]
     public class ConfigGameTypes : global::Common.SingleFileObject<ConfigGameTypes>
     {
         private static ConfigGameTypes _i;
@@ -34,6 +38,17 @@ namespace ZenreVex.Model
         /// Highest id handed out so far, so options created before a save still get distinct ids.
         /// </summary>
         private int _lastIssuedId;
+
+        /// <summary>
+        /// The saved options; on a first start (no file yet) one option of all games, limits,
+        /// cash and tournaments, shown with the base HUD profile.
+        /// </summary>
+        public override ConfigGameTypes Load()
+        {
+            if (!File.Exists(Path))
+                GameTypes.Add(new GameTypeOption { Id = 1, Name = "All games" });
+            return base.Load();
+        }
 
         public GameTypeOption FindGameType(int gameTypeOptionId)
         {

@@ -9,7 +9,9 @@ using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.Import;
 using ZenreVex.Model;
+using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
+using ZenreVex.Tests.Core;
 using ListsUndoRedoManager = ZenreVex.Common.UndoRedo.Sujan.UndoRedoManager;
 using FoldersUndoRedoManager = ZenreVex.Common.UndoRedo.Zenmenia.UndoRedoManager;
 
@@ -153,6 +155,33 @@ namespace ZenreVex.Tests.Config
                 Assert.Equal(("Mixed tourney", false, false, false, true, false, false), (loaded[0].Name, first.IsNoLimit, first.IsLimit, first.IsPotLimit, first.IsNoLimitOrPotLimit, first.IsCash, first.IsTourney));
                 Assert.Equal(("PLO cash", true, false, true), (loaded[1].Name, second.IsPotLimit, second.IsNoLimitOrPotLimit, second.IsCash));
                 Assert.Equal((limit.Model.Id, potLimit.Model.Id), (loaded[0].Id, loaded[1].Id));
+            }
+        }
+
+        /// <summary>
+        /// A first start has one game type of every hand; an option added on the game types page
+        /// fits the hands of its limit, whatever their game, and no hand of another limit.
+        /// </summary>
+        [Fact]
+        public void GameTypesPageOptionsFitTheHandsOfTheirLimit()
+        {
+            using (new ConfigWorkDir())
+            {
+                ConfigGameTypes.I.GameTypes = new ConfigGameTypes().Load().GameTypes;
+                Hand noLimit = CoreHands.Walk("Hold'em No Limit ($0.50/$1 USD)"), limit = CoreHands.Walk("Hold'em Limit ($1/$2 USD)", 1, 2);
+                Assert.Equal((1, 1), (BuildStatsHelper.FindGameTypeOption(noLimit).Id, BuildStatsHelper.FindGameTypeOption(limit).Id));
+
+                var page = new ConfigGameTypesViewModel(ConfigGameTypes.I);
+                page.GameTypes.AddNewItemCommand.Execute(null);
+                GameTypeOptionViewModel option = page.GameTypes.Items[1];
+                option.Name = "NL";
+                option.GameType.IsNoLimit = true;
+                page.GameTypes.RemoveItemCommand.Execute(page.GameTypes.Items[0]);
+                page.Save();
+
+                Assert.Equal(option.Model.Id, BuildStatsHelper.FindGameTypeOption(noLimit).Id);
+                Assert.Null(BuildStatsHelper.FindGameTypeOption(limit));
+                Assert.Equal("NL", new ConfigGameTypes().Load().GameTypes.Single().Name);
             }
         }
 

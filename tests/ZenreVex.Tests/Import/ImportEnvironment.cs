@@ -15,8 +15,8 @@ namespace ZenreVex.Tests.Import
 {
     /// <summary>
     /// A built database of its own with the program's database services, the given filters as the
-    /// user's, one game type option for every game (GameTypeId) and a folder for the files a test
-    /// writes.
+    /// user's, the game types of a first start (one option of every game, GameTypeId) and a folder
+    /// for the files a test writes.
     /// </summary>
     internal sealed class ImportEnvironment : IDisposable
     {
@@ -46,14 +46,8 @@ namespace ZenreVex.Tests.Import
             var repository = new Repository<Filter>(Path.Combine(Folder, "filters"));
             repository.ListObjects.AddRange(filters);
             Workflow.RegisterInstance(repository);
-            ConfigGameTypes.I.GameTypes = new List<GameTypeOption>
-            {
-                new GameTypeOption
-                {
-                    Id = GameTypeId, Name = "All",
-                    GameType = new GameType { IsHoldem = true, IsOmaha = true, IsNoLimit = true, IsPotLimit = true, IsLimit = true, IsNoLimitOrPotLimit = true, IsCash = true, IsTourney = true }
-                }
-            };
+            // The game types of a first start: no game types file is saved.
+            ConfigGameTypes.I.GameTypes = new ConfigGameTypes().Load().GameTypes;
         }
 
         public string Write(string name, string text)

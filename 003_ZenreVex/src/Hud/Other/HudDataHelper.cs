@@ -49,7 +49,7 @@ namespace ZenreVex.Hud.Остальное
         private static HudData GetHudData(Hand hand, HandSources handSource, PlayerInHand playerOnPrefferedSeat, SessionAdvanced log,
             List<string> playersInTableStatsMode, GameTypeOption gameTypeOption, ReplayerViewModel replayerViewModel)
         {
-            GameTypeOption gameType = gameTypeOption ?? FindGameTypeOption(hand, ConfigGameTypes.I.GameTypes);
+            GameTypeOption gameType = gameTypeOption ?? Import.BuildStatsHelper.FindGameTypeOption(hand);
             if (gameType == null)
             {
                 log.LogWarning($"No game type for hand #{hand.GameNumber}, no HUD");
@@ -135,39 +135,6 @@ namespace ZenreVex.Hud.Остальное
             if (gameType.HudProfileId.IsValidEntityId<HudProfile>())
                 return gameType.HudProfileId;
             return Workflow.Get<Repository<HudProfile>>()?.ListObjects.FirstOrDefault(x => x.IsBase)?.Id ?? 0;
-        }
-
-        /// <summary>
-        /// The most particular of the game types whose game the hand is of (a subtype before its
-        /// parent); null when none is.
-        /// </summary>
-        public static GameTypeOption FindGameTypeOption(Hand hand, List<GameTypeOption> gameTypes)
-        {
-            GameType game = hand.GameType;
-            return gameTypes.Where(x => x.GameType != null && Fits(x.GameType, game))
-                .OrderByDescending(x => GetDepth(gameTypes, x))
-                .FirstOrDefault();
-        }
-
-        private static bool Fits(GameType option, GameType game)
-        {
-            return (!game.IsHoldem || option.IsHoldem) && (!game.IsOmaha || option.IsOmaha)
-                   && (!game.IsNoLimit || option.IsNoLimit || option.IsNoLimitOrPotLimit)
-                   && (!game.IsPotLimit || option.IsPotLimit || option.IsNoLimitOrPotLimit)
-                   && (!game.IsLimit || option.IsLimit)
-                   && (!game.IsCash || option.IsCash) && (!game.IsTourney || option.IsTourney)
-                   && (!option.IsZoom || game.IsZoom) && (!option.IsCap || game.IsCap)
-                   && (option.PlayersInHandRange == null || option.PlayersInHandRange.Contains(game.PlayersInHandRange.Left))
-                   && (option.TableSizeRange == null || option.TableSizeRange.Contains(game.TableSizeRange.Left))
-                   && (option.BBAmountRange == null || option.BBAmountRange.Contains(game.BBAmountRange.Left));
-        }
-
-        private static int GetDepth(List<GameTypeOption> gameTypes, GameTypeOption gameType)
-        {
-            int depth = 0;
-            for (GameTypeOption parent = gameType; parent != null && parent.ParentId != 0 && parent.ParentId != parent.Id && depth < gameTypes.Count; depth++)
-                parent = gameTypes.FirstOrDefault(x => x.Id == parent.ParentId);
-            return depth;
         }
     }
 }
