@@ -7,6 +7,7 @@ using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.DataView;
+using ZenreVex.DataView.Reports;
 using ZenreVex.Poker;
 using ZenreVex.Import;
 using ZenreVex.RangeResearch;
@@ -66,7 +67,7 @@ namespace ZenreVex
                     psd.AddData(heroPsd, true);
             }
 
-            new ReportsWindow(new ReportsViewModel(psd, null, new MultiplePlayerProvider(heroes))) { Owner = this }.Show();
+            new ReportsWindow(new ReportsViewModel(psd, ReportFiltersStateInfo.I, new MultiplePlayerProvider(heroes))) { Owner = this }.Show();
         }
     }
 }

@@ -9,8 +9,8 @@ using ZenreVex.Poker;
 namespace ZenreVex.Config
 {
     /// <summary>
-    /// The user's nickname in each room, learnt from the hands the auto import brings: the hero of
-    /// the latest hand of a room.
+    /// The user's nickname in each room, learnt from the hands the auto import brings and from the
+    /// manually imported hands whose stats are built: the hero of the latest hand of a room.
     /// </summary>
     [Serializable]
     [ProtoContract]
@@ -34,10 +34,10 @@ namespace ZenreVex.Config
 
         public void SubscribeToAutoImport()
         {
-            Workflow.EventAggregator.GetEvent<HandAutoImported>().Subscribe(OnHandAutoImported);
+            Workflow.EventAggregator.GetEvent<HandAutoImported>().Subscribe(LearnHero);
         }
 
-        private void OnHandAutoImported(Hand hand)
+        public void LearnHero(Hand hand)
         {
             if (!hand.HasHero || GetHeroname(hand.Room) == hand.Heroname)
                 return;

@@ -11,11 +11,13 @@ namespace ZenreVex.DataView
     {
         /// <summary>
         /// The popup starts from the state saved by the last run: its active filter file when it
-        /// can still be read, else its custom filter, else a filter that hits all hands.
+        /// can still be read, else its custom filter, else a filter that hits all hands. The saved
+        /// state is the one handed to the observer at every change.
         /// </summary>
         public ReportFilterStateViewModel(IReportFiltersStateChangedObserver reportFilterObserver, ReportFiltersStateInfo savedState = null)
         {
             this.reportFilterObserver = reportFilterObserver;
+            filtersState = savedState;
 
             var saveLoad = new ReportFilterSaveLoad();
             FilterCells = new ObservableCollection<ReportFilterCellViewModel>();

@@ -222,6 +222,7 @@ namespace ZenreVex.DataView
         private void OnFilterFileSwitched(ReportFilterFileInfo file)
         {
             LastFiltersDialog.HandleActiveFilterSwitched(ActiveFileFilter);
+            reportFilterObserver.OnReportFiltersStateChanged(createFilterSate(), false);
         }
 
         /// <summary>

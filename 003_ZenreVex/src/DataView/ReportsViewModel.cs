@@ -139,8 +139,12 @@ namespace ZenreVex.DataView
             }
         }
 
+        /// <summary>
+        /// The filter's state is kept in its settings file for the next window.
+        /// </summary>
         public void OnReportFiltersStateChanged(ReportFiltersStateInfo state, bool toRefreshReports)
         {
+            state.Save();
             if (toRefreshReports)
                 Refresh();
         }

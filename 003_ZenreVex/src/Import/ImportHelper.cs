@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Common;
 using ZenreVex.Common;
+using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.Import.Entities;
@@ -123,8 +124,8 @@ namespace ZenreVex.Import
         }
 
         /// <summary>
-        /// The stored hands as built hands, counted in the players' base stats as they are read;
-        /// a hand that can't be read is logged and passed over.
+        /// The stored hands as built hands, counted in the players' base stats and their heroes
+        /// learnt as they are read; a hand that can't be read is logged and passed over.
         /// </summary>
         private static IEnumerable<Hand> ToHands(IEnumerable<HandHistoryFromDb> hands, PlayersBaseStatsRepository baseStats)
         {
@@ -144,6 +145,7 @@ namespace ZenreVex.Import
                     continue;
 
                 hand.IdInDatabase = stored.HhDatabaseId;
+                ConfigHeronames.I.LearnHero(hand);
                 foreach (PlayerBaseStatsData player in ParseLightHelper.GetBaseStatsData(hand))
                     baseStats.UpdateBaseStats(player, hand.Room);
                 yield return hand;

@@ -5,6 +5,7 @@ using ZenreVex.DataModel;
 using ZenreVex.DataView;
 using ZenreVex.DataView.Reports;
 using ZenreVex.Poker;
+using ZenreVex.Tests.Config;
 using Xunit;
 using Range = ZenreVex.Common.Range;
 
@@ -19,6 +20,53 @@ namespace ZenreVex.Tests.DataView
             public void OnReportFiltersStateChanged(ReportFiltersStateInfo state, bool toRefreshReports)
             {
                 CustomFilters.Add(state.CustomFilter?.CloneByProto());
+            }
+        }
+
+        /// <summary>
+        /// The reports window's hands: one won at PokerStars, one at Pacific.
+        /// </summary>
+        private static PlayerStatisticsData TwoRoomsPsd() =>
+            new PlayerStatisticsData { Player = new NicknameRoom { Nickname = "Hero", Room = Rooms.PokerStars } }.AddReportData(new List<ReportHandData>
+            {
+                new ReportHandData { HandId = 1, Room = Rooms.PokerStars, TableSize = 6, InitialPlayersCount = 6, InitialStackSize = 10000, BBAmount = 100, AmountWon = 300, Currency = Currencies.USD },
+                new ReportHandData { HandId = 2, Room = Rooms.Pacific, TableSize = 6, InitialPlayersCount = 6, InitialStackSize = 10000, BBAmount = 100, AmountWon = 50, Currency = Currencies.USD }
+            }, new List<ReportHandData>());
+
+        [Fact]
+        public void ConditionSetInThePopupNarrowsTheReportRows()
+        {
+            var reports = new ReportsViewModel(TwoRoomsPsd());
+            Assert.Equal(2, reports.Rows.Sum(x => x.HandsCount));
+
+            // The popup opened by the filter button; closing it applies its conditions.
+            reports.Filter.IsPopupOpened = true;
+            reports.Filter.ReportFilter.ReportHandDataFilter.Room = Rooms.Pacific;
+            reports.Filter.IsPopupOpened = false;
+
+            Assert.Equal(0.5, reports.Rows.Single().AmountWon);
+        }
+
+        [Fact]
+        public void FilterSavedToAFileIsAppliedFromTheRecentFilesOfANewWindow()
+        {
+            using (new ConfigWorkDir())
+            {
+                var first = new ReportsViewModel(TwoRoomsPsd(), new ReportFiltersStateInfo().Load());
+                first.Filter.ReportFilter.ReportHandDataFilter.Room = Rooms.Pacific;
+                first.Filter.ApplyFilterCommand.Execute(null);
+                first.Filter.FileDialog.NewFileName = "Pacific";
+                first.Filter.FileDialog.SaveAsCommand.Execute(null);
+                first.Filter.ResetFilterCommand.Execute(null);
+
+                // The next window starts from the settings file, with all hands and the recent file.
+                var second = new ReportsViewModel(TwoRoomsPsd(), new ReportFiltersStateInfo().Load());
+                Assert.Equal(2, second.Rows.Sum(x => x.HandsCount));
+                var recent = Assert.Single(second.Filter.LastFiltersDialog.LastFilters);
+                second.Filter.FileDialog.ApplyFileCommand.Execute(recent.Model);
+
+                Assert.Equal(0.5, second.Rows.Single().AmountWon);
+                Assert.Equal("Pacific", second.Filter.ActiveFileFilter.Title);
             }
         }
 

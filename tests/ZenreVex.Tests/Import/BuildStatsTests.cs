@@ -5,6 +5,7 @@ using System.Threading;
 using Common;
 using Xunit;
 using ZenreVex.Common;
+using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.Import;
@@ -43,11 +44,14 @@ namespace ZenreVex.Tests.Import
                 var unbuilt = new UnbuiltHandsProvider();
                 Assert.Equal(2, unbuilt.GetUnbuiltHandsCount());
 
+                ConfigHeronames.I.Heronames.Remove(Rooms.PokerStars);
                 var observer = new BuildStatsWorkerObserver(2);
                 observer.OnPreviewStarted();
                 ImportHelper.BuildStats(unbuilt.GetUnbuiltHands(), CancellationToken.None, observer);
 
                 Assert.Equal(2, observer.HandsProcessedCount);
+                // The reports window opened from the main menu knows the hero of the hands.
+                Assert.Equal("Hero", ConfigHeronames.I.GetHeroname(Rooms.PokerStars));
                 Assert.False(observer.IsWorking);
                 Assert.False(unbuilt.HasUnbuiltHands());
                 Assert.True(unbuilt.HasBuiltHands());
