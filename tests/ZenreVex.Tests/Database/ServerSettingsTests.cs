@@ -1,6 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using Common;
 using Gurock.SmartInspect;
 using Xunit;
@@ -109,6 +113,49 @@ namespace ZenreVex.Tests.Database
             finally
             {
                 Directory.Delete(dataDirectory, true);
+            }
+        }
+
+        /// <summary>
+        /// The first start on a data folder that does not exist yet, with Debian's PostgreSQL
+        /// programs as the shipped ones. initdb refuses root: under root (as here and in CI) the
+        /// bin folder holds wrappers that run Debian's initdb and pg_ctl as the postgres user, as
+        /// test.sh does, with the helper's own arguments.
+        /// </summary>
+        [Fact]
+        public async Task FirstStartMakesTheBundledServersClusterThenStartsIt()
+        {
+            var debianBin = Directory.GetDirectories("/usr/lib/postgresql").Max() + "/bin";
+            var wrappers = Directory.CreateTempSubdirectory("zx-pgbin-").FullName;
+            foreach (var program in new[] { "initdb", "pg_ctl" })
+            {
+                File.WriteAllText(Path.Combine(wrappers, program), $"#!/bin/sh\nexec su -s /bin/sh -c '\"$0\" \"$@\"' postgres -- {debianBin}/{program} \"$@\"\n");
+                File.SetUnixFileMode(Path.Combine(wrappers, program), UnixFileMode.UserRead | UnixFileMode.UserExecute);
+            }
+
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            ConfigDbServer.I.BundledServerConnection.Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            ConfigDbServer.I.CustomDataDirectory = Path.Combine(Path.GetTempPath(), "zx-pgdata-" + Guid.NewGuid().ToString("N"));
+            PgBundledServerHelper.BinDirectory = Environment.UserName == "root" ? wrappers : debianBin;
+
+            try
+            {
+                await DatabaseLoader.LoadAsync(null);
+
+                Assert.True(File.Exists(Path.Combine(ConfigDbServer.I.DataDirectory, "PG_VERSION")));
+                using (var connection = ConnectionProvider.OpenConnection(ConfigDbServer.I.ServerConnection, ConnectionProvider.MaintenanceDatabase))
+                    Assert.Equal("UTF8", connection.ExecuteScalar("show server_encoding"));
+            }
+            finally
+            {
+                Process.Start(Path.Combine(PgBundledServerHelper.BinDirectory, "pg_ctl"), new[] { "stop", "-D", ConfigDbServer.I.DataDirectory, "-m", "fast" }).WaitForExit();
+                File.Delete(ConfigDbServer.I.DataDirectory + ".log");
+                Directory.Delete(wrappers, true);
+                if (Directory.Exists(ConfigDbServer.I.DataDirectory))
+                    Directory.Delete(ConfigDbServer.I.DataDirectory, true);
+                ConfigDbServer.I.CustomDataDirectory = null;
             }
         }
     }
