@@ -20,14 +20,7 @@ namespace ZenreVex
         public void Initialize()
         {
             ModelModule.LoadProtoMetadata();
-
-            Workflow.RegisterInstance(new Repository<Filter>());
-            Workflow.RegisterInstance(new Repository<FilterGroup>());
-            Workflow.RegisterInstance(new Repository<ExpressionStat>());
-            Workflow.RegisterInstance(new Repository<Badge>());
-            Workflow.RegisterInstance(new Repository<PlayerAlias>());
-            Workflow.RegisterInstance(new Repository<PopupProfile>());
-            Workflow.RegisterInstance(new Repository<HudProfile>());
+            LoadEntities();
 
             new DatabaseModule().Initialize();
             new DataModelModule().Initialize();
@@ -38,6 +31,22 @@ namespace ZenreVex
             Workflow.RegisterInstance(new BadgesCache());
             new Hud.HudModule().Initialize();
             Workflow.RegisterInstance<Replayer.IShowHandHistoryService>(new Replayer.ShowHandHistoryService());
+        }
+
+        /// <summary>
+        /// The user's entities: one shared Repository per type, loaded from the Config folder, with
+        /// the base entities written where there are none.
+        /// </summary>
+        public static void LoadEntities()
+        {
+            Workflow.RegisterInstance(new Repository<Filter>());
+            Workflow.RegisterInstance(new Repository<FilterGroup>());
+            Workflow.RegisterInstance(new Repository<ExpressionStat>());
+            Workflow.RegisterInstance(new Repository<Badge>());
+            Workflow.RegisterInstance(new Repository<PlayerAlias>());
+            Workflow.RegisterInstance(new Repository<PopupProfile>());
+            Workflow.RegisterInstance(new Repository<HudProfile>());
+            BaseEntities.SaveIfNone();
         }
 
         /// <summary>

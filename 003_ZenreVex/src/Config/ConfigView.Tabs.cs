@@ -11,9 +11,12 @@ namespace ZenreVex.Config
     {
         private readonly List<ConfigPage> _pages;
         private readonly ConfigPlayerAliasesViewModel _aliases;
+        private readonly ConfigBadgesViewModel _badges = new ConfigBadgesViewModel();
+        private readonly TabItem _badgesTab;
 
         /// <summary>
-        /// The settings: one tab per settings page, the database tab, then the aliases tab.
+        /// The settings: one tab per settings page, the database tab, the badges tab, then the
+        /// aliases tab.
         /// </summary>
         public ConfigView()
         {
@@ -44,6 +47,8 @@ namespace ZenreVex.Config
             database.Children.Add(databaseName);
             database.Children.Add(changeDatabase);
             tabs.Items.Insert(_pages.Count, new TabItem { Header = "Database", Content = database });
+            _badgesTab = new TabItem { Header = "Badges", Content = new ConfigBadgesView { DataContext = _badges } };
+            tabs.Items.Insert(_pages.Count + 1, _badgesTab);
 
             _aliases = new ConfigPlayerAliasesViewModel();
             AliasesTab.Header = "Aliases";
@@ -52,12 +57,22 @@ namespace ZenreVex.Config
         }
 
         /// <summary>
-        /// Saves every page to its file and the aliases to their repository.
+        /// Saves every page to its file and the badges and aliases to their repositories.
         /// </summary>
         public void Save()
         {
             _pages.ForEach(x => x.ViewModel.Save());
+            _badges.Save();
             _aliases.Save();
+        }
+
+        /// <summary>
+        /// Shows the badges tab with the badge selected.
+        /// </summary>
+        public void ShowBadge(int badgeId)
+        {
+            _badgesTab.IsSelected = true;
+            _badges.Select(badgeId);
         }
 
         /// <summary>

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using System.Linq;
+using Common;
+using ZenreVex.Common;
+using ZenreVex.Poker;
+
+namespace ZenreVex.Model
+{
+    /// <summary>
+    /// The entities that come with the program, written on the first start into their Config
+    /// folders where those hold none of their type: the VPIP filter, the HUD profile whose seat
+    /// table shows it and the hands counter, and the player's popup of one page showing it.
+    /// </summary>
+    public static class BaseEntities
+    {
+        public const int VpipFilterId = 1;
+
+        public static void SaveIfNone()
+        {
+            // The player called or raised preflop, first in or facing up to two raises.
+            SaveIfNone(new Filter
+            {
+                Id = VpipFilterId, Name = "VPIP", IsBase = true,
+                Streets = { new StreetFilterOptions { Street = Streets.Preflop, ActionRows = Enumerable.Range(0, 3).SelectMany(CallOrRaise).ToList() } }
+            });
+            SaveIfNone(new HudProfile { Id = 2, Name = "Base HUD", IsBase = true, Popup = OneTable(new StatCellContent<Filter> { FilterId = VpipFilterId }, new HandsCounterCellContent { FilterId = VpipFilterId }) });
+            SaveIfNone(new PopupProfile { Id = 3, Name = "Base popup", IsBase = true, Popup = OneTable(new TextCellContent("VPIP"), new StatCellContent<Filter> { FilterId = VpipFilterId }) });
+        }
+
+        /// <summary>The player's call and the player's raise after the others' raises.</summary>
+        private static IEnumerable<ActionRow> CallOrRaise(int raises) => new[] { ActionTypes.Call, ActionTypes.Raise }.Select(type => new ActionRow
+        {
+            Actions = Enumerable.Range(0, raises).Select(x => new ActionInFilter(ActionTypes.Raise, false)).Append(new ActionInFilter(type, true)).ToList()
+        });
+
+        /// <summary>A page of one table: one row of the given cells.</summary>
+        private static Popup OneTable(params ProtoObject[] contents) => new Popup(new StatPage
+        {
+            Name = "Stats",
+            StatPageItems =
+            {
+                new StatPageItem
+                {
+                    Content = new StatsTable { RowCount = 1, ColumnCount = contents.Length, Cells = contents.Select((x, i) => new StatsTableCell { Column = i, Content = x }).ToList() }
+                }
+            }
+        });
+
+        private static void SaveIfNone<T>(T entity) where T : MultiEntity
+        {
+            if (Workflow.Get<Repository<T>>().ListObjects.Count == 0)
+                entity.SaveEntity();
+        }
+    }
+}
