@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using ProtoBuf;
 
@@ -22,8 +21,12 @@ namespace ZenreVex.Model
         /// </summary>
         public static ConfigGameTypes I => _i ?? (_i = new ConfigGameTypes().Load());
 
-        [ProtoMember(1)]
-        public List<GameTypeOption> GameTypes = new List<GameTypeOption>();
+        /// <summary>
+        /// On a first start (and after a reset) one option of all games, limits, cash and
+        /// tournaments, shown with the base HUD profile; saved options replace it.
+        /// </summary>
+        [ProtoMember(1, OverwriteList = true)]
+        public List<GameTypeOption> GameTypes = new List<GameTypeOption> { new GameTypeOption { Id = 1, Name = "All games" } };
 
         /// <summary>
         /// Game types recently switched to in the HUD, latest first.
@@ -38,17 +41,6 @@ namespace ZenreVex.Model
         /// Highest id handed out so far, so options created before a save still get distinct ids.
         /// </summary>
         private int _lastIssuedId;
-
-        /// <summary>
-        /// The saved options; on a first start (no file yet) one option of all games, limits,
-        /// cash and tournaments, shown with the base HUD profile.
-        /// </summary>
-        public override ConfigGameTypes Load()
-        {
-            if (!File.Exists(Path))
-                GameTypes.Add(new GameTypeOption { Id = 1, Name = "All games" });
-            return base.Load();
-        }
 
         public GameTypeOption FindGameType(int gameTypeOptionId)
         {
