@@ -36,15 +36,18 @@ namespace ZenreVex.Tests.DataView
         [Fact]
         public void ConditionSetInThePopupNarrowsTheReportRows()
         {
-            var reports = new ReportsViewModel(TwoRoomsPsd());
-            Assert.Equal(2, reports.Rows.Sum(x => x.HandsCount));
+            using (new ConfigWorkDir())
+            {
+                var reports = new ReportsViewModel(TwoRoomsPsd());
+                Assert.Equal(2, reports.Rows.Sum(x => x.HandsCount));
 
-            // The popup opened by the filter button; closing it applies its conditions.
-            reports.Filter.IsPopupOpened = true;
-            reports.Filter.ReportFilter.ReportHandDataFilter.Room = Rooms.Pacific;
-            reports.Filter.IsPopupOpened = false;
+                // The popup opened by the filter button; closing it applies its conditions.
+                reports.Filter.IsPopupOpened = true;
+                reports.Filter.ReportFilter.ReportHandDataFilter.Room = Rooms.Pacific;
+                reports.Filter.IsPopupOpened = false;
 
-            Assert.Equal(0.5, reports.Rows.Single().AmountWon);
+                Assert.Equal(0.5, reports.Rows.Single().AmountWon);
+            }
         }
 
         [Fact]
