@@ -8,12 +8,14 @@ namespace ZenreVex.Model
 {
     /// <summary>
     /// The entities that come with the program, written on the first start into their Config
-    /// folders where those hold none of their type: the VPIP filter, the HUD profile whose seat
-    /// table shows it and the hands counter, and the player's popup of one page showing it.
+    /// folders where those hold none of their type: the VPIP filter and the filter of every hand,
+    /// the HUD profile whose seat table shows VPIP and the hands counter, and the player's popup
+    /// of one page showing VPIP.
     /// </summary>
     public static class BaseEntities
     {
         public const int VpipFilterId = 1;
+        public const int HandsFilterId = 4;
 
         public static void SaveIfNone()
         {
@@ -22,8 +24,8 @@ namespace ZenreVex.Model
             {
                 Id = VpipFilterId, Name = "VPIP", IsBase = true,
                 Streets = { new StreetFilterOptions { Street = Streets.Preflop, ActionRows = Enumerable.Range(0, 3).SelectMany(CallOrRaise).ToList() } }
-            });
-            SaveIfNone(new HudProfile { Id = 2, Name = "Base HUD", IsBase = true, Popup = OneTable(new StatCellContent<Filter> { FilterId = VpipFilterId }, new HandsCounterCellContent { FilterId = VpipFilterId }) });
+            }, new Filter { Id = HandsFilterId, Name = "Hands", IsBase = true });
+            SaveIfNone(new HudProfile { Id = 2, Name = "Base HUD", IsBase = true, Popup = OneTable(new StatCellContent<Filter> { FilterId = VpipFilterId }, new HandsCounterCellContent { FilterId = HandsFilterId }) });
             SaveIfNone(new PopupProfile { Id = 3, Name = "Base popup", IsBase = true, Popup = OneTable(new TextCellContent("VPIP"), new StatCellContent<Filter> { FilterId = VpipFilterId }) });
         }
 
@@ -46,10 +48,10 @@ namespace ZenreVex.Model
             }
         });
 
-        private static void SaveIfNone<T>(T entity) where T : MultiEntity
+        private static void SaveIfNone<T>(params T[] entities) where T : MultiEntity
         {
             if (Workflow.Get<Repository<T>>().ListObjects.Count == 0)
-                entity.SaveEntity();
+                entities.ToList().ForEach(x => x.SaveEntity());
         }
     }
 }

@@ -30,7 +30,7 @@ namespace ZenreVex.Tests.Hud
                 // The program's start as far as it goes without a screen.
                 ModelModule.LoadProtoMetadata();
                 ZenreVexModule.LoadEntities();
-                string file = env.Write("ps.txt", HandHistories.PokerStars(101));
+                string file = env.Write("ps.txt", HandHistories.PokerStars(101) + HandHistories.PokerStarsWalk(102));
                 ImportHelper.ImportLightFromFiles(new[] { file }, CancellationToken.None, null, DateTime.MinValue);
                 ImportHelper.BuildStats(new UnbuiltHandsProvider().GetUnbuiltHands(), CancellationToken.None, null);
 
@@ -39,7 +39,7 @@ namespace ZenreVex.Tests.Hud
 
                 Assert.True(hud.HudProfile.IsBase);
                 var table = (StatsTable)hud.HudPopupProxy.SeatPage.StatPageItems.Single().Content;
-                Assert.Contains(table.Cells, x => x.Content is HandsCounterCellContent);
+                var counter = table.Cells.Select(x => x.Content).OfType<HandsCounterCellContent>().Single();
                 var cell = table.Cells.Select(x => x.Content).OfType<StatCellContent<Filter>>().Single();
                 // What the cell reads of each player: his stat of the HUD's game type.
                 (int, int) Value(string nickname)
@@ -48,8 +48,11 @@ namespace ZenreVex.Tests.Hud
                     return (stat.Cases, stat.Opportunities);
                 }
 
-                // Hero raised and Villain2 called: both put money in; Villain1 folded.
-                Assert.Equal(new[] { (1, 1), (0, 1), (1, 1) }, new[] { Value("Hero"), Value("Villain1"), Value("Villain2") });
+                // Hero raised and Villain2 called: both put money in; Villain1 folded. In the walk
+                // the others folded, and Hero had no chance to put money in.
+                Assert.Equal(new[] { (1, 1), (0, 2), (1, 2) }, new[] { Value("Hero"), Value("Villain1"), Value("Villain2") });
+                // The hands counter counts both hands of each player, as the counter's view sums them.
+                Assert.All(hud.Psds.Values, x => Assert.Equal(2, x.GameTypesData.Values.Sum(data => data.GetOpportunities(counter.FilterId))));
             }
         }
     }
