@@ -7,10 +7,10 @@ using ZenreVex.Poker;
 namespace ZenreVex.Model
 {
     /// <summary>
-    /// The entities that come with the program, written on the first start into their Config
-    /// folders where those hold none of their type: the VPIP filter and the filter of every hand,
-    /// the HUD profile whose seat table shows VPIP and the hands counter, and the player's popup
-    /// of one page showing VPIP.
+    /// The entities that come with the program, written on the first start: the HUD profile whose
+    /// seat table shows VPIP and the hands counter, and the player's popup of one page showing VPIP,
+    /// each where its Config folder holds no profile of its type, and with them (or where the
+    /// folder of filters is empty) their filters: the VPIP filter and the filter of every hand.
     /// </summary>
     public static class BaseEntities
     {
@@ -19,14 +19,23 @@ namespace ZenreVex.Model
 
         public static void SaveIfNone()
         {
+            var filters = Workflow.Get<Repository<Filter>>();
+            bool noHud = None<HudProfile>(), noPopup = None<PopupProfile>();
+            if (!noHud && !noPopup && filters.ListObjects.Count > 0)
+                return;
+
+            // The base profiles' filters come with them, under ids that no filter of the user's has.
             // The player called or raised preflop, first in or facing up to two raises.
-            SaveIfNone(new Filter
+            var vpip = new Filter
             {
-                Id = VpipFilterId, Name = "VPIP", IsBase = true,
+                Id = FreeId(filters, VpipFilterId), Name = "VPIP", IsBase = true,
                 Streets = { new StreetFilterOptions { Street = Streets.Preflop, ActionRows = Enumerable.Range(0, 3).SelectMany(CallOrRaise).ToList() } }
-            }, new Filter { Id = HandsFilterId, Name = "Hands", IsBase = true });
-            SaveIfNone(new HudProfile { Id = 2, Name = "Base HUD", IsBase = true, Popup = OneTable(new StatCellContent<Filter> { FilterId = VpipFilterId }, new HandsCounterCellContent { FilterId = HandsFilterId }) });
-            SaveIfNone(new PopupProfile { Id = 3, Name = "Base popup", IsBase = true, Popup = OneTable(new TextCellContent("VPIP"), new StatCellContent<Filter> { FilterId = VpipFilterId }) });
+            }.SaveEntity();
+            var hands = new Filter { Id = FreeId(filters, HandsFilterId), Name = "Hands", IsBase = true }.SaveEntity();
+            if (noHud)
+                new HudProfile { Id = 2, Name = "Base HUD", IsBase = true, Popup = OneTable(new StatCellContent<Filter> { FilterId = vpip.Id }, new HandsCounterCellContent { FilterId = hands.Id }) }.SaveEntity();
+            if (noPopup)
+                new PopupProfile { Id = 3, Name = "Base popup", IsBase = true, Popup = OneTable(new TextCellContent("VPIP"), new StatCellContent<Filter> { FilterId = vpip.Id }) }.SaveEntity();
         }
 
         /// <summary>The player's call and the player's raise after the others' raises.</summary>
@@ -48,10 +57,13 @@ namespace ZenreVex.Model
             }
         });
 
-        private static void SaveIfNone<T>(params T[] entities) where T : MultiEntity
+        private static bool None<T>() where T : MultiEntity => Workflow.Get<Repository<T>>().ListObjects.Count == 0;
+
+        private static int FreeId(Repository<Filter> filters, int id)
         {
-            if (Workflow.Get<Repository<T>>().ListObjects.Count == 0)
-                entities.ToList().ForEach(x => x.SaveEntity());
+            while (filters.Contains(id))
+                id = IdHelper.GenerateUniqueId();
+            return id;
         }
     }
 }

@@ -1,4 +1,6 @@
+using ZenreVex.Common;
 using ZenreVex.Model;
+using static Common.Workflow;
 
 namespace ZenreVex.PopupHudEditor
 {
@@ -6,6 +8,7 @@ namespace ZenreVex.PopupHudEditor
     {
         public BadgeCellContentViewModel(BadgeCellContent model, bool setModel, object parent) : base(model, setModel, parent)
         {
+            EventAggregator.GetEvent<MultiEntitySaved<Badge>>().Subscribe(OnMultiEntitySaved);
         }
     }
 }

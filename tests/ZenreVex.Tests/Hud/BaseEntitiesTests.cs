@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using Xunit;
+using Common;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
 using ZenreVex.Hud;
@@ -9,6 +10,7 @@ using ZenreVex.Hud.Остальное;
 using ZenreVex.Import;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
+using ZenreVex.Poker;
 using ZenreVex.Tests.Config;
 using ZenreVex.Tests.Import;
 
@@ -29,6 +31,10 @@ namespace ZenreVex.Tests.Hud
             {
                 // The program's start as far as it goes without a screen.
                 ModelModule.LoadProtoMetadata();
+                // A folder of filters of the user's own (as converted from version 2.0), one under
+                // the base VPIP's id, and no profile: the base profiles come with their own filters.
+                Workflow.RegisterInstance(new Repository<Filter>());
+                new Filter { Id = 1, Name = "Mine", Streets = { new StreetFilterOptions { Street = Streets.Preflop } } }.SaveEntity();
                 ZenreVexModule.LoadEntities();
                 string file = env.Write("ps.txt", HandHistories.PokerStars(101) + HandHistories.PokerStarsWalk(102));
                 ImportHelper.ImportLightFromFiles(new[] { file }, CancellationToken.None, null, DateTime.MinValue);
@@ -38,6 +44,7 @@ namespace ZenreVex.Tests.Hud
                 HudData hud = HudDataHelper.GetHudDataOnHandStart(hand, HandSources.AutoImport, hand.HeroPlayer, LogSessions.Hud, null);
 
                 Assert.True(hud.HudProfile.IsBase);
+                Assert.Equal("Mine", 1.GetFilter().Name);
                 var table = (StatsTable)hud.HudPopupProxy.SeatPage.StatPageItems.Single().Content;
                 var counter = table.Cells.Select(x => x.Content).OfType<HandsCounterCellContent>().Single();
                 var cell = table.Cells.Select(x => x.Content).OfType<StatCellContent<Filter>>().Single();
