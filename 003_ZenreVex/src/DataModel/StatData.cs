@@ -259,10 +259,10 @@ namespace ZenreVex.DataModel
 
                 if (checkData.IsPreflopFilter)
                 {
-                    // Needs known hole cards and a real hit action. It also needs either a case,
+                    // Needs known hold'em cards and a real hit action. It also needs either a case,
                     // or a hero action in the filter that differs from the hit action while the
                     // filter builds the second diagram.
-                    if (checkData.PlayerInHand.IsCardsKnown && checkData.HitedActionType != ActionTypes.None
+                    if (checkData.PlayerInHand.IsCardsKnown && !checkData.Hand.IsOmaha && checkData.HitedActionType != ActionTypes.None
                         && (checkData.HitCaseOpp.Case || checkData.LastHerosActionTypeInFilter.HasValue && checkData.LastHerosActionTypeInFilter != checkData.HitedActionType)
                         && (checkData.HitCaseOpp.Case || checkData.Filter.BuildSecondDiagram))
                     {

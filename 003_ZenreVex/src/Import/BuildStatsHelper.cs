@@ -131,15 +131,18 @@ namespace ZenreVex.Import
         }
 
         /// <summary>
-        /// The most particular of the user's game type options whose game the hand is of (a subtype
-        /// before its parent); null when none is.
+        /// The most particular of the user's game type options whose game the hand is of: one that
+        /// leaves every game, limit and kind open only when no other fits, and a subtype before its
+        /// parent; null when none is.
         /// </summary>
         public static GameTypeOption FindGameTypeOption(Hand hand)
         {
             List<GameTypeOption> options = ConfigGameTypes.I.GameTypes;
             GameType game = hand.GameType;
-            return options.Where(x => x.GameType != null && Fits(x.GameType, game)).OrderByDescending(x => Depth(options, x)).FirstOrDefault();
+            return options.Where(x => x.GameType != null && Fits(x.GameType, game)).OrderBy(x => IsOpen(x.GameType)).ThenByDescending(x => Depth(options, x)).FirstOrDefault();
         }
+
+        private static bool IsOpen(GameType o) => !(o.IsHoldem || o.IsOmaha || o.IsNoLimit || o.IsPotLimit || o.IsLimit || o.IsNoLimitOrPotLimit || o.IsCash || o.IsTourney);
 
         private static bool Fits(GameType option, GameType game)
         {
@@ -253,7 +256,7 @@ namespace ZenreVex.Import
                 InitialStackSize = System.Math.Round(player.InitialStacksize * unit),
                 Position = player.Position,
                 PositionOfFirstRaiser = hand.PositionOfFirstRaiser,
-                HoleCardsCellNmb = player.PocketCards != null ? (byte?)player.PocketCards.GetPreflopCellNmb() : null,
+                HoleCardsCellNmb = player.PocketCards != null && !hand.IsOmaha ? (byte?)player.PocketCards.GetPreflopCellNmb() : null,
                 AmountWon = (int)System.Math.Round(player.AmountWonInHand * unit),
                 LastStreet = hand.LastStreet,
                 WentToSd = player.WentToSd,

@@ -103,7 +103,7 @@ namespace ZenreVex.Import
 
             result.HitCaseOpp.Opp = opp;
             result.HitCaseOpp.Case = opp && isCase;
-            result.HitCaseOpp.Hit = opp && isCase && hit && IsInPreflopRange(player);
+            result.HitCaseOpp.Hit = opp && isCase && hit && IsInPreflopRange(hand, player);
             return result;
         }
 
@@ -214,7 +214,8 @@ namespace ZenreVex.Import
 
         /// <summary>
         /// Whether the player's decision offered the action: a fold or a call when facing a bet,
-        /// a check or a bet when not, a raise when facing a bet he could raise.
+        /// a check or a bet when not, a raise when facing a bet he could raise; preflop the big blind
+        /// is that bet, so a raise is open to a player facing only the blinds and limps too.
         /// </summary>
         private static bool IsOpen(ActionTypes type, ActionInHand decision)
         {
@@ -227,7 +228,7 @@ namespace ZenreVex.Import
                 case ActionTypes.Bet:
                     return decision.AmountToCall <= 0;
                 case ActionTypes.Raise:
-                    return decision.AmountToCall > 0 && decision.IsRaisePossible;
+                    return (decision.AmountToCall > 0 || decision.Street == Streets.Preflop) && decision.IsRaisePossible;
                 default:
                     return false;
             }
@@ -326,13 +327,13 @@ namespace ZenreVex.Import
                 && (details.InitialPotRange == null || first == null || details.InitialPotRange.Contains(InBB(hand, first.PotBeforeAction)));
         }
 
-        private bool IsInPreflopRange(PlayerInHand player)
+        private bool IsInPreflopRange(Hand hand, PlayerInHand player)
         {
             HandStrengthFilter strength = Filter.HandStregth;
             if (strength == null || strength.IsFullPreflopRange || strength.PreflopRange == null)
                 return true;
 
-            return player.PocketCards != null && player.PocketCards.GetPreflopCellNmb() is int cell && cell < strength.PreflopRange.Length && strength.PreflopRange[cell];
+            return player.PocketCards != null && !hand.IsOmaha && player.PocketCards.GetPreflopCellNmb() is int cell && cell < strength.PreflopRange.Length && strength.PreflopRange[cell];
         }
 
         private static bool Is(bool? expected, bool actual) => expected == null || expected.Value == actual;

@@ -19,11 +19,12 @@ namespace ZenreVex.Model
 
         public static void SaveIfNone()
         {
-            // The player called or raised preflop, first in or facing up to two raises.
+            // The player's first preflop decision, after any of the up to nine raises that ten seats
+            // let come before it: a chance where he could call or raise, a case where he did.
             SaveIfNone(new Filter
             {
                 Id = VpipFilterId, Name = "VPIP", IsBase = true,
-                Streets = { new StreetFilterOptions { Street = Streets.Preflop, ActionRows = Enumerable.Range(0, 3).SelectMany(CallOrRaise).ToList() } }
+                Streets = { new StreetFilterOptions { Street = Streets.Preflop, ActionRows = Enumerable.Range(0, 10).SelectMany(CallOrRaise).ToList() } }
             }, new Filter { Id = HandsFilterId, Name = "Hands", IsBase = true });
             SaveIfNone(new HudProfile { Id = 2, Name = "Base HUD", IsBase = true, Popup = OneTable(new StatCellContent<Filter> { FilterId = VpipFilterId }, new HandsCounterCellContent { FilterId = HandsFilterId }) });
             SaveIfNone(new PopupProfile { Id = 3, Name = "Base popup", IsBase = true, Popup = OneTable(new TextCellContent("VPIP"), new StatCellContent<Filter> { FilterId = VpipFilterId }) });

@@ -1,8 +1,10 @@
 using System;
 using System.Linq;
 using System.Threading;
+using Common;
 using Xunit;
 using ZenreVex.Common;
+using ZenreVex.Config;
 using ZenreVex.DataModel;
 using ZenreVex.Hud;
 using ZenreVex.Hud.Остальное;
@@ -53,6 +55,54 @@ namespace ZenreVex.Tests.Hud
                 Assert.Equal(new[] { (1, 1), (0, 2), (1, 2) }, new[] { Value("Hero"), Value("Villain1"), Value("Villain2") });
                 // The hands counter counts both hands of each player, as the counter's view sums them.
                 Assert.All(hud.Psds.Values, x => Assert.Equal(2, x.GameTypesData.Values.Sum(data => data.GetOpportunities(counter.FilterId))));
+            }
+        }
+
+        /// <summary>
+        /// The spots, after the user added "NL cash" beside the first start's "All games":
+        /// the base VPIP counts each player's first preflop decision in the option his hand fits.
+        /// </summary>
+        [Fact]
+        public void BaseVpipCountsTheFirstPreflopDecisionInTheMostParticularGameType()
+        {
+            using (new ConfigWorkDir())
+            using (var env = new ImportEnvironment())
+            {
+                ModelModule.LoadProtoMetadata();
+                ZenreVexModule.LoadEntities();
+                // A filter of a hold'em preflop range (of no hand) checks the Omaha hand too.
+                Workflow.Get<Repository<Filter>>().ListObjects.Add(new Filter { Id = 11, Name = "None", HandStregth = new HandStrengthFilter { IsFullPreflopRange = false, PreflopRange = new bool[169] } });
+                var page = new ConfigGameTypesViewModel(ConfigGameTypes.I);
+                page.GameTypes.AddNewItemCommand.Execute(null);
+                GameTypeOptionViewModel nlCash = page.GameTypes.Items[1];
+                nlCash.Name = "NL cash";
+                nlCash.GameType.IsNoLimit = nlCash.GameType.IsCash = true;
+                page.Save();
+
+                const string nl = "Hold'em No Limit ($0.05/$0.10 USD)";
+                string file = env.Write("ps.txt",
+                    HandHistories.PokerStarsSpot(201, nl, "Btn Sb Bb Utg Co", "Utg: raises $0.20 to $0.30\nCo: raises $0.60 to $0.90\nBtn: raises $1.80 to $2.70\nSb: folds\nBb: calls $2.60\n"
+                        + "Utg: folds\nCo: folds\n*** FLOP *** [2c 7d 9h]\nBb: checks\nBtn: bets $2\nBb: folds\nBtn collected $6.65 from pot")
+                    + HandHistories.PokerStarsSpot(202, nl, "Btn Sb Bb Utg", "Utg: calls $0.10\nBtn: calls $0.10\nSb: folds\nBb: checks\n*** FLOP *** [2c 7d 9h]\nBb: checks\nUtg: bets $0.20\nBtn: folds\nBb: folds\nUtg collected $0.35 from pot")
+                    + HandHistories.PokerStarsSpot(203, "Hold'em Limit ($0.10/$0.20 USD)", "Btn Sb Bb Utg", "Utg: calls $0.10\nBtn: calls $0.10\nSb: folds\nBb: raises $0.10 to $0.20\nUtg: folds\nBtn: folds\nBb collected $0.35 from pot")
+                    + HandHistories.PokerStarsSpot(204, "Omaha Pot Limit ($0.05/$0.10 USD)", "Hero Villain1 Villain2", "Dealt to Hero [Ah Kd Qs Jc]\nHero: raises $0.25 to $0.35\nVillain1: folds\nVillain2: folds\nHero collected $0.25 from pot"));
+                ImportHelper.ImportLightFromFiles(new[] { file }, CancellationToken.None, null, DateTime.MinValue);
+                ImportHelper.BuildStats(new UnbuiltHandsProvider().GetUnbuiltHands(), CancellationToken.None, null);
+
+                (int, int) Vpip(GameTypeOptionViewModel option, string nickname)
+                {
+                    StatData stat = env.Psd(nickname).GetGameTypeData(option.Model.Id).GetStatData(BaseEntities.VpipFilterId);
+                    return (stat.Cases, stat.Opportunities);
+                }
+
+                GameTypeOptionViewModel all = page.GameTypes.Items[0];
+                // NL cash: Bb called the 4-bet cold and checked his option over limps; Sb, who
+                // folded to the 4-bet and to the limps, had two chances.
+                Assert.Equal(new[] { (1, 2), (0, 2), (1, 1) }, new[] { Vpip(nlCash, "Bb"), Vpip(nlCash, "Sb"), Vpip(nlCash, "Co") });
+                // All games: the limit hand, where Bb raised over the limps, and the Omaha hand,
+                // counted for every player though the hold'em grid takes none of its cards.
+                Assert.Equal(new[] { (1, 1), (1, 1), (0, 1), (0, 1) }, new[] { Vpip(all, "Bb"), Vpip(all, "Hero"), Vpip(all, "Villain1"), Vpip(all, "Villain2") });
+                Assert.True(env.Psd("Hero").GetGameTypeData(all.Model.Id).GetStatData(BaseEntities.VpipFilterId).PreflopDiagramData.IsEmpty());
             }
         }
     }

@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace ZenreVex.Tests.Import
 {
     /// <summary>
@@ -47,6 +49,18 @@ Hero collected $0.10 from pot
 Total pot $0.10 | Rake $0
 
 ";
+
+        /// <summary>
+        /// A PokerStars cash hand of the given game line among the given players ($10 each; the
+        /// first on the button, the next two post the blinds of $0.05/$0.10), then the given lines.
+        /// </summary>
+        public static string PokerStarsSpot(long n, string game, string players, string lines)
+        {
+            string[] seats = players.Split(' ');
+            return $"PokerStars Hand #{n}:  {game} - 2020/01/15 20:{n % 60:00}:00 ET\nTable 'Alpha' 6-max Seat #1 is the button\n"
+                + string.Concat(seats.Select((x, i) => $"Seat {i + 1}: {x} ($10 in chips)\n"))
+                + $"{seats[1]}: posts small blind $0.05\n{seats[2]}: posts big blind $0.10\n*** HOLE CARDS ***\n{lines}\n\n";
+        }
 
         public static string Wpn(long n) => $@"Game Hand #{n} - Holdem(No Limit) - $0.05/$0.10 - 2020/01/15 20:00:00 UTC
 Table 'Beta' 6-max Seat #1 is the button
