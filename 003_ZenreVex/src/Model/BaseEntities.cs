@@ -25,11 +25,12 @@ namespace ZenreVex.Model
                 return;
 
             // The base profiles' filters come with them, under ids that no filter of the user's has.
-            // The player called or raised preflop, first in or facing up to two raises.
+            // The player's first preflop decision, after any of the up to nine raises that ten seats
+            // let come before it: a chance where he could call or raise, a case where he did.
             var vpip = new Filter
             {
                 Id = FreeId(filters, VpipFilterId), Name = "VPIP", IsBase = true,
-                Streets = { new StreetFilterOptions { Street = Streets.Preflop, ActionRows = Enumerable.Range(0, 3).SelectMany(CallOrRaise).ToList() } }
+                Streets = { new StreetFilterOptions { Street = Streets.Preflop, ActionRows = Enumerable.Range(0, 10).SelectMany(CallOrRaise).ToList() } }
             }.SaveEntity();
             var hands = new Filter { Id = FreeId(filters, HandsFilterId), Name = "Hands", IsBase = true }.SaveEntity();
             if (noHud)
