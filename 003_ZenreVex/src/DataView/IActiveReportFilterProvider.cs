@@ -1,7 +1,8 @@
 namespace ZenreVex.DataView
 {
     /// <summary>
-    /// Gives the report filter applied now, null when none narrows the hands.
+    /// Gives the report filter to save (the report filter popup's gives the one it shows) and the
+    /// path of the filter file applied now.
     /// </summary>
     public interface IActiveReportFilterProvider
     {

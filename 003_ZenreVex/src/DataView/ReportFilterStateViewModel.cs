@@ -437,6 +437,11 @@ namespace ZenreVex.DataView
         }
 
         /// <summary>
+        /// The file dialog saves what the popup shows, applied or not, built fresh.
+        /// </summary>
+        ReportFilter IActiveReportFilterProvider.ActiveFilter => ReportFilter.GetModel(new ReportFilter());
+
+        /// <summary>
         /// Yields one removable cell for each condition that differs from a new ReportFilter. Each
         /// cell carries an action that puts that single condition back to its default value on the
         /// model it is given.

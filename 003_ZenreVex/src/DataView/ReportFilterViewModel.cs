@@ -50,7 +50,7 @@ namespace ZenreVex.DataView
 
         public override ReportFilter GetModel(ReportFilter model)
         {
-            model.ReportHandDataFilter = ReportHandDataFilter.GetModel();
+            model.ReportHandDataFilter = ReportHandDataFilter.GetModel(new ReportHandDataFilter());
             model.RebuysRange = RebuysRange.GetModel();
 
             var trny = model.TournamentInfoFilter;

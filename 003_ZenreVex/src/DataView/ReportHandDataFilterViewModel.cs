@@ -478,9 +478,10 @@ namespace ZenreVex.DataView
             {
                 return;
             }
-            // GetModel is called with no argument here, so a fresh filter is built and passed to
-            // both the event and the observer. Listeners receive the same instance.
-            var model = GetModel();
+            // GetModel is given a new filter here, so a fresh filter is built and passed to both
+            // the event and the observer, and the applied one is left as it is. Listeners receive
+            // the same instance.
+            var model = GetModel(new ReportHandDataFilter());
             _filterChanged?.Invoke(model);
 
             // The observer field is readonly and is never assigned in this class, so it may be

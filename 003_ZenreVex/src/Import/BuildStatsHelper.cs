@@ -234,7 +234,7 @@ namespace ZenreVex.Import
         private static ReportHandData CreateReportData(Hand hand, PlayerInHand player)
         {
             double unit = hand.IsTourney ? 1 : 100;
-            return new ReportHandData
+            var data = new ReportHandData
             {
                 HandId = hand.IdInDatabase ?? 0,
                 Date = hand.DatePlayed,
@@ -258,6 +258,47 @@ namespace ZenreVex.Import
                 LastStreet = hand.LastStreet,
                 WentToSd = player.WentToSd,
             };
+            SetPlayAndTable(data, hand, player, unit);
+            return data;
+        }
+
+        /// <summary>
+        /// What the report's action, flop and fish conditions and its all-in EV read: the player's
+        /// own actions on each street, what he faced at his first preflop decision, the street he
+        /// went all in on, the players who saw the flop and whether he is the last of them to act
+        /// there, the other players whose base stats make them fish (at least RegHelper.MinHands
+        /// hands and a VPIP above RegHelper.MaxVpip), and, in an all-in comparison, his equity's
+        /// share of the pot after rake less what he collected.
+        /// </summary>
+        private static void SetPlayAndTable(ReportHandData data, Hand hand, PlayerInHand player, double unit)
+        {
+            List<ActionInHand> actions = hand.GetAllActions().ToList();
+            IEnumerable<ActionTypes> Own(Streets street) => actions.Where(x => x.Player == player && x.Street == street).Select(x => x.Type);
+            data.PreflopActionRow = ActionRowsHelper.ToPreflopRow(Own(Streets.Preflop)) ?? PreflopActionRows.None;
+            data.FlopActionRow = ActionRowsHelper.ToPostflopRow(Own(Streets.Flop)) ?? PostflopActionRows.None;
+            data.TurnActionRow = ActionRowsHelper.ToPostflopRow(Own(Streets.Turn)) ?? PostflopActionRows.None;
+            data.RiverActionRow = ActionRowsHelper.ToPostflopRow(Own(Streets.River)) ?? PostflopActionRows.None;
+            data.PreflopActionFacing = PreflopActionFacingHelper.ActionStampToPreflopActionFacing(string.Concat(actions
+                .TakeWhile(x => x.Street == Streets.Preflop && x.Player != player).Select(x => x.Type == ActionTypes.Check ? 'X' : x.Type.ToString()[0])));
+            data.AllInStreet = actions.FirstOrDefault(x => x.Player == player && x.IsAllin)?.Street;
+
+            List<PlayerInHand> onFlop = hand.LastStreet == Streets.Preflop ? new List<PlayerInHand>()
+                : hand.Players.Where(x => !x.IsSittingOut && !actions.Any(a => a.Player == x && a.Street == Streets.Preflop && a.Type == ActionTypes.Fold)).ToList();
+            data.PlayersCountOnFlop = PlayersCountOnFlopHelper.ToPlayersCountOnFlop(onFlop.Count);
+            data.IsInPositionFlop = onFlop.Contains(player) && onFlop.All(x => x == player || player.Position.IsInPosition(x.Position, hand.ActivePlayersCount));
+            data.IsOutOfPositionFlop = onFlop.Contains(player) && !data.IsInPositionFlop;
+
+            var fish = hand.Players.Where(x => x != player && !x.IsSittingOut)
+                .Select(x => (x.Position, Stats: Workflow.Get<PlayersBaseStatsRepository>().GetBaseStats(new NicknameRoom { Nickname = x.Nickname, Room = hand.Room })))
+                .Where(x => x.Stats != null && x.Stats.Hands >= RegHelper.MinHands && x.Stats.Vpip > RegHelper.MaxVpip).ToList();
+            data.FishCount = fish.Count;
+            data.FishPositions = fish.Aggregate(Positions.None, (all, x) => all | x.Position);
+            data.MaxFishVpip = fish.Select(x => x.Stats.Vpip).DefaultIfEmpty(0).Max();
+            data.IsRegularTable = !hand.IsZoom && !hand.IsCap;
+
+            // The equity is worked out for hands of two pocket cards only (AllinEquity).
+            if (!hand.IsOmaha && player.WinAllInChance is double equity)
+                data.AllInEvDiff = (int)System.Math.Round((equity / 100 * (hand.FinalPotSize - hand.Rake) - player.AmountCollected) * unit);
         }
 
         private static NpgsqlParameter[] Clone(NpgsqlParameter[] parameters)

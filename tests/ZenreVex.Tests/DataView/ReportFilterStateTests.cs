@@ -73,6 +73,33 @@ namespace ZenreVex.Tests.DataView
             }
         }
 
+        /// <summary>
+        /// Save as and Save in the open popup write what it shows (a ticked room, then a position,
+        /// which the popup doesn't publish) and apply that file, which stays active once closed.
+        /// </summary>
+        [Fact]
+        public void SaveInThePopupWritesWhatItShowsAndKeepsTheFileActive()
+        {
+            using (new ConfigWorkDir())
+            {
+                var reports = new ReportsViewModel(TwoRoomsPsd(), new ReportFiltersStateInfo().Load());
+                ReportFilterStateViewModel popup = reports.Filter;
+                popup.IsPopupOpened = true;
+                popup.ReportFilter.ReportHandDataFilter.Room = Rooms.Pacific;
+                popup.FileDialog.NewFileName = "Pacific";
+                popup.FileDialog.SaveAsCommand.Execute(null);
+                Assert.Equal(0.5, reports.Rows.Single().AmountWon);
+
+                popup.ReportFilter.ReportHandDataFilter.Positions.Items.First(x => x.Position == Positions.BTN).IsSelected = true;
+                popup.FileDialog.SaveCommand.Execute(null);
+                popup.IsPopupOpened = false;
+
+                ReportHandDataFilter saved = new ReportFilterSaveLoad().Load(popup.ActiveFilterFilePath).Filter.ReportHandDataFilter;
+                Assert.Equal((Rooms.Pacific, Positions.BTN), (saved.Room, saved.PlayerPositions));
+                Assert.Equal(("Pacific", Positions.BTN), (popup.ActiveFileFilter.Title, popup.ActiveFilter.ReportHandDataFilter.PlayerPositions));
+            }
+        }
+
         [Fact]
         public void AppliedEditsBecomeCellsAndRemovingACellResetsItsCondition()
         {

@@ -11,7 +11,7 @@ namespace ZenreVex.Tests.Hud
     /// </summary>
     public class TableHudTests
     {
-        private const string FlopAllin = @"PokerStars Hand #200000000003:  Hold'em No Limit ($0.50/$1.00 USD) - 2020/01/31 20:05:00 ET
+        internal const string FlopAllin = @"PokerStars Hand #200000000003:  Hold'em No Limit ($0.50/$1.00 USD) - 2020/01/31 20:05:00 ET
 Table 'Gamma' 6-max Seat #1 is the button
 Seat 1: Btn ($100 in chips)
 Seat 2: Hero ($100 in chips)

@@ -8,9 +8,11 @@ using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
+using ZenreVex.DataView;
 using ZenreVex.Import;
 using ZenreVex.Model;
 using ZenreVex.Poker;
+using ZenreVex.Tests.Config;
 
 namespace ZenreVex.Tests.Import
 {
@@ -81,6 +83,51 @@ namespace ZenreVex.Tests.Import
                 Assert.False(unbuilt.HasBuiltHands());
                 Assert.Equal(2, unbuilt.GetUnbuiltHandsCount());
                 Assert.Null(Workflow.Get<PsdCache>().GetPsd(new NicknameRoom { Nickname = "Hero", Room = Rooms.PokerStars }));
+            }
+        }
+
+        /// <summary>
+        /// Hero's report rows, as the reports window filters them: 0.35 won raising with a two-way
+        /// flop in position, 0.20 checking behind two limpers to a three-way flop beside a fish,
+        /// and 100 lost all in on the flop with aces against kings (91.62% of the $200 pot).
+        /// </summary>
+        [Fact]
+        public void ReportRowsCarryActionsFlopFishAndAllInEv()
+        {
+            using (new ConfigWorkDir())
+            using (var env = new ImportEnvironment())
+            {
+                for (int i = 0; i < RegHelper.MinHands; i++)
+                    Workflow.Get<PlayersBaseStatsRepository>().UpdateBaseStats(new PlayerBaseStatsData { Nickname = "Fish", VpipOpp = true, DidVpip = true }, Rooms.PokerStars);
+                string file = env.Write("ps.txt", HandHistories.PokerStars(101) + HandHistories.PokerStarsLimped(103) + Hud.TableHudTests.FlopAllin);
+                ImportHelper.ImportLightFromFiles(new[] { file }, CancellationToken.None, null, DateTime.MinValue);
+                ImportHelper.BuildStats(new UnbuiltHandsProvider().GetUnbuiltHands(), CancellationToken.None, null);
+                var reports = new ReportsViewModel(env.Psd("Hero"));
+                double Won(Action<ReportHandDataFilterViewModel> condition)
+                {
+                    reports.Filter.ResetFilterCommand.Execute(null);
+                    condition(reports.Filter.ReportFilter.ReportHandDataFilter);
+                    reports.Filter.ApplyFilterCommand.Execute(null);
+                    return Math.Round(reports.Rows.Sum(x => x.AmountWon), 2);
+                }
+
+                Assert.Equal(new[] { -99.65, 0.2, 0.2, 0.35, -99.8, 0.2, 0.2, -99.45, -100 }, new[]
+                {
+                    Won(x => x.ActionFilter.PreflopActionRows.Single(o => o.Value == PreflopActionRows.R).IsSelected = true),
+                    Won(x => x.ActionFilter.PreflopActionFacing.Single(o => o.Value == PreflopActionFacing.TwoOrMoreLimpers).IsSelected = true),
+                    Won(x => x.ActionFilter.PlayersCountOnFlop = PlayersCountOnFlop.Three),
+                    Won(x => x.IsInPositionFlop = true),
+                    Won(x => x.IsOutOfPositionFlop = true),
+                    Won(x => x.FishCount.Left = 1),
+                    Won(x => x.FishVpip.Left = 50),
+                    Won(x => x.IsRegularTable = true),
+                    Won(x => x.ActionFilter.AllInStreet = Streets.Flop),
+                });
+                Assert.Equal(-100 + 183.23, reports.Rows.Single().AllinEV, 2);
+
+                reports.Filter.ResetFilterCommand.Execute(null);
+                reports.SelectedGrouping = reports.Groupings.Single(x => x.Policy is FishCountReportPolicy);
+                Assert.Equal(1, reports.Rows.Single(x => (int)x.Title == 1).HandsCount);
             }
         }
 

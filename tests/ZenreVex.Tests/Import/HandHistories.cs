@@ -3,7 +3,8 @@ namespace ZenreVex.Tests.Import
     /// <summary>
     /// One hand in each room's format, all alike: Hero on the button raises to 3 big blinds,
     /// Villain1 (small blind) folds, Villain2 (big blind) calls, folds to Hero's flop bet; Hero
-    /// wins 0.65 (0.35 more than he put in). And a PokerStars walk to Hero's big blind.
+    /// wins 0.65 (0.35 more than he put in). And a PokerStars walk to Hero's big blind and a
+    /// limped PokerStars hand.
     /// </summary>
     internal static class HandHistories
     {
@@ -45,6 +46,34 @@ Uncalled bet ($0.05) returned to Hero
 Hero collected $0.10 from pot
 *** SUMMARY ***
 Total pot $0.10 | Rake $0
+
+";
+
+        /// <summary>
+        /// Fish (button) and Villain2 (small blind) limp, Hero checks his big blind, bets the
+        /// three-way flop and wins 0.30 (0.20 more than he put in).
+        /// </summary>
+        public static string PokerStarsLimped(long n) => $@"PokerStars Hand #{n}:  Hold'em No Limit ($0.05/$0.10 USD) - 2020/01/15 20:02:00 ET
+Table 'Alpha' 6-max Seat #1 is the button
+Seat 1: Fish ($10 in chips)
+Seat 2: Villain2 ($10 in chips)
+Seat 3: Hero ($10 in chips)
+Villain2: posts small blind $0.05
+Hero: posts big blind $0.10
+*** HOLE CARDS ***
+Dealt to Hero [7c 2d]
+Fish: calls $0.10
+Villain2: calls $0.05
+Hero: checks
+*** FLOP *** [2c 7d 9h]
+Villain2: checks
+Hero: bets $0.30
+Fish: folds
+Villain2: folds
+Uncalled bet ($0.30) returned to Hero
+Hero collected $0.30 from pot
+*** SUMMARY ***
+Total pot $0.30 | Rake $0
 
 ";
 

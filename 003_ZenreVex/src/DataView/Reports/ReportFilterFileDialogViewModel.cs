@@ -8,8 +8,8 @@ using Common;
 namespace ZenreVex.DataView.Reports
 {
     /// <summary>
-    /// The report filter files: saving the applied filter into its file or under a new name in
-    /// the report filters folder (Config\ReportFilter), and opening filter files.
+    /// The report filter files: saving the filter the popup shows into its file or under a new
+    /// name in the report filters folder (Config\ReportFilter), and opening filter files.
     /// </summary>
     public class ReportFilterFileDialogViewModel : ObservableObject
     {
@@ -28,7 +28,7 @@ namespace ZenreVex.DataView.Reports
         /// <summary>Files were opened; the first one is to be applied.</summary>
         public event Action<List<ReportFilterFileInfo>> FiltersLoaded;
 
-        /// <summary>The applied filter was written to a file.</summary>
+        /// <summary>The filter was written to a file.</summary>
         public event Action<ReportFilterSavedAsEventArgs> FilterFileSaved;
 
         /// <summary>A file of the list was double-clicked, to be applied.</summary>
@@ -42,7 +42,7 @@ namespace ZenreVex.DataView.Reports
         public static string FilterFileExtension => PathsProvider.GetExtension<ReportFilter>();
 
         /// <summary>
-        /// The name (without folder and extension) the applied filter is saved under by SaveAs.
+        /// The name (without folder and extension) the filter is saved under by SaveAs.
         /// </summary>
         public string NewFileName
         {
@@ -81,8 +81,8 @@ namespace ZenreVex.DataView.Reports
         public ICommand ApplyFileCommand => new RelayCommand<ReportFilterFileInfo>(x => FilterFileDoubleClicked?.Invoke(x));
 
         /// <summary>
-        /// Writes the applied filter into the active file; with no active file it is saved under
-        /// NewFileName as by SaveAs.
+        /// Writes the filter the popup shows into the active file; with no active file it is saved
+        /// under NewFileName as by SaveAs.
         /// </summary>
         public void Save()
         {
@@ -100,7 +100,8 @@ namespace ZenreVex.DataView.Reports
         }
 
         /// <summary>
-        /// Writes the applied filter to a file named NewFileName in the report filters folder.
+        /// Writes the filter the popup shows to a file named NewFileName in the report filters
+        /// folder; as after Save, the file saved is the one applied.
         /// </summary>
         public void SaveAs()
         {
@@ -111,6 +112,7 @@ namespace ZenreVex.DataView.Reports
             var file = new ReportFilterFileInfo(activeFilterProvider.ActiveFilter.CloneByProto(), path);
             saveLoad.Save(file);
             FilterFileSaved?.Invoke(new ReportFilterSavedAsEventArgs { ReportFilterFileInfo = file, NewPath = path, PreviousPath = activeFilterProvider.ActiveFilterFilePath });
+            FilterFileChanged?.Invoke(file);
             NewFileName = null;
             RaisePropertyChanged("Files");
         }
