@@ -2,7 +2,6 @@
 // this program uses (the hand categories) and the evaluation that gives them, written from its calls.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace HoldemHand
 {
@@ -31,13 +30,12 @@ namespace HoldemHand
 
         public Hand(string pocket, string board)
         {
-            List<int> cards = ParseCards(pocket);
-            cards.AddRange(ParseCards(board));
+            var cards = new List<int>(7);
+            ParseCards(pocket, cards);
+            ParseCards(board, cards);
 
             if (cards.Count < 5 || cards.Count > 7)
                 throw new ArgumentException($"A hand has 5 to 7 cards, got {cards.Count}");
-            if (cards.Distinct().Count() != cards.Count)
-                throw new ArgumentException("The same card is given twice");
 
             HandValue = EvaluateBest(cards);
         }
@@ -51,28 +49,34 @@ namespace HoldemHand
         public HandTypes HandTypeValue => (HandTypes)(HandValue >> 20);
 
         /// <summary>
-        /// A card is 4 * rank + suit, rank 0 for a deuce up to 12 for an ace.
+        /// Adds the cards of the text to the list; a card is 4 * rank + suit, rank 0 for a deuce up
+        /// to 12 for an ace.
         /// </summary>
-        private static List<int> ParseCards(string text)
+        private static void ParseCards(string text, List<int> cards)
         {
-            var cards = new List<int>();
-            if (string.IsNullOrEmpty(text))
-                return cards;
-
-            string compact = new string(text.Where(c => !char.IsWhiteSpace(c)).ToArray());
-            if (compact.Length % 2 != 0)
-                throw new ArgumentException($"Can't read cards from \"{text}\"");
-
-            for (int i = 0; i < compact.Length; i += 2)
+            int first = -1;
+            foreach (char c in text ?? string.Empty)
             {
-                int rank = Ranks.IndexOf(char.ToUpperInvariant(compact[i]));
-                int suit = Suits.IndexOf(char.ToLowerInvariant(compact[i + 1]));
-                if (rank < 0 || suit < 0)
-                    throw new ArgumentException($"Can't read card \"{compact.Substring(i, 2)}\"");
-                cards.Add(rank * 4 + suit);
+                if (char.IsWhiteSpace(c))
+                    continue;
+                if (first < 0)
+                {
+                    first = Ranks.IndexOf(char.ToUpperInvariant(c));
+                    if (first < 0)
+                        throw new ArgumentException($"Can't read cards from \"{text}\"");
+                    continue;
+                }
+                int suit = Suits.IndexOf(char.ToLowerInvariant(c));
+                if (suit < 0)
+                    throw new ArgumentException($"Can't read cards from \"{text}\"");
+                if (cards.Contains(first * 4 + suit))
+                    throw new ArgumentException("The same card is given twice");
+                cards.Add(first * 4 + suit);
+                first = -1;
             }
 
-            return cards;
+            if (first >= 0)
+                throw new ArgumentException($"Can't read cards from \"{text}\"");
         }
 
         /// <summary>
@@ -117,11 +121,17 @@ namespace HoldemHand
             if (straightHigh >= 0)
                 return Value(HandTypes.Straight, straightHigh);
             if (trips >= 0)
-                return Value(HandTypes.Trips, new[] { trips }.Concat(TopRanks(rankMask & ~(1 << trips), 2)).ToArray());
+            {
+                int[] kickers = TopRanks(rankMask & ~(1 << trips), 2);
+                return Value(HandTypes.Trips, trips, kickers[0], kickers[1]);
+            }
             if (pair >= 0 && secondPair >= 0)
                 return Value(HandTypes.TwoPair, pair, secondPair, TopRanks(rankMask & ~(1 << pair) & ~(1 << secondPair), 1)[0]);
             if (pair >= 0)
-                return Value(HandTypes.Pair, new[] { pair }.Concat(TopRanks(rankMask & ~(1 << pair), 3)).ToArray());
+            {
+                int[] kickers = TopRanks(rankMask & ~(1 << pair), 3);
+                return Value(HandTypes.Pair, pair, kickers[0], kickers[1], kickers[2]);
+            }
             return Value(HandTypes.HighCard, TopRanks(rankMask, 5));
         }
 
@@ -167,64 +177,6 @@ namespace HoldemHand
             }
             const int wheel = (1 << 12) | 0xF;
             return (mask & wheel) == wheel ? 3 : -1;
-        }
-
-        private static uint EvaluateFive(int[] five)
-        {
-            bool isFlush = five.All(x => x % 4 == five[0] % 4);
-
-            // Ranks grouped by how often they appear, bigger groups first, then higher ranks, so
-            // the group order is also the order of the kickers.
-            List<int> ranks = five.Select(x => x / 4)
-                .GroupBy(x => x)
-                .OrderByDescending(g => g.Count())
-                .ThenByDescending(g => g.Key)
-                .Select(g => g.Key)
-                .ToList();
-            List<int> counts = five.Select(x => x / 4)
-                .GroupBy(x => x)
-                .Select(g => g.Count())
-                .OrderByDescending(x => x)
-                .ToList();
-
-            int straightHigh = -1;
-            if (ranks.Count == 5)
-            {
-                if (ranks[0] - ranks[4] == 4)
-                    straightHigh = ranks[0];
-                // The wheel, A-2-3-4-5, is a straight to the five.
-                else if (ranks[0] == 12 && ranks[1] == 3)
-                    straightHigh = 3;
-            }
-
-            HandTypes type;
-            if (straightHigh >= 0 && isFlush)
-                type = HandTypes.StraightFlush;
-            else if (counts[0] == 4)
-                type = HandTypes.FourOfAKind;
-            else if (counts[0] == 3 && counts[1] == 2)
-                type = HandTypes.FullHouse;
-            else if (isFlush)
-                type = HandTypes.Flush;
-            else if (straightHigh >= 0)
-                type = HandTypes.Straight;
-            else if (counts[0] == 3)
-                type = HandTypes.Trips;
-            else if (counts[0] == 2 && counts[1] == 2)
-                type = HandTypes.TwoPair;
-            else if (counts[0] == 2)
-                type = HandTypes.Pair;
-            else
-                type = HandTypes.HighCard;
-
-            if (straightHigh >= 0)
-                ranks = new List<int> { straightHigh };
-
-            uint value = (uint)type << 20;
-            for (int i = 0; i < ranks.Count; i++)
-                value |= (uint)ranks[i] << (16 - 4 * i);
-
-            return value;
         }
     }
 }

@@ -62,9 +62,11 @@ namespace ZenreVex.Import
             }
 
             var changed = new List<PsdChangedEventArgs>();
+            // The report rows are made before the lock: an all-in's equity takes a while.
+            List<ReportHandData> rows = handData.PlayerDatas.Select(x => CreateReportData(hand, hand.FindPlayer(x.Player.Nickname))).ToList();
             lock (_sync)
             {
-                foreach (PlayerCheckData checkData in handData.PlayerDatas)
+                foreach (var (checkData, row) in handData.PlayerDatas.Zip(rows))
                 {
                     PlayerStatisticsData psd = GetPsdForUpdate(checkData.Player);
                     if (markPsdAsChangedByAutoImport)
@@ -74,7 +76,7 @@ namespace ZenreVex.Import
                             ChangedFiltersIds = checkData.FilterDatas.Keys.ToList(), Psd = psd, PlayerCheckData = checkData, Hand = hand });
                     }
                     PlayerStatisticsDataHelper.SaveCheckData(psd, checkData);
-                    psd.GetReportData().Add(CreateReportData(hand, hand.FindPlayer(checkData.Player.Nickname)));
+                    psd.GetReportData().Add(row);
                     if (hand.IsTourney)
                         psd.WinnningsSummary.TournamentsWinData.HandsCount++;
                     _newHands.TryGetValue(checkData.Player, out int count);

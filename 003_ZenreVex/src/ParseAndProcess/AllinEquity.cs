@@ -27,9 +27,14 @@ namespace ZenreVex.ParseAndProcess
 			var shares = new double[pockets.Count];
 			var values = new uint[pockets.Count];
 			long boards = 0;
-			foreach (string rest in Combinations(deck, missing))
+			// The board's missing cards by their places in the deck, dealt in every order-free way.
+			int[] dealt = Enumerable.Range(0, missing).ToArray();
+			char[] cards = (board + new string(' ', missing * 2)).ToCharArray();
+			do
 			{
-				string fullBoard = board + rest;
+				for (int i = 0; i < missing; i++)
+					deck[dealt[i]].CopyTo(0, cards, board.Length + 2 * i, 2);
+				string fullBoard = new string(cards);
 				uint best = 0;
 				for (int i = 0; i < pockets.Count; i++)
 				{
@@ -45,7 +50,8 @@ namespace ZenreVex.ParseAndProcess
 				}
 				boards++;
 			}
-			return shares.Select(x => boards > 0 ? x * 100d / boards : 0d).ToArray();
+			while (Next(dealt, deck.Count));
+			return shares.Select(x => x * 100d / boards).ToArray();
 		}
 
 		private static IEnumerable<string> Split(string cards)
@@ -54,18 +60,20 @@ namespace ZenreVex.ParseAndProcess
 				yield return char.ToUpperInvariant(cards[i]).ToString() + char.ToLowerInvariant(cards[i + 1]);
 		}
 
-		private static IEnumerable<string> Combinations(List<string> deck, int count, int start = 0)
+		/// <summary>
+		/// Moves the places to the next choice in order; false after the last choice.
+		/// </summary>
+		private static bool Next(int[] dealt, int deckSize)
 		{
-			if (count <= 0)
-			{
-				yield return string.Empty;
-				yield break;
-			}
-			for (int i = start; i <= deck.Count - count; i++)
-			{
-				foreach (string rest in Combinations(deck, count - 1, i + 1))
-					yield return deck[i] + rest;
-			}
+			int i = dealt.Length - 1;
+			while (i >= 0 && dealt[i] == deckSize - dealt.Length + i)
+				i--;
+			if (i < 0)
+				return false;
+			dealt[i]++;
+			for (int j = i + 1; j < dealt.Length; j++)
+				dealt[j] = dealt[j - 1] + 1;
+			return true;
 		}
 	}
 }
