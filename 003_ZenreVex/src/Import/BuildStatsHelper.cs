@@ -144,18 +144,19 @@ namespace ZenreVex.Import
             return options.Where(x => x.GameType != null && Fits(x.GameType, game)).OrderBy(x => IsOpen(x.GameType)).ThenByDescending(x => Depth(options, x)).FirstOrDefault();
         }
 
-        private static bool IsOpen(GameType o) => !(o.IsHoldem || o.IsOmaha || o.IsNoLimit || o.IsPotLimit || o.IsLimit || o.IsNoLimitOrPotLimit || o.IsCash || o.IsTourney);
+        private static bool IsOpen(GameType option) => AnyGame(option) && AnyLimit(option) && AnyKind(option);
+
+        // Games, limits or kinds of which the option sets none stand for all of them.
+        private static bool AnyGame(GameType option) => !option.IsHoldem && !option.IsOmaha;
+        private static bool AnyLimit(GameType option) => !option.IsNoLimit && !option.IsPotLimit && !option.IsLimit && !option.IsNoLimitOrPotLimit;
+        private static bool AnyKind(GameType option) => !option.IsCash && !option.IsTourney;
 
         private static bool Fits(GameType option, GameType game)
         {
-            // Games, limits or kinds of which the option sets none stand for all of them.
-            bool anyGame = !option.IsHoldem && !option.IsOmaha;
-            bool anyLimit = !option.IsNoLimit && !option.IsPotLimit && !option.IsLimit && !option.IsNoLimitOrPotLimit;
-            bool anyKind = !option.IsCash && !option.IsTourney;
-            return (anyGame || (!game.IsHoldem || option.IsHoldem) && (!game.IsOmaha || option.IsOmaha))
-                && (anyLimit || (!game.IsNoLimit || option.IsNoLimit || option.IsNoLimitOrPotLimit) && (!game.IsPotLimit || option.IsPotLimit || option.IsNoLimitOrPotLimit)
+            return (AnyGame(option) || (!game.IsHoldem || option.IsHoldem) && (!game.IsOmaha || option.IsOmaha))
+                && (AnyLimit(option) || (!game.IsNoLimit || option.IsNoLimit || option.IsNoLimitOrPotLimit) && (!game.IsPotLimit || option.IsPotLimit || option.IsNoLimitOrPotLimit)
                     && (!game.IsLimit || option.IsLimit))
-                && (anyKind || (!game.IsCash || option.IsCash) && (!game.IsTourney || option.IsTourney))
+                && (AnyKind(option) || (!game.IsCash || option.IsCash) && (!game.IsTourney || option.IsTourney))
                 && (!option.IsZoom || game.IsZoom) && (!option.IsCap || game.IsCap)
                 && Contains(option.PlayersInHandRange, game.PlayersInHandRange.Left)
                 && Contains(option.TableSizeRange, game.TableSizeRange.Left)
@@ -301,8 +302,7 @@ namespace ZenreVex.Import
             data.MaxFishVpip = fish.Select(x => x.Stats.Vpip).DefaultIfEmpty(0).Max();
             data.IsRegularTable = !hand.IsZoom && !hand.IsCap;
 
-            // The equity is worked out for hands of two pocket cards only (AllinEquity).
-            if (!hand.IsOmaha && player.WinAllInChance is double equity)
+            if (player.WinAllInChance is double equity)
                 data.AllInEvDiff = (int)System.Math.Round((equity / 100 * (hand.FinalPotSize - hand.Rake) - player.AmountCollected) * unit);
         }
 

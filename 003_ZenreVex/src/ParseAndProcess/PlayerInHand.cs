@@ -78,8 +78,8 @@ namespace ZenreVex.ParseAndProcess
 
 		/// <summary>
 		/// This player's all-in equity in percent against the other hands shown in the all-in, on the
-		/// board dealt when the betting ended; null when the hand had no all-in comparison or this
-		/// player's cards were not shown. Worked out on first read, shared by all the players compared.
+		/// board dealt when the betting ended; null when the hand had no all-in comparison, is Omaha or
+		/// this player's cards were not shown. Worked out on first read, shared by all the players compared.
 		/// </summary>
 		[Final] public double? WinAllInChance => _allinEquities?.Value[_allinIndex];
 

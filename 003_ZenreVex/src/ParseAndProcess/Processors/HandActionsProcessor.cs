@@ -265,7 +265,8 @@ public class HandActionsProcessor
             int lastBetStreet = _hand.StreetDatas.FindLastIndex(x => x.Actions.Count > 0);
             string board = string.Concat(_hand.StreetDatas.Take(lastBetStreet + 1).Select(x => x.NewBoardCards));
             List<PlayerInHand> shown = left.Where(x => x.PocketCards != null).ToList();
-            if (shown.Count > 1)
+            // The equity is worked out for hold'em's two pocket cards only (AllinEquity).
+            if (shown.Count > 1 && !_hand.IsOmaha)
                 PlayerInHand.SetAllinComparison(shown, board);
         }
         _hand.FinalPotSize = _invested.Values.Sum().RoundDeviation();
