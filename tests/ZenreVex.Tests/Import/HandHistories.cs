@@ -67,29 +67,9 @@ Total pot $0.10 | Rake $0
         /// Fish (button) and Villain2 (small blind) limp, Hero checks his big blind, bets the
         /// three-way flop and wins 0.30 (0.20 more than he put in).
         /// </summary>
-        public static string PokerStarsLimped(long n) => $@"PokerStars Hand #{n}:  Hold'em No Limit ($0.05/$0.10 USD) - 2020/01/15 20:02:00 ET
-Table 'Alpha' 6-max Seat #1 is the button
-Seat 1: Fish ($10 in chips)
-Seat 2: Villain2 ($10 in chips)
-Seat 3: Hero ($10 in chips)
-Villain2: posts small blind $0.05
-Hero: posts big blind $0.10
-*** HOLE CARDS ***
-Dealt to Hero [7c 2d]
-Fish: calls $0.10
-Villain2: calls $0.05
-Hero: checks
-*** FLOP *** [2c 7d 9h]
-Villain2: checks
-Hero: bets $0.30
-Fish: folds
-Villain2: folds
-Uncalled bet ($0.30) returned to Hero
-Hero collected $0.30 from pot
-*** SUMMARY ***
-Total pot $0.30 | Rake $0
-
-";
+        public static string PokerStarsLimped(long n) => PokerStarsSpot(n, "Hold'em No Limit ($0.05/$0.10 USD)", "Fish Villain2 Hero",
+            "Dealt to Hero [7c 2d]\nFish: calls $0.10\nVillain2: calls $0.05\nHero: checks\n*** FLOP *** [2c 7d 9h]\nVillain2: checks\nHero: bets $0.30\n"
+            + "Fish: folds\nVillain2: folds\nUncalled bet ($0.30) returned to Hero\nHero collected $0.30 from pot");
 
         public static string Wpn(long n) => $@"Game Hand #{n} - Holdem(No Limit) - $0.05/$0.10 - 2020/01/15 20:00:00 UTC
 Table 'Beta' 6-max Seat #1 is the button
