@@ -134,8 +134,8 @@ namespace ZenreVex.Import
 
         /// <summary>
         /// The most particular of the user's game type options whose game the hand is of: one that
-        /// leaves every game, limit and kind open only when no other fits, and a subtype before its
-        /// parent; null when none is.
+        /// leaves every hand open only when no other fits, and a subtype before its parent; null
+        /// when none is.
         /// </summary>
         public static GameTypeOption FindGameTypeOption(Hand hand)
         {
@@ -144,7 +144,11 @@ namespace ZenreVex.Import
             return options.Where(x => x.GameType != null && Fits(x.GameType, game)).OrderBy(x => IsOpen(x.GameType)).ThenByDescending(x => Depth(options, x)).FirstOrDefault();
         }
 
-        private static bool IsOpen(GameType option) => AnyGame(option) && AnyLimit(option) && AnyKind(option);
+        // Open to every hand: no game, limit, kind, Zoom or Cap set, and ranges that bound nothing.
+        private static bool IsOpen(GameType option) => AnyGame(option) && AnyLimit(option) && AnyKind(option) && !option.IsZoom && !option.IsCap
+            && Unbounded(option.PlayersInHandRange) && Unbounded(option.TableSizeRange) && Unbounded(option.BBAmountRange);
+
+        private static bool Unbounded(ZenreVex.Common.Range range) => range == null || range.Left <= 0 && double.IsPositiveInfinity(range.Right);
 
         // Games, limits or kinds of which the option sets none stand for all of them.
         private static bool AnyGame(GameType option) => !option.IsHoldem && !option.IsOmaha;

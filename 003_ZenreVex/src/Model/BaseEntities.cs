@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
@@ -10,7 +11,8 @@ namespace ZenreVex.Model
     /// The entities that come with the program, written on the first start: the HUD profile whose
     /// seat table shows VPIP and the hands counter, and the player's popup of one page showing VPIP,
     /// each where its Config folder holds no profile of its type, and with them (or where the
-    /// folder of filters is empty) their filters: the VPIP filter and the filter of every hand.
+    /// folder of filters is empty) their filters, where the folder doesn't hold them already: the
+    /// VPIP filter and the filter of every hand.
     /// </summary>
     public static class BaseEntities
     {
@@ -24,15 +26,16 @@ namespace ZenreVex.Model
             if (!noHud && !noPopup && filters.ListObjects.Count > 0)
                 return;
 
-            // The base profiles' filters come with them, under ids that no filter of the user's has.
+            // The base profiles' filters come with them: the base filters already in the folder
+            // (renamed or not), else new ones under ids that no filter of the user's has.
             // The player's first preflop decision, after any of the up to nine raises that ten seats
             // let come before it: a chance where he could call or raise, a case where he did.
-            var vpip = new Filter
+            Filter vpip = BaseFilter(filters, VpipFilterId, () => new Filter
             {
-                Id = FreeId(filters, VpipFilterId), Name = "VPIP", IsBase = true,
+                Name = "VPIP", IsBase = true,
                 Streets = { new StreetFilterOptions { Street = Streets.Preflop, ActionRows = Enumerable.Range(0, 10).SelectMany(CallOrRaise).ToList() } }
-            }.SaveEntity();
-            var hands = new Filter { Id = FreeId(filters, HandsFilterId), Name = "Hands", IsBase = true }.SaveEntity();
+            });
+            Filter hands = BaseFilter(filters, HandsFilterId, () => new Filter { Name = "Hands", IsBase = true });
             if (noHud)
                 new HudProfile { Id = 2, Name = "Base HUD", IsBase = true, Popup = OneTable(new StatCellContent<Filter> { FilterId = vpip.Id }, new HandsCounterCellContent { FilterId = hands.Id }) }.SaveEntity();
             if (noPopup)
@@ -60,11 +63,26 @@ namespace ZenreVex.Model
 
         private static bool None<T>() where T : MultiEntity => Workflow.Get<Repository<T>>().ListObjects.Count == 0;
 
-        private static int FreeId(Repository<Filter> filters, int id)
+        /// <summary>
+        /// The base filter of the given base id: under that id, or where a filter of the user's
+        /// holds it, under the first of the ids after it by steps of IdStep that none of the user's
+        /// holds, so a start finds again the base filter that an earlier start wrote there. Where
+        /// there is none, the created filter is saved under that id.
+        /// </summary>
+        private static Filter BaseFilter(Repository<Filter> filters, int id, Func<Filter> create)
         {
-            while (filters.Contains(id))
-                id = IdHelper.GenerateUniqueId();
-            return id;
+            Filter filter;
+            while ((filter = filters.GetById(id)) != null && !filter.IsBase)
+                id += IdStep;
+            if (filter != null)
+                return filter;
+
+            filter = create();
+            filter.Id = id;
+            return filter.SaveEntity();
         }
+
+        // Any step above the distance of the two base ids keeps their ids apart.
+        private const int IdStep = 1000;
     }
 }

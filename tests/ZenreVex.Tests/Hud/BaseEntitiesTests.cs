@@ -44,12 +44,12 @@ namespace ZenreVex.Tests.Hud
 
                 Hand hand = Hand.FromHandHistory(HandHistories.PokerStars(101));
                 HudData hud = HudDataHelper.GetHudDataOnHandStart(hand, HandSources.AutoImport, hand.HeroPlayer, LogSessions.Hud, null);
+                StatsTable Table() => (StatsTable)hud.HudPopupProxy.SeatPage.StatPageItems.Single().Content;
 
                 Assert.True(hud.HudProfile.IsBase);
                 Assert.Equal("Mine", 1.GetFilter().Name);
-                var table = (StatsTable)hud.HudPopupProxy.SeatPage.StatPageItems.Single().Content;
-                var counter = table.Cells.Select(x => x.Content).OfType<HandsCounterCellContent>().Single();
-                var cell = table.Cells.Select(x => x.Content).OfType<StatCellContent<Filter>>().Single();
+                var counter = Table().Cells.Select(x => x.Content).OfType<HandsCounterCellContent>().Single();
+                var cell = Table().Cells.Select(x => x.Content).OfType<StatCellContent<Filter>>().Single();
                 // What the cell reads of each player: his stat of the HUD's game type.
                 (int, int) Value(string nickname)
                 {
@@ -62,12 +62,27 @@ namespace ZenreVex.Tests.Hud
                 Assert.Equal(new[] { (1, 1), (0, 2), (1, 2) }, new[] { Value("Hero"), Value("Villain1"), Value("Villain2") });
                 // The hands counter counts both hands of each player, as the counter's view sums them.
                 Assert.All(hud.Psds.Values, x => Assert.Equal(2, x.GameTypesData.Values.Sum(data => data.GetOpportunities(counter.FilterId))));
+
+                // The base VPIP renamed and the HUD profile deleted: the next start writes the base
+                // HUD again over the base filters that are there, which have the stats, and no copy.
+                Filter vpip = cell.FilterId.GetFilter();
+                vpip.Name = "My VPIP";
+                vpip.SaveEntity();
+                var filterIds = Workflow.Get<Repository<Filter>>().ListObjects.Select(x => x.Id).OrderBy(x => x).ToList();
+                Workflow.Get<Repository<HudProfile>>().RemoveAndDeleteObject(hud.HudProfile);
+                ZenreVexModule.LoadEntities();
+                hud = HudDataHelper.GetHudDataOnHandStart(hand, HandSources.AutoImport, hand.HeroPlayer, LogSessions.Hud, null);
+
+                Assert.Equal(filterIds, Workflow.Get<Repository<Filter>>().ListObjects.Select(x => x.Id).OrderBy(x => x));
+                Assert.Equal(new[] { cell.FilterId, counter.FilterId }, Table().Cells.Select(x => ((IFilterContainer)x.Content).FilterId));
+                Assert.Equal((1, 1), Value("Hero"));
             }
         }
 
         /// <summary>
-        /// The spots, after the user added "NL cash" beside the first start's "All games":
-        /// the base VPIP counts each player's first preflop decision in the option his hand fits.
+        /// The spots, after the user added "NL cash" and "6-max" beside the first start's
+        /// "All games": the base VPIP counts each player's first preflop decision in the option his
+        /// hand fits.
         /// </summary>
         [Fact]
         public void BaseVpipCountsTheFirstPreflopDecisionInTheMostParticularGameType()
@@ -84,6 +99,11 @@ namespace ZenreVex.Tests.Hud
                 GameTypeOptionViewModel nlCash = page.GameTypes.Items[1];
                 nlCash.Name = "NL cash";
                 nlCash.GameType.IsNoLimit = nlCash.GameType.IsCash = true;
+                // An option of a table size alone, as the page sets it.
+                page.GameTypes.AddNewItemCommand.Execute(null);
+                GameTypeOptionViewModel sixMax = page.GameTypes.Items[2];
+                sixMax.Name = "6-max";
+                sixMax.GameType.TableSizeRange.Left = sixMax.GameType.TableSizeRange.Right = 6;
                 page.Save();
 
                 const string nl = "Hold'em No Limit ($0.05/$0.10 USD)";
@@ -102,14 +122,13 @@ namespace ZenreVex.Tests.Hud
                     return (stat.Cases, stat.Opportunities);
                 }
 
-                GameTypeOptionViewModel all = page.GameTypes.Items[0];
                 // NL cash: Bb called the 4-bet cold and checked his option over limps; Sb, who
                 // folded to the 4-bet and to the limps, had two chances.
                 Assert.Equal(new[] { (1, 2), (0, 2), (1, 1) }, new[] { Vpip(nlCash, "Bb"), Vpip(nlCash, "Sb"), Vpip(nlCash, "Co") });
-                // All games: the limit hand, where Bb raised over the limps, and the Omaha hand,
-                // counted for every player though the hold'em grid takes none of its cards.
-                Assert.Equal(new[] { (1, 1), (1, 1), (0, 1), (0, 1) }, new[] { Vpip(all, "Bb"), Vpip(all, "Hero"), Vpip(all, "Villain1"), Vpip(all, "Villain2") });
-                Assert.True(env.Psd("Hero").GetGameTypeData(all.Model.Id).GetStatData(BaseEntities.VpipFilterId).PreflopDiagramData.IsEmpty());
+                // 6-max, before All games: the limit hand, where Bb raised over the limps, and the
+                // Omaha hand, counted for every player though the hold'em grid takes none of its cards.
+                Assert.Equal(new[] { (1, 1), (1, 1), (0, 1), (0, 1) }, new[] { Vpip(sixMax, "Bb"), Vpip(sixMax, "Hero"), Vpip(sixMax, "Villain1"), Vpip(sixMax, "Villain2") });
+                Assert.True(env.Psd("Hero").GetGameTypeData(sixMax.Model.Id).GetStatData(BaseEntities.VpipFilterId).PreflopDiagramData.IsEmpty());
             }
         }
     }
