@@ -124,7 +124,7 @@ namespace Common
         static void DoCommand(System.Windows.Input.ICommand a, object b)
         {
             // CanExecute is checked with the same parameter that is then passed to Execute.
-            if (a.CanExecute(b))
+            if (a != null && a.CanExecute(b))
                 a.Execute(b);
         }
     }
