@@ -25,9 +25,8 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Equals(NullableContainer other)
         {
-            // Compares Value by reference, so two boxes holding equal value types are unequal; a
-            // null other throws.
-            return Value == other.Value;
+            // Compares Value by value equality; a null other is unequal.
+            return other != null && object.Equals(Value, other.Value);
         }
 
         #endregion
