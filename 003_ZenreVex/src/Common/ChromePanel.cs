@@ -90,7 +90,7 @@ namespace ZenreVex.Common
         private void Child_DragInitiated(object sender, RoutedEventArgs e)
         {
             // Ignores a new drag start while one is already running.
-            if (!initiateDrag) StartDragging(Mouse.GetPosition(this), sender as FrameworkElement);
+            if (!initiateDrag && !mouseCaptured) StartDragging(Mouse.GetPosition(this), sender as FrameworkElement);
         }
 
         /// <summary>
