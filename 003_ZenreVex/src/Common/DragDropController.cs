@@ -299,14 +299,15 @@ DependencyProperty.RegisterAttached("RoutingStrategy", typeof(RoutingStrategy), 
             // never a preview, and every call returns here.
             if (draggedAdorner == null)
             {
-                if (GetAdornerTemplate(dragElement) == null)
+                var template = GetAdornerTemplate(dragElement, dragData);
+                if (template == null)
                 {
                     return;
                 }
 
                 var adornerLayer = AdornerLayer.GetAdornerLayer(parentWnd.Content as FrameworkElement);
 
-                draggedAdorner = new DraggedAdorner(dragElement.DataContext, GetAdornerTemplate(dragElement), dragElement, adornerLayer);
+                draggedAdorner = new DraggedAdorner(dragElement.DataContext, template, dragElement, adornerLayer);
             }
 
             // Example: grabbed 30 px into the element and moved 50 px right gives 80. Half the
