@@ -127,27 +127,30 @@ namespace ZenreVex.Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static SessionAdvanced GetSession(NicknameRoom player, string tableName)
         {
-            SessionAdvanced session;
-            NicknameWithTableName nicknameWithTableName = new NicknameWithTableName()
+            lock (_syncObject)
             {
-                Player = player,
-                TableName = tableName
-            };
+                SessionAdvanced session;
+                NicknameWithTableName nicknameWithTableName = new NicknameWithTableName()
+                {
+                    Player = player,
+                    TableName = tableName
+                };
 
-            if (_actionStorageSessions.TryGetValue(nicknameWithTableName, out session))
-            {
+                if (_actionStorageSessions.TryGetValue(nicknameWithTableName, out session))
+                {
+                    return session;
+                }
+
+                // New sessions take the current HUD switch so they match sessions already toggled.
+                session = new SessionAdvanced(SiAuto.Si, player.Nickname + "," + tableName, Telemetric.Main)
+                {
+                    Active = ConfigLogging.I.EnableHudLogging
+                };
+
+                _actionStorageSessions.Add(nicknameWithTableName, session);
+
                 return session;
             }
-
-            // New sessions take the current HUD switch so they match sessions already toggled.
-            session = new SessionAdvanced(SiAuto.Si, player.Nickname + "," + tableName, Telemetric.Main)
-            {
-                Active = ConfigLogging.I.EnableHudLogging
-            };
-
-            _actionStorageSessions.Add(nicknameWithTableName, session);
-
-            return session;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
