@@ -94,8 +94,8 @@ namespace ZenreVex.Common.SearchDialog
             {
                 m_Observer.OnSearchedTextChanged(value);
 
-                // Throws when nobody has subscribed to SearchTextChanged.
-                m_SearchTextChanged(value);
+                // Skipped when nobody has subscribed to SearchTextChanged.
+                m_SearchTextChanged?.Invoke(value);
             }
         }
     }
