@@ -32,6 +32,9 @@ namespace ZenreVex.Config
         [ProtoMember(2)]
         public bool Display99InsteadOf100;
 
+        [ProtoMember(10)]
+        public bool DisplayDecimalOnlyForNonStandartStats;
+
         [ProtoMember(3, IsRequired = true)]
         public double OppsFontSize = 8;
 

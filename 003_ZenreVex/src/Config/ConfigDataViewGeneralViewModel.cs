@@ -128,6 +128,7 @@ namespace ZenreVex.Config
         public override void SetModel(ConfigDataViewGeneral model)
         {
             MaxValueToDisplayOneDecimal = model.MaxValueToDisplayOneDecimal;
+            DisplayDecimalOnlyForNonStandartStats = model.DisplayDecimalOnlyForNonStandartStats;
             Display99InsteadOf100 = model.Display99InsteadOf100;
             OppsFontSize = model.OppsFontSize;
             // Every SetModel call builds a new picker around the stored colour. Bindings move to
@@ -146,6 +147,7 @@ namespace ZenreVex.Config
         public override ConfigDataViewGeneral GetModel(ConfigDataViewGeneral model)
         {
             model.MaxValueToDisplayOneDecimal = MaxValueToDisplayOneDecimal;
+            model.DisplayDecimalOnlyForNonStandartStats = DisplayDecimalOnlyForNonStandartStats;
             model.Display99InsteadOf100 = Display99InsteadOf100;
             model.OppsFontSize = OppsFontSize;
             // Only the picker's SelectedColor is written back, not the picker itself.
