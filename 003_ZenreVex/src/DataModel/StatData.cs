@@ -77,13 +77,14 @@ namespace ZenreVex.DataModel
             AmountWon += statData.AmountWon;
 
             // Weighted mean of both sides by their case counts. Example: 2 cases averaging 10
-            // merged with 3 averaging 20 gives (20*3 + 10*2) / 5 = 16. With both Cases zero this
-            // is a 0/0 float division, which yields NaN.
-            var actionProfitAverage = (statData.ActionProfitAverage * statData.Cases + ActionProfitAverage * Cases) / (statData.Cases + Cases);
+            // merged with 3 averaging 20 gives (20*3 + 10*2) / 5 = 16. With both Cases zero the
+            // current average and spread are kept.
+            var noCases = statData.Cases + Cases == 0;
+            var actionProfitAverage = noCases ? ActionProfitAverage : (statData.ActionProfitAverage * statData.Cases + ActionProfitAverage * Cases) / (statData.Cases + Cases);
 
             // Must run before ActionProfitAverage and Cases are overwritten below, because it
             // needs each side's old mean and count alongside the merged mean.
-            ActionProfitDispersion = StatData.GetDispersion(ActionProfitDispersion, ActionProfitAverage, Cases,
+            ActionProfitDispersion = noCases ? ActionProfitDispersion : StatData.GetDispersion(ActionProfitDispersion, ActionProfitAverage, Cases,
                 statData.ActionProfitDispersion, statData.ActionProfitAverage, statData.Cases, actionProfitAverage);
             ActionProfitAverage = actionProfitAverage;
             Cases += statData.Cases;
