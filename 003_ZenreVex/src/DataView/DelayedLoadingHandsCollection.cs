@@ -37,11 +37,10 @@ namespace ZenreVex.DataView
             // Does nothing once every id has been loaded.
             if (this.handsIds.Count > this.LoadedHandIndex + 1)
 			{
-                Hand hand = await Task.Factory.StartNew(this.GetNextHand);
+                // Index advances before the load starts, so overlapping calls each take their own id.
+                int handId = this.handsIds[++this.LoadedHandIndex];
+                Hand hand = await Task.Factory.StartNew(() => HandsFromDatabaseProvider.GetHand(handId));
                 this.Add(hand);
-                // Index advances only after the add, so overlapping calls before it completes can
-                // load the same id twice.
-                this.LoadedHandIndex++;
             }
         }
 
