@@ -77,6 +77,10 @@ namespace ZenreVex.DataView
                 {
                     _opacity = ConfigDataViewGeneral.I.StatOpacityInCaseOfSmallSample;
                 }
+                else
+                {
+                    _opacity = 1;
+                }
 
                 var statValue = StatValueHelper.GetStatValue(stat.Cases, stat.Opportunities);
                 StatValueString = StatValueHelper.AddPrecedingZeroIfNeeded(statValue.ValueString, context);
@@ -93,6 +97,10 @@ namespace ZenreVex.DataView
                 if (OpportunitiesVsHero < ConfigDataViewGeneral.I.MaxOppsToEnableStatOpacity)
                 {
                     _opacityVsHero = ConfigDataViewGeneral.I.StatOpacityInCaseOfSmallSample;
+                }
+                else
+                {
+                    _opacityVsHero = 1;
                 }
 
                 // Substitution replaces the main value with the vs-hero value entirely; it never
