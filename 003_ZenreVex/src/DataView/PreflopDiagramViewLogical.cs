@@ -42,15 +42,15 @@ namespace ZenreVex.DataView
 
 		private void Update()
 		{
-			// Only the last cell's HandId is checked. A rebuild happens only if that hand already
-			// sits in a cell. A null result means there is no data, and the method returns.
+			// Only the last cell's HandId is checked. A rebuild happens only if that hand does not
+			// yet sit in a cell. A null result means there is no data, and the method returns.
 			int? lastHandId = data.GameTypeStatData?.GetStatData(diagramOptions.FilterId)?.PreflopDiagramData?.PreflopCellDatas?.LastOrDefault().HandId;
 			if (lastHandId == null)
 				return;
 			// A HandId of 0 never triggers a rebuild. Cells must be cleared before Update2,
 			// because Update2 only appends to them.
 			if (lastHandId != 0 &&
-			    Cells.Any(x => x.CallHands.Contains(lastHandId.Value) || x.RaiseHands.Contains(lastHandId.Value)))
+			    !Cells.Any(x => x.CallHands.Contains(lastHandId.Value) || x.RaiseHands.Contains(lastHandId.Value)))
 			{
 				RequiresUpdate = true;
 				Cells.Clear();
