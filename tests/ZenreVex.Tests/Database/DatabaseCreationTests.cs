@@ -73,7 +73,7 @@ namespace ZenreVex.Tests.Database
                 DatabaseService.UpdateDatabase();
 
                 Assert.Equal(DatabaseService.CurrentDbVersion, DatabaseService.GetIntValue(DatabaseService.DbVersionKey));
-                Assert.Equal("text", ColumnType(database, "player_pdi", "winnings_summary"));
+                Assert.Equal("bytea", ColumnType(database, "player_pdi", "winnings_summary"));
             }
         }
 

@@ -137,12 +137,12 @@ namespace ZenreVex.Database.Queries
               RETURNS void AS
             $BODY$BEGIN
                     LOOP
-                        UPDATE players SET players.vpip = $3, players.pfr = $4, players.hands = $5 WHERE players.room_id = $1 AND players.nickname = $2;
+                        UPDATE players SET vpip_cases = $3, pfr_cases = $4, hands = $5 WHERE players.room_id = $1 AND players.nickname = $2;
                         IF found THEN
                             RETURN;
                         END IF;
                         BEGIN
-                            INSERT INTO players VALUES (nextval('player_id_sec'),room_id,nickname,vpip,pfr,hands);
+                            INSERT INTO players (room_id, nickname, vpip_cases, pfr_cases, hands) VALUES ($1, $2, $3, $4, $5);
                             RETURN;
                         EXCEPTION WHEN unique_violation THEN
                         END;
@@ -181,7 +181,7 @@ namespace ZenreVex.Database.Queries
         {
             // Adds the column to stores that lack it. A fresh store already has winnings_summary
             // from BuildDatabase.
-            PgDatabaseHelper.AddColumnIfNotExists("player_pdi", "winnings_summary", "text", null, null);
+            PgDatabaseHelper.AddColumnIfNotExists("player_pdi", "winnings_summary", "bytea", null, null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
