@@ -144,7 +144,7 @@ namespace ZenreVex.FilterEditor
             set
             {
                 this.expressionPanelPanel = value;
-                this.RaisePropertyChanged("ExpressionPanel");
+                this.RaisePropertyChanged("ExpressionPanelPanel");
             }
         }
 
