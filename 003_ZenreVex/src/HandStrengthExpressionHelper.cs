@@ -30,9 +30,12 @@ namespace ZenreVex
 
             if (expression.Length <= 25)
             {
-                if (ShortCache.ContainsKey(expression))
+                lock (ShortCache)
                 {
-                    return ShortCache[expression];
+                    if (ShortCache.ContainsKey(expression))
+                    {
+                        return ShortCache[expression];
+                    }
                 }
 
                 bool res;
@@ -56,9 +59,12 @@ namespace ZenreVex
                 return res;
             }
 
-            if (LongCache.ContainsKey(expression))
+            lock (LongCache)
             {
-                return LongCache[expression];
+                if (LongCache.ContainsKey(expression))
+                {
+                    return LongCache[expression];
+                }
             }
 
             bool result;
