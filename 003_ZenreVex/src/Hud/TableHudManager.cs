@@ -327,23 +327,22 @@ namespace ZenreVex.Hud
 
 		public void HandleTableStatsModeSwitch(string nickname, bool isTableStatsModeActivated)
 		{
-			lock (_lock)
+			List<string> players = _playersInTableStatsMode.ToList();
+			if (isTableStatsModeActivated)
 			{
-				if (isTableStatsModeActivated)
-				{
-					_playersInTableStatsMode.AddIfNotContains(nickname);
-				}
-				else
-				{
-					_playersInTableStatsMode.RemoveIfExists(nickname);
-				}
-
-				CurrentHudData.PlayersInTableStatsMode = _playersInTableStatsMode.ToList();
-
-				_hudViewLogic?.HandleTableStatsModeSwitch(nickname, isTableStatsModeActivated);
-
-				_tableHudViewManager.OnHandUpdate(CanRefreshCurrentHud);
+				players.AddIfNotContains(nickname);
 			}
+			else
+			{
+				players.RemoveIfExists(nickname);
+			}
+			_playersInTableStatsMode = players;
+
+			CurrentHudData.PlayersInTableStatsMode = _playersInTableStatsMode.ToList();
+
+			_hudViewLogic?.HandleTableStatsModeSwitch(nickname, isTableStatsModeActivated);
+
+			_tableHudViewManager.OnHandUpdate(CanRefreshCurrentHud);
 		}
 		#endregion
 
@@ -427,23 +426,24 @@ namespace ZenreVex.Hud
 				_tableHudViewManager = new TableHudViewManager();
 				CurrentHudData = hudData;
 
+				bool created = false;
 				DispatcherHelper.Invoke(() =>
 					{
 						try
 						{
 							_tableHudViewManager.Create(_hudViewLogic, hudData, Log);
+							created = true;
 						}
 						catch (Exception e)
 						{
 							Log.LogExceptionUnique("Failed to create HDD in  _tableHudViewManager.Create", e, null, Level.Warning);
-							// This reset is overwritten on the line after Wait returns, because
-							// IsHudCreated is set to true whether or not Create threw.
+							// The flag stays false, so a later hand tries CreateHud again.
 							IsHudCreated = false;
 						}
 					}
 				).Wait();
 
-				IsHudCreated = true;
+				IsHudCreated = created;
 
 			}
 			finally
