@@ -209,7 +209,7 @@ namespace ZenreVex.Hud
 			try
 			{
 				Rect? tableClientArea = WinApiHelper.GetClientArea(TableHwnd);
-				if (( tableClientArea != null ))
+				if (( tableClientArea != null && HwndSource != null ))
 				{
 					if (( _hudData.HandSource == HandSources.Replayer ))
 					{
@@ -289,6 +289,9 @@ namespace ZenreVex.Hud
 				// later update calls return early.
 				HwndSource.Dispose();
 			}
+			HudBaseController.WindowSizeChanged -= onTableSizeChanged;
+			HudBaseController.WindowMoved -= OnTableWindowMoved;
+			HudBaseController.WindowClosed -= onTableClosed;
 			_visualTreeRoot = null;
 			_hudViewLogical = null;
 			_hudData = null;
