@@ -31,11 +31,11 @@ namespace ZenreVex.Hud
             // Every title without "Omaha" counts as Hold'em.
             res.IsHoldem = !res.IsOmaha;
             // Tournaments take the text after the last '-', other tables the text between the last
-            // two: "A - Rome - 1/2" gives "Rome". With no '-', the inner LastIndexOf starts at -2
-            // and throws.
+            // two: "A - Rome - 1/2" gives "Rome". With no '-' before the last one, the search
+            // start is -1.
             res.TableName = res.IsTourney
                 ? tableTitle.FromLastToEnd("-").Trim()
-                : new StringReader(tableTitle).SkipTo(tableTitle.LastIndexOf('-', tableTitle.LastIndexOf('-') - 1)).
+                : new StringReader(tableTitle).SkipTo(tableTitle.LastIndexOf('-') > 0 ? tableTitle.LastIndexOf('-', tableTitle.LastIndexOf('-') - 1) : -1).
                         Skip(1).ReadUntil('-').Trim();
 
             return res;

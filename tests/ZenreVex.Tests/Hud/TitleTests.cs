@@ -53,6 +53,7 @@ namespace ZenreVex.Tests.Hud
         {
             var mpn = new TableTitleDataHelperMPN().GetData("Holdem NL - Rome - 0.5/1");
             Assert.Equal("Rome", mpn.TableName);
+            Assert.Equal("Rome", new TableTitleDataHelperMPN().GetData("Rome").TableName);
             Assert.False(mpn.IsTourney);
             var mpnTourney = new TableTitleDataHelperMPN().GetData("Blaze Sit - Table 3");
             Assert.True(mpnTourney.IsTourney);
