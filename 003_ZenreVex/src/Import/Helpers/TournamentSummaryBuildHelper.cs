@@ -108,7 +108,7 @@ namespace ZenreVex.Import.Helpers
                 }
 
                 // set tourney money
-                psdData.WinnningsSummary.TournamentsWinData.OnFinishedTournament(playerData.Prize,
+                psdData.WinnningsSummary.TournamentsWinData.OnFinishedTournament(playerData.Prize.ConvertCurrencies(summaryData.Currency, psdData.WinnningsSummary.TournamentsWinData.Currency),
                     summaryData.BuyInWithRake.ConvertCurrencies(summaryData.Currency, psdData.WinnningsSummary.TournamentsWinData.Currency) * playerData.EntriesCount);
 
                 // In satellites the loop stops at the hero, so players listed after the hero are
