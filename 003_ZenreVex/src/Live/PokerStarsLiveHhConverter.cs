@@ -57,6 +57,9 @@ namespace ZenreVex.Live
             Board board = state.Board.Board;
             foreach (StreetActionsLive streetActions in state.StreetActions)
             {
+                // Highest bet level on this street so far; preflop starts at the big blind.
+                double streetBet = streetActions.Street == Streets.Preflop ? initialState.BBAmount : 0;
+
                 // Preflop has no street header because the hole-cards header already opens it.
                 if (streetActions.Street != Streets.Preflop)
                 {
@@ -79,10 +82,12 @@ namespace ZenreVex.Live
                     text.Append(string.Format("\n{0}: {1}s", initialState.GetNickname(actionData.SeatNmb), actionData.ActionType.ToString().ToLower()));
 
                     if (!actionData.Amount.IsAlmostZero())
-                        text.Append(string.Format(" ${0}", actionData.Amount.ToString(CultureInfo.InvariantCulture)));
+                        text.Append(string.Format(" ${0}", (actionData.ActionType == ActionTypes.Raise ? actionData.Amount - streetBet : actionData.Amount).ToString(CultureInfo.InvariantCulture)));
 
                     if (actionData.ActionType == ActionTypes.Raise)
                         text.Append(string.Format(" to ${0}", actionData.Amount.ToString(CultureInfo.InvariantCulture)));
+
+                    streetBet = Math.Max(streetBet, actionData.Amount);
 
                 }
             }

@@ -53,6 +53,7 @@ namespace ZenreVex.Tests.Core
             string text = new PokerStarsLiveHhConverter().Convert(state);
             Hand hand = Hand.FromHandHistory(text);
 
+            Assert.Contains("\nAnn: raises $2 to $3\n", text);
             Assert.Contains("\n*** SHOW DOWN ***\nAnn: shows [Qc Qd]\nHero collected $34.5 from pot", text);
             Assert.EndsWith("\nSeat 1: Ann mucked [Qc Qd]\nSeat 2: Bob folded\nSeat 4: Hero showed [Ah Kh] and won ($34.5)", text);
             Assert.Equal((77L, 1, "Hero", "AhKh"), (hand.GameNumber, hand.ButtonSeatNmb, hand.HeroPlayer.Nickname, hand.HeroPlayer.PocketCards.AbbreviationAhJs));
