@@ -70,7 +70,7 @@ namespace ZenreVex.Model
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				_actionFilter.Type = ActionTypes.Raise;
+				_actionFilter.Type = ActionTypes.Fold;
 				return this;
 			}
 		}
