@@ -314,11 +314,11 @@ namespace ZenreVex.Model
             if (options.IsFish)
                 IsReg = false;
 
-            // Unlike the other pairs, this clears IsFish on options, not on this instance. If both
-            // flags arrived set, the copy has already carried IsFish over and the earlier step
-            // cleared IsReg here, so only the fish choice survives.
-            if (options.IsReg)
-                options.IsFish = false;
+            // Like the other pairs, this clears IsFish on this instance. If both flags arrived
+            // set, the copy has already carried IsFish over and the earlier step cleared IsReg
+            // here, so only the fish choice survives.
+            if (options.IsReg && !options.IsFish)
+                IsFish = false;
 
             if (options.IsInPositionToHero)
             {

@@ -70,7 +70,7 @@ namespace ZenreVex.Tests.Core
             target.ReplaceOptions(options);
 
             Assert.Equal((true, false), (target.IsFish, target.IsReg));
-            Assert.False(options.IsFish);
+            Assert.True(options.IsFish);
             Assert.Equal((true, false), (target.IsInPositionToHero, target.IsOutOfPositionToHero));
             Assert.Equal((true, false), (target.IsPlayerDidOpenRaise, target.IsPlayerDid3bet));
             Assert.True(target.IsPacific);
