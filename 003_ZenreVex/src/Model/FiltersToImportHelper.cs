@@ -23,7 +23,7 @@ namespace ZenreVex.Model
 				}
 				// An id that matches no popup profile is looked up as a stat page across all
 				// profiles; the first match wins.
-				StatPage statPage = Workflow.Get<Repository<PopupProfile>>().ListObjects.SelectMany((PopupProfile x) => x.Popup?.StatPages).FirstOrDefault((StatPage x) => x.Id == assignedPopupId);
+				StatPage statPage = Workflow.Get<Repository<PopupProfile>>().ListObjects.SelectMany((PopupProfile x) => x.Popup?.StatPages ?? Enumerable.Empty<StatPage>()).FirstOrDefault((StatPage x) => x.Id == assignedPopupId);
 				if (statPage != null)
 				{
 					foreach (int id2 in statPage.StatPageItems.SelectMany((StatPageItem x) => x.GetFiltersToImport(false)))
