@@ -84,7 +84,7 @@ namespace ZenreVex.PopupHudEditor
 			// Delete also reaches here after clearing table cells, so one press can both clear
 			// cells and delete selected items.
 			if( key == Key.Delete )
-				viewModel.RootPopup?.SelectedStatPage?.DeleleSelectedItemsCommand.Execute( null );
+				viewModel.SelectedPopup?.SelectedStatPage?.DeleleSelectedItemsCommand.Execute( null );
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
