@@ -262,6 +262,7 @@ namespace ZenreVex.PopupHudEditor
 	        {
 		        Bounds.Width = double.NaN;
 		        Bounds.Height = double.NaN;
+		        IsBoundsNan = false;
 	        }
 
 	        UndoRedoManager.EndTransaction(transaction);
@@ -546,7 +547,7 @@ namespace ZenreVex.PopupHudEditor
 	        }
 	        else
 	        {
-		        contentClone = EditorFactory.GetViewModel<object>(Content.GetModelBase().CloneByProto(), null, UndoRedoManager);
+		        contentClone = EditorFactory.GetViewModel<object>(Content.GetModelBase().CloneByProto(), UndoRedoManager, null);
 	        }
 
 	        // The model is built into a fresh StatPageItem and then cloned by protobuf, so the
