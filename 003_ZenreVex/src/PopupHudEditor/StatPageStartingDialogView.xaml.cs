@@ -128,7 +128,12 @@ namespace ZenreVex.PopupHudEditor
             AddButton_OpacityAnimation.BeginTime = TimeSpan.FromMilliseconds(extraDelay);
             AddButton_OpacityAnimation.EasingFunction = new ExponentialEase() { EasingMode = EasingMode.EaseOut };
             
-            AddButton_OpacityAnimation.Completed += (s, e) => el.Opacity = Popup.IsOpen ? 1 : 0;
+            AddButton_OpacityAnimation.Completed += (s, e) =>
+            {
+                el.Opacity = Popup.IsOpen ? 1 : 0;
+                if (el == ButtonAddNotes)
+                    _isClosing = false;
+            };
             el.BeginAnimation(UIElement.OpacityProperty, AddButton_OpacityAnimation);
             return AddButton_OpacityAnimation;
         }
