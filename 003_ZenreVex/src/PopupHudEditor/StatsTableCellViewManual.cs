@@ -64,6 +64,7 @@ namespace ZenreVex.PopupHudEditor
             // The handlers attached above are removed on Unloaded so the view model does not keep
             // this view alive.
             Unloaded += OnUnloaded;
+            Loaded += OnLoaded;
 
             DragDropController.SetIsDropTarget(this, true);
 
@@ -125,7 +126,8 @@ namespace ZenreVex.PopupHudEditor
 
         private void OnPaddingChanged()
         {
-            _contentPresenter.Margin = ViewModel.Padding;
+            if (_contentPresenter != null)
+                _contentPresenter.Margin = ViewModel.Padding;
         }
 
         private void OnIsDisplayOptionsMarkerShownChanged()
@@ -152,7 +154,7 @@ namespace ZenreVex.PopupHudEditor
             // The presenter is nulled when content goes away, so it is recreated the next time
             // content arrives.
             if (_contentPresenter == null)
-                _contentPresenter = new ContentPresenter();
+                _contentPresenter = new ContentPresenter { Margin = ViewModel.Padding };
 
             if (content != null)
             {
@@ -360,6 +362,23 @@ namespace ZenreVex.PopupHudEditor
         {
             ViewModel.PropertyChanged -= ViewModelOnPropertyChanged;
             ViewModel.Background.ValueChanged -= BackgroundOnValueChanged;
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ViewModel.PropertyChanged -= ViewModelOnPropertyChanged;
+            ViewModel.PropertyChanged += ViewModelOnPropertyChanged;
+            ViewModel.Background.ValueChanged -= BackgroundOnValueChanged;
+            ViewModel.Background.ValueChanged += BackgroundOnValueChanged;
+
+            MinWidth = ViewModel.MinWidth;
+            MinHeight = ViewModel.MinHeight;
+            OnPaddingChanged();
+            SetBackgroundBinding();
+            OnIsFocusedChanged(ViewModel.IsFocused);
+            if (!ViewModel.IsFocused)
+                OnIsSelectedChanged(ViewModel.IsSelected);
+            OnIsDisplayOptionsMarkerShownChanged();
         }
 
         #endregion
