@@ -324,7 +324,7 @@ namespace ZenreVex.PopupHudEditor
                     // returns null for a cell whose options were never stored.
                     displayOptions = new DisplayOptionsViewModel(Model.DisplayOptions ?? new DisplayOptions());
                     // Changes raised while the view model is applying a model are ignored here.
-                    // The later Changed handler still runs for them.
+                    // The later Changed handler ignores them too.
                     displayOptions.Changed += () =>
                     {
                         // IsSettingModel is true while the display options view model is loading a
@@ -344,14 +344,13 @@ namespace ZenreVex.PopupHudEditor
                     };
                     // This handler and the first Changed handler both run on every change, and
                     // this one runs last, so its marker value is the one that stays. It also shows
-                    // the marker when this is the only selected cell, and it does not return early
+                    // the marker when this is the only selected cell, and it also returns early
                     // while IsSettingModel is true.
                     displayOptions.Changed += () =>
                     {
-                        if (DisplayOptionsChanged != null)
-                            DisplayOptionsChanged(this);
+                        if (displayOptions.IsSettingModel) return;
                         IsDisplayOptionsMarkerShown = !displayOptions.GetModel().IsDefault() &&
-                                                      (IsFocused || IsSelected && ParentTable.SelectedCells.Count == 1);
+                                                      (IsFocused || IsSelected && ParentTable != null && ParentTable.SelectedCells.Count == 1);
                     };
                 }
                 return displayOptions;
