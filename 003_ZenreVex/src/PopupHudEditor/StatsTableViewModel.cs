@@ -249,32 +249,17 @@ namespace ZenreVex.PopupHudEditor
         {
             var tempIndex = new { index = 0, maxColumn = 0 };
             var tempIndexes = new { indexes };
-            var colTopBound = tempIndexes.indexes.Count;
             tempIndex = new { index = 0, maxColumn = tempIndexes.indexes.Max() };
             using (new UndoTransaction(UndoRedoManager, "Delete Columns"))
             {
-                // The column count is reduced once by the number of indexes here, on top of the
-                // reductions made by the DeleteColumn calls below.
-                SetColumnsCount(ColumnsCount - colTopBound);
-
                 //Remove cells that span multiple columns although one of the columns is deleted
                 Cells.Where(cellVm => cellVm.Column <= tempIndex.maxColumn
                                     && cellVm.Column + cellVm.WidthInColumns - 1 >= tempIndex.maxColumn)
                                     .ToList().ForEach(cell => RemoveCell(cell));
 
-                // Indexes are sorted ascending before the span decrements and the per-column
-                // deletions that follow.
-                tempIndexes.indexes.SortBy(i => i);
-
-                //Decrement WidthInColumns of multiple-width cells by the number of widthTopBound
-                var wideCells = GetWideCells();
-                foreach (int index in tempIndexes.indexes)
-                {
-                    var tempIndex1 = new { index };
-                    wideCells.Where(cell => (cell.Column <= tempIndex1.index)
-                                    && (cell.Column + cell.ColumnSpan > tempIndex1.index))
-                                    .ForEach(cell => cell.DecrementColumnSpan(1));
-                }
+                // Indexes are sorted descending before the per-column deletions that follow, so
+                // each deletion leaves the remaining indexes in place.
+                tempIndexes.indexes.Sort((a, b) => b.CompareTo(a));
 
                 //Remove cells on leftmost columns that wasn't removed previously
                 tempIndexes.indexes.ForEach(DeleteColumn);
@@ -362,28 +347,17 @@ namespace ZenreVex.PopupHudEditor
         {
             var tempIndex = new { index = 0, maxRow = 0 };
             var tempIndexes = new { indexes };
-            var rowTopBound = tempIndexes.indexes.Count;
             tempIndex = new { index = 0, maxRow = tempIndexes.indexes.Max() };
             using (new UndoTransaction(UndoRedoManager, "Delete Rows"))
             {
-                SetRowsCount(RowsCount - rowTopBound);
-
                 //Remove cells that span multiple rows although one of the rows is deleted
                 Cells.Where(cellVm => cellVm.Row <= tempIndex.maxRow
                                     && cellVm.Row + cellVm.HeightInRows - 1 >= tempIndex.maxRow)
                                     .ToList().ForEach(cell => RemoveCell(cell));
 
-                tempIndexes.indexes.SortBy(i => i);
-
-                //Decrement HeightInRows of multiple-height cells by the number of heightTopBound
-                var wideCells = GetWideCells();
-                foreach (int index in tempIndexes.indexes)
-                {
-                    var tempIndex1 = new { index };
-                    wideCells.Where(cell => (cell.Row <= tempIndex1.index)
-                                    && (cell.Row + cell.RowSpan > tempIndex1.index))
-                                    .ForEach(cell => cell.DecrementRowSpan(1));
-                }
+                // Indexes are sorted descending before the per-row deletions that follow, so each
+                // deletion leaves the remaining indexes in place.
+                tempIndexes.indexes.Sort((a, b) => b.CompareTo(a));
 
                 //Remove cells on topmost rows that wasn't removed previously
                 tempIndexes.indexes.ForEach(DeleteRow);
