@@ -246,8 +246,9 @@ namespace ZenreVex.PopupHudEditor
                 // Ctrl+Enter inserts a line break instead of leaving edit mode.
                 if (Keyboard.Modifiers == ModifierKeys.Control && e.Key == Key.Return)
                 {
-                    tb.Text += "\n";
-                    tb.CaretIndex = tb.Text.Length + 1;
+                    var ci = tb.CaretIndex;
+                    tb.Text = tb.Text.Insert(ci, "\n");
+                    tb.CaretIndex = ci + 1;
                     return;
                 }
 
