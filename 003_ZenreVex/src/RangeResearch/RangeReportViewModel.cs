@@ -508,6 +508,10 @@ namespace ZenreVex.RangeResearch
             {
                 SelectedAlias = Common.MultyEntityExtensions.GetEntity<PlayerAlias>(model.AliasId);
             }
+            else
+            {
+                SelectedAlias = null;
+            }
 
             var header = dbService.GetReportHeader(model.Id);
             if (header != null)
