@@ -134,7 +134,7 @@ namespace ZenreVex.Replayer
 
 		public void OnExtraChipsAnimated(double deltaChipsAmount, double deltaBetAmount)
 		{
-			ExtraChips.Content = CreateChipsView(deltaChipsAmount.Rounded(2));
+			ExtraChips.Content = CreateChipsView(Math.Abs(deltaChipsAmount.Rounded(2)));
 
 			var extraChipsStart = ViewModel.SeatBounds.Center.X - ViewModel.ChipsLeftBottomCorner.X;
 			var extraChipsEnd = ViewModel.SeatBounds.Center.Y - ViewModel.ChipsLeftBottomCorner.Y;
@@ -244,13 +244,13 @@ namespace ZenreVex.Replayer
 				// Stop means opacity returns to its base value once the fade ends; the completion
 				// callback clears IsCardsHidden at that point so the bound visibility takes over
 				// from the fade.
-				HiddenCards.AnimateOpacity(0, FoldAnimationDurationMs, null, FillBehavior.Stop, () => { ViewModel.IsCardsHidden = false; });
+				HiddenCards.AnimateOpacity(0, FoldAnimationDurationMs, null, FillBehavior.Stop, () => { viewModel.IsCardsHidden = false; });
 			}
 
 			if (ViewModel.VisibleCards != null && ViewModel.VisibleCards.Count > 0)
 			{
 				ViewModel.IsCardsVisible = true;
-				VisibleCards.AnimateOpacity(0, FoldAnimationDurationMs, null, FillBehavior.Stop, () => { ViewModel.IsCardsVisible = false; });
+				VisibleCards.AnimateOpacity(0, FoldAnimationDurationMs, null, FillBehavior.Stop, () => { viewModel.IsCardsVisible = false; });
 			}
 		}
 
