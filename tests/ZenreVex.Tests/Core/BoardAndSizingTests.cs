@@ -9,7 +9,7 @@ using Range = ZenreVex.Common.Range;
 namespace ZenreVex.Tests.Core
 {
     /// <summary>
-    /// Job 2: board texture masks and the matching of actions against bet-sizing options.
+    /// Board texture masks and the matching of actions against bet-sizing options.
     /// </summary>
     public class BoardAndSizingTests
     {

@@ -7,7 +7,7 @@ using ZenreVex.Model;
 namespace ZenreVex.Tests.Core
 {
     /// <summary>
-    /// Job 3: stat formulas over a player's stats, and hand-strength expressions.
+    /// Stat formulas over a player's stats, and hand-strength expressions.
     /// </summary>
     [Collection("CoreState")]
     public class ExpressionTests

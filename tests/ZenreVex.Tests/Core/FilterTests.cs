@@ -10,7 +10,7 @@ using Range = ZenreVex.Common.Range;
 namespace ZenreVex.Tests.Core
 {
     /// <summary>
-    /// Job 5: filter conditions: the overlap check of two actions, reading their parameters, the
+    /// Filter conditions: the overlap check of two actions, reading their parameters, the
     /// built-in stat queries and the filters a popup needs imported.
     /// </summary>
     [Collection("CoreState")]

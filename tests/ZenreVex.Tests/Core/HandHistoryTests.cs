@@ -14,7 +14,7 @@ using StringReader = ZenreVex.ParseAndProcess.Parsers.StringReader;
 namespace ZenreVex.Tests.Core
 {
     /// <summary>
-    /// Job 8: reading hand histories and tournament summaries, and the hand built from what was read.
+    /// Reading hand histories and tournament summaries, and the hand built from what was read.
     /// </summary>
     public class HandHistoryTests
     {

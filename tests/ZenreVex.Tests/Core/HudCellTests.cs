@@ -8,7 +8,7 @@ using Range = ZenreVex.Common.Range;
 namespace ZenreVex.Tests.Core
 {
     /// <summary>
-    /// Job 6: the display options that decide when a HUD cell or popup item shows.
+    /// The display options that decide when a HUD cell or popup item shows.
     /// </summary>
     public class HudCellTests
     {

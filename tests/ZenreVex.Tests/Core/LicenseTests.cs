@@ -12,7 +12,7 @@ using ZenreVex.ParseAndProcess;
 namespace ZenreVex.Tests.Core
 {
     /// <summary>
-    /// Job 1: which hands the licence lets through. The server's answers are built as the server
+    /// Which hands the licence lets through. The server's answers are built as the server
     /// sends them: the protobuf message encrypted in RSA blocks with this client's key, here a key
     /// made by the test.
     /// </summary>

@@ -9,7 +9,7 @@ using ZenreVex.Poker;
 namespace ZenreVex.Tests.Core
 {
     /// <summary>
-    /// Job 9: a hand played live written as a PokerStars hand history, read back by the program's
+    /// A hand played live written as a PokerStars hand history, read back by the program's
     /// own parser.
     /// </summary>
     public class LiveHhTests

@@ -12,7 +12,7 @@ using Range = ZenreVex.Common.Range;
 namespace ZenreVex.Tests.Core
 {
     /// <summary>
-    /// Job 4: a player's stats built from hands and merged, win graphs, tournament results,
+    /// A player's stats built from hands and merged, win graphs, tournament results,
     /// preflop ranges, positions and what a player faced preflop.
     /// </summary>
     public class StatsTests

@@ -11,7 +11,7 @@ using ZenreVex.Model;
 namespace ZenreVex.Tests.Core
 {
     /// <summary>
-    /// Job 7: settings and entities saved as protobuf files, and encrypted pack files.
+    /// Settings and entities saved as protobuf files, and encrypted pack files.
     /// </summary>
     [Collection("CoreState")]
     public class StorageTests

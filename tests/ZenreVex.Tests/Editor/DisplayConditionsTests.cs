@@ -9,7 +9,7 @@ using Range = ZenreVex.Common.Range;
 namespace ZenreVex.Tests.Editor
 {
     /// <summary>
-    /// Job 5: the display conditions editor loads a cell's or an item's conditions and saves them
+    /// The display conditions editor loads a cell's or an item's conditions and saves them
     /// back by its rules.
     /// </summary>
     public class DisplayConditionsTests

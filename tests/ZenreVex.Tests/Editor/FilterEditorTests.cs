@@ -12,7 +12,7 @@ using Range = ZenreVex.Common.Range;
 namespace ZenreVex.Tests.Editor
 {
     /// <summary>
-    /// Job 8: the filter editor's bet sizing (one unit at a time, no condition as an empty list),
+    /// The filter editor's bet sizing (one unit at a time, no condition as an empty list),
     /// undo and redo of the selected tab, its other tabs' rules, and filters of packs that can't be
     /// edited.
     /// </summary>

@@ -11,7 +11,7 @@ using Range = ZenreVex.Common.Range;
 namespace ZenreVex.Tests.Editor
 {
     /// <summary>
-    /// Job 6: the mass clone dialog names the clones by parameters or by the custom filter's
+    /// The mass clone dialog names the clones by parameters or by the custom filter's
     /// rules, refuses rules that name nothing, and clones each filter once.
     /// </summary>
     public class MassCloneTests

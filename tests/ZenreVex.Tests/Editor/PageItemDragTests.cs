@@ -9,7 +9,7 @@ using ZenreVex.PopupHudEditor;
 namespace ZenreVex.Tests.Editor
 {
     /// <summary>
-    /// Job 3: a page item is moved by its top bar and resized by its edges and corner, and each
+    /// A page item is moved by its top bar and resized by its edges and corner, and each
     /// drag, however many steps it takes, is undone as one step.
     /// </summary>
     public class PageItemDragTests

@@ -7,7 +7,7 @@ using ZenreVex.PopupHudEditor;
 namespace ZenreVex.Tests.Editor
 {
     /// <summary>
-    /// Job 2: a popup's tabs are added, removed and pasted with an undo history of their own, and
+    /// A popup's tabs are added, removed and pasted with an undo history of their own, and
     /// their placement is saved.
     /// </summary>
     public class PopupTabsTests

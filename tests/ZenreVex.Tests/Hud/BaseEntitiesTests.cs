@@ -80,7 +80,7 @@ namespace ZenreVex.Tests.Hud
         }
 
         /// <summary>
-        /// The spots, after the user added "NL cash" and "6-max" beside the first start's
+        /// Spot hands, after the user added "NL cash" and "6-max" beside the first start's
         /// "All games": the base VPIP counts each player's first preflop decision in the option his
         /// hand fits.
         /// </summary>

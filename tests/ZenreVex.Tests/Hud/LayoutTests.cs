@@ -9,7 +9,7 @@ using ZenreVex.Poker;
 namespace ZenreVex.Tests.Hud
 {
     /// <summary>
-    /// Job 3: where the HUD and its panels go over a table, turned seats, user offsets. The test
+    /// Where the HUD and its panels go over a table, turned seats, user offsets. The test
     /// host has only a stand-in of WPF's geometry, so points and rectangles are made and read by
     /// name here.
     /// </summary>

@@ -10,7 +10,7 @@ using ZenreVex.Tests.Core;
 namespace ZenreVex.Tests.Hud
 {
     /// <summary>
-    /// Job 5: the side programs' messages gathered by table and made into hands; job 2: the live
+    /// The side programs' messages gathered by table and made into hands; the live
     /// hands of a table in order, with the hero's fold.
     /// </summary>
     public class LiveMessageTests

@@ -10,7 +10,7 @@ using ZenreVex.Tests.Core;
 namespace ZenreVex.Tests.Hud
 {
     /// <summary>
-    /// Job 6: the states the replayer steps through, its pot in amounts or big blinds, its chips,
+    /// The states the replayer steps through, its pot in amounts or big blinds, its chips,
     /// and the hand list filter.
     /// </summary>
     public class ReplayerTests

@@ -15,7 +15,7 @@ using ZenreVex.Tests.Core;
 namespace ZenreVex.Tests.Hud
 {
     /// <summary>
-    /// Job 2: one table's HUD manager takes the live hands in order and skips them on the hero's
+    /// One table's HUD manager takes the live hands in order and skips them on the hero's
     /// fold and, when so set, away from the hero's turn. (Its licence gate sits in CreateHud, whose
     /// body names WPF types, so this test host can't run it.)
     /// </summary>

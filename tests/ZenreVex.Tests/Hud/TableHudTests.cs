@@ -7,7 +7,7 @@ using ZenreVex.Tests.Core;
 namespace ZenreVex.Tests.Hud
 {
     /// <summary>
-    /// Job 4: the showdown panels show the opponents' cards with their all-in equity.
+    /// The showdown panels show the opponents' cards with their all-in equity.
     /// </summary>
     public class TableHudTests
     {

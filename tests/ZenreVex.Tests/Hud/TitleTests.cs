@@ -7,7 +7,7 @@ using ZenreVex.Poker;
 namespace ZenreVex.Tests.Hud
 {
     /// <summary>
-    /// Job 1: the rooms' table titles read, and a hand's table told among the titles.
+    /// The rooms' table titles read, and a hand's table told among the titles.
     /// </summary>
     public class TitleTests
     {

@@ -13,7 +13,7 @@ using ZenreVex.ParseAndProcess;
 namespace ZenreVex.Tests.Import
 {
     /// <summary>
-    /// Job 3: a hand history file that appears in a watched folder is imported with its stats
+    /// A hand history file that appears in a watched folder is imported with its stats
     /// built, HandAutoImported and the players' PsdChanged are published, and the file is moved to the archive.
     /// </summary>
     [Collection("Database")]

@@ -17,7 +17,7 @@ using ZenreVex.Tests.Config;
 namespace ZenreVex.Tests.Import
 {
     /// <summary>
-    /// Job 2: the stats built over the stored hands: a filter's cases and opportunities and the
+    /// The stats built over the stored hands: a filter's cases and opportunities and the
     /// players' base stats; clearing empties them and makes every hand unbuilt again.
     /// </summary>
     [Collection("Database")]

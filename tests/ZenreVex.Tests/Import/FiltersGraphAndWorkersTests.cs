@@ -8,7 +8,7 @@ using ZenreVex.Poker;
 namespace ZenreVex.Tests.Import
 {
     /// <summary>
-    /// Job 6: the graph of filters the build checks (subfilters under their parents, on the hit
+    /// The graph of filters the build checks (subfilters under their parents, on the hit
     /// branch when they go on past the parent's action) and the worker loops' events.
     /// </summary>
     public class FiltersGraphAndWorkersTests

@@ -9,7 +9,7 @@ using ZenreVex.Poker;
 namespace ZenreVex.Tests.Import
 {
     /// <summary>
-    /// Job 1: hand histories of every room the program reads, imported from a list of files and
+    /// Hand histories of every room the program reads, imported from a list of files and
     /// from a folder: each hand is stored once, and the files are recorded as imported.
     /// </summary>
     [Collection("Database")]

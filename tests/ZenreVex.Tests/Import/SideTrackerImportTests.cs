@@ -10,7 +10,7 @@ using ZenreVex.Tests.Database;
 namespace ZenreVex.Tests.Import
 {
     /// <summary>
-    /// Job 5: hands imported from another tracker's database on the same server, made by the
+    /// Hands imported from another tracker's database on the same server, made by the
     /// test with the tables and columns the import reads.
     /// </summary>
     [Collection("Database")]

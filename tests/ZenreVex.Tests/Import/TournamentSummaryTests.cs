@@ -12,7 +12,7 @@ using ZenreVex.Import;
 namespace ZenreVex.Tests.Import
 {
     /// <summary>
-    /// Job 4: a tournament summary imported with the tournament's hands: stored once, built into
+    /// A tournament summary imported with the tournament's hands: stored once, built into
     /// the players' results, and matched with what the hands tell of the tournament. The licence
     /// is an active trial as the server sends it, encrypted with this client's key.
     /// </summary>
