@@ -185,8 +185,8 @@ namespace ZenreVex.PopupHudEditor
             Border border = new Border()
             {
                 BorderThickness = ViewModel.SelectionBorderThickness,
-                BorderBrush = (Brush) this.FindResource((object) "Accent400"),
-                Background = isSelected ? (Brush) this.FindResource((object) "SelectedCellBrush") : (Brush) null,
+                BorderBrush = (Brush) this.FindResource("Accent400"),
+                Background = isSelected ? (Brush) this.FindResource("SelectedCellBrush") : null,
                 IsHitTestVisible = false
             };
 
@@ -211,14 +211,14 @@ namespace ZenreVex.PopupHudEditor
                 Width = 11.0,
                 Height = 11.0,
                 Margin = new Thickness(0.0, -5.0, -5.0, 0.0),
-                Fill = (Brush) this.FindResource((object) "Accent400"),
+                Fill = (Brush) this.FindResource("Accent400"),
                 HorizontalAlignment = HorizontalAlignment.Right,
                 VerticalAlignment = VerticalAlignment.Top
             };
             if (ViewModel.IsDisplayOptionsHidden)
-                rectangle.ToolTip = (object) "Locked";
+                rectangle.ToolTip = "Locked";
             else
-                rectangle.ToolTip = (object) new DisplayOptionsDescriptionView(ViewModel.DisplayOptions);
+                rectangle.ToolTip = new DisplayOptionsDescriptionView(ViewModel.DisplayOptions);
             // This raises the whole item container, not just the marker, so the marker's negative
             // margin can overhang the neighbouring cells. It requires an ItemsControl ancestor
             // that generated a container for this DataContext.
