@@ -175,12 +175,10 @@ namespace ZenreVex.PopupHudEditor
         /// </summary>
         public void AddColumn(int index)
         {
-            var tempIndex = new { index = 0 };
-            tempIndex = new { index };
             using (new UndoTransaction(UndoRedoManager, "Add column"))
             {
                 SetColumnsCount(ColumnsCount + 1);
-                ShiftCells(tempIndex.index, 0, 1, 0);
+                ShiftCells(index, 0, 1, 0);
 
                 // Only cells spanning more than one column can straddle the inserted column. Such
                 // a cell is widened once even when it covers several rows, which widenedCells
@@ -194,8 +192,8 @@ namespace ZenreVex.PopupHudEditor
                     // it. Example: Column 1, ColumnSpan 3, insert at 2 gives 1 < 2 and 4 > 2, so
                     // its span grows to 4.
                     var columnCellVm = wideCells.FirstOrDefault(existedCell =>
-                        ((existedCell.Column + existedCell.ColumnSpan) > tempIndex.index)
-                        && (existedCell.Column < tempIndex.index)
+                        ((existedCell.Column + existedCell.ColumnSpan) > index)
+                        && (existedCell.Column < index)
                         && (existedCell.Row <= rowIdx)
                         && ((existedCell.Row + existedCell.RowSpan) > rowIdx));
                     if ((columnCellVm != null) && !widenedCells.Contains(columnCellVm))
@@ -205,7 +203,7 @@ namespace ZenreVex.PopupHudEditor
                     }
                     else if (columnCellVm == null)
                     {
-                        AddCell(new StatsTableCellViewModel(this, new global::ZenreVex.Model.StatsTableCell(tempIndex.index, rowIdx, new TextCellContent()), UndoRedoManager, false), true);
+                        AddCell(new StatsTableCellViewModel(this, new global::ZenreVex.Model.StatsTableCell(index, rowIdx, new TextCellContent()), UndoRedoManager, false), true);
                     }
                 }
             }
@@ -215,18 +213,16 @@ namespace ZenreVex.PopupHudEditor
         /// </summary>
         public void DeleteColumn(int index)
         {
-            var tempIndex = new { index = 0 };
-            tempIndex = new { index };
             using (new UndoTransaction(UndoRedoManager, "Delete column"))
             {
                 SetColumnsCount(ColumnsCount - 1);
 
                 //Fix width of cells (that previous occupy deleted column)
-                foreach (StatsTableCellViewModel cell in GetWideCells().Where(cell => cell.Column <= tempIndex.index))
+                foreach (StatsTableCellViewModel cell in GetWideCells().Where(cell => cell.Column <= index))
                 {
                     // Wide cells covering the deleted column lose one column of span before the
                     // column's cells are removed and the cells to the right shift left by one.
-                    if ((cell.Column <= tempIndex.index) && ((cell.Column + cell.ColumnSpan) > tempIndex.index))
+                    if ((cell.Column <= index) && ((cell.Column + cell.ColumnSpan) > index))
                     {
                         cell.DecrementColumnSpan(1);
                     }
@@ -236,9 +232,9 @@ namespace ZenreVex.PopupHudEditor
                 UndoRedoManager.Push(c => c.PushShiftedCell(), this, "");
 
                 //Remove cells that occupy removed column
-                Cells.Where(cell => cell.Column == tempIndex.index).ToList().ForEach(cell => RemoveCell(cell));
+                Cells.Where(cell => cell.Column == index).ToList().ForEach(cell => RemoveCell(cell));
 
-                ShiftCells(tempIndex.index + 1, 0, -1, 0);
+                ShiftCells(index + 1, 0, -1, 0);
              }
         }
 
@@ -247,22 +243,20 @@ namespace ZenreVex.PopupHudEditor
         /// </summary>
         public void DeleteColumns(List<int> indexes)
         {
-            var tempIndex = new { index = 0, maxColumn = 0 };
-            var tempIndexes = new { indexes };
-            tempIndex = new { index = 0, maxColumn = tempIndexes.indexes.Max() };
+            int maxColumn = indexes.Max();
             using (new UndoTransaction(UndoRedoManager, "Delete Columns"))
             {
                 //Remove cells that span multiple columns although one of the columns is deleted
-                Cells.Where(cellVm => cellVm.Column <= tempIndex.maxColumn
-                                    && cellVm.Column + cellVm.WidthInColumns - 1 >= tempIndex.maxColumn)
+                Cells.Where(cellVm => cellVm.Column <= maxColumn
+                                    && cellVm.Column + cellVm.WidthInColumns - 1 >= maxColumn)
                                     .ToList().ForEach(cell => RemoveCell(cell));
 
                 // Indexes are sorted descending before the per-column deletions that follow, so
                 // each deletion leaves the remaining indexes in place.
-                tempIndexes.indexes.Sort((a, b) => b.CompareTo(a));
+                indexes.Sort((a, b) => b.CompareTo(a));
 
                 //Remove cells on leftmost columns that wasn't removed previously
-                tempIndexes.indexes.ForEach(DeleteColumn);
+                indexes.ForEach(DeleteColumn);
             }
         }
         /// <summary>
@@ -270,19 +264,17 @@ namespace ZenreVex.PopupHudEditor
         /// </summary>
         public void AddRow(int index)
         {
-            var tempIndex = new { index = 0 };
-            tempIndex = new { index };
             // index may equal RowsCount to append after the last row; anything larger throws.
             // PasteCells relies on this bound by checking currentRow <= RowsCount.
-            if (tempIndex.index > RowsCount)
+            if (index > RowsCount)
             {
                 throw new InvalidOperationException(string.Format(
-                    "Trying to add row with {0} = {1} into table with RowCount = {2}", "index", tempIndex.index, RowsCount));
+                    "Trying to add row with {0} = {1} into table with RowCount = {2}", "index", index, RowsCount));
             }
             using (new UndoTransaction(UndoRedoManager, "Add row"))
             {
                 SetRowsCount(RowsCount + 1);
-                ShiftCells(0, tempIndex.index, 0, 1);
+                ShiftCells(0, index, 0, 1);
 
                 var tallCells = Cells.Where(c => c.HeightInRows > 1).ToList();
                 var heightenedCells = new List<StatsTableCellViewModel>();
@@ -293,8 +285,8 @@ namespace ZenreVex.PopupHudEditor
                     // ending past it gains one row of span, once only; columns without one get a
                     // new empty text cell in the inserted row.
                     var cellOnPreviousRow = tallCells.FirstOrDefault(existedCell =>
-                        ((existedCell.Row + existedCell.RowSpan) > tempIndex.index)
-                        && (existedCell.Row < tempIndex.index)
+                        ((existedCell.Row + existedCell.RowSpan) > index)
+                        && (existedCell.Row < index)
                         && (existedCell.Column <= columnIdx)
                         && ((existedCell.Column + existedCell.ColumnSpan) > columnIdx));
                     if ((cellOnPreviousRow != null) && !heightenedCells.Contains(cellOnPreviousRow))
@@ -304,7 +296,7 @@ namespace ZenreVex.PopupHudEditor
                     }
                     else if (cellOnPreviousRow == null)
                     {
-                        AddCell(new StatsTableCellViewModel(this, new global::ZenreVex.Model.StatsTableCell(columnIdx, tempIndex.index, new TextCellContent()), UndoRedoManager, false), true);
+                        AddCell(new StatsTableCellViewModel(this, new global::ZenreVex.Model.StatsTableCell(columnIdx, index, new TextCellContent()), UndoRedoManager, false), true);
                     }
                 }
             }
@@ -315,18 +307,16 @@ namespace ZenreVex.PopupHudEditor
         /// </summary>
         public void DeleteRow(int index)
         {
-            var tempIndex = new { index = 0 };
-            tempIndex = new { index };
             using (new UndoTransaction(UndoRedoManager, "Delete row"))
             {
                 SetRowsCount(RowsCount - 1);
 
                 //Fix height of cells (that previous occupy deleted row)
-                foreach (StatsTableCellViewModel cell in GetWideCells().Where(cell => cell.Row <= tempIndex.index))
+                foreach (StatsTableCellViewModel cell in GetWideCells().Where(cell => cell.Row <= index))
                 {
                     // Tall cells covering the deleted row lose one row of span before the row's
                     // cells are removed and the rows below shift up.
-                    if ((cell.Row <= tempIndex.index) && ((cell.Row + cell.RowSpan) > tempIndex.index))
+                    if ((cell.Row <= index) && ((cell.Row + cell.RowSpan) > index))
                     {
                         cell.DecrementRowSpan(1);
                     }
@@ -334,9 +324,9 @@ namespace ZenreVex.PopupHudEditor
                 UndoRedoManager.Push(c => c.PushShiftedCell(), this, "");
 
                 //Remove cells that occupy removed row
-                Cells.Where(cell => cell.Row == tempIndex.index).ToList().ForEach(cell => RemoveCell(cell));
+                Cells.Where(cell => cell.Row == index).ToList().ForEach(cell => RemoveCell(cell));
 
-                ShiftCells(0, tempIndex.index + 1, 0, -1);
+                ShiftCells(0, index + 1, 0, -1);
             }
         }
 
@@ -345,22 +335,20 @@ namespace ZenreVex.PopupHudEditor
         /// </summary>
         public void DeleteRows(List<int> indexes)
         {
-            var tempIndex = new { index = 0, maxRow = 0 };
-            var tempIndexes = new { indexes };
-            tempIndex = new { index = 0, maxRow = tempIndexes.indexes.Max() };
+            int maxRow = indexes.Max();
             using (new UndoTransaction(UndoRedoManager, "Delete Rows"))
             {
                 //Remove cells that span multiple rows although one of the rows is deleted
-                Cells.Where(cellVm => cellVm.Row <= tempIndex.maxRow
-                                    && cellVm.Row + cellVm.HeightInRows - 1 >= tempIndex.maxRow)
+                Cells.Where(cellVm => cellVm.Row <= maxRow
+                                    && cellVm.Row + cellVm.HeightInRows - 1 >= maxRow)
                                     .ToList().ForEach(cell => RemoveCell(cell));
 
                 // Indexes are sorted descending before the per-row deletions that follow, so each
                 // deletion leaves the remaining indexes in place.
-                tempIndexes.indexes.Sort((a, b) => b.CompareTo(a));
+                indexes.Sort((a, b) => b.CompareTo(a));
 
                 //Remove cells on topmost rows that wasn't removed previously
-                tempIndexes.indexes.ForEach(DeleteRow);
+                indexes.ForEach(DeleteRow);
             }
         }
 
@@ -376,16 +364,14 @@ namespace ZenreVex.PopupHudEditor
         /// <param name="dy">dy for Row index of cells.</param>
         public void ShiftCells(int startColumn, int startRow, int dx, int dy)
         {
-            var tempIndex = new { startColumn = 0, dx = 0, startRow = 0, dy = 0 };
-            tempIndex = new { startColumn, dx, startRow, dy };
             // The inverse shift is pushed first, so undo moves the same cells back by -dx/-dy from
             // where they start after this shift. Cells whose layout is PostflopStreet are never
             // moved by this method.
-            UndoRedoManager.Push(c => c.ShiftCells(tempIndex.startColumn + tempIndex.dx, tempIndex.startRow + tempIndex.dy, -tempIndex.dx, -tempIndex.dy), this, "");
-            foreach (StatsTableCellViewModel cell in Cells.Where(cell => cell.Column >= tempIndex.startColumn && cell.Row >= tempIndex.startRow && cell.Cell.LayoutType != LayoutElementType.PostflopStreet))
+            UndoRedoManager.Push(c => c.ShiftCells(startColumn + dx, startRow + dy, -dx, -dy), this, "");
+            foreach (StatsTableCellViewModel cell in Cells.Where(cell => cell.Column >= startColumn && cell.Row >= startRow && cell.Cell.LayoutType != LayoutElementType.PostflopStreet))
             {
-                cell.Column += tempIndex.dx;
-                cell.Row += tempIndex.dy;
+                cell.Column += dx;
+                cell.Row += dy;
             }
         }
         #endregion
