@@ -30,21 +30,12 @@ namespace ZenreVex
 
             if (expression.Length <= 25)
             {
+                bool res;
+
                 lock (ShortCache)
                 {
-                    if (ShortCache.ContainsKey(expression))
-                    {
-                        return ShortCache[expression];
-                    }
-                }
-
-                bool res;
-                Dictionary<string, bool> shortCache = ShortCache;
-
-                lock (shortCache)
-                {
-                    // Checked again under the lock because another thread may have added the key
-                    // meanwhile, and Add throws on a duplicate.
+                    // Checked under the lock because another thread may add the key meanwhile, and
+                    // Add throws on a duplicate.
                     if (ShortCache.ContainsKey(expression))
                     {
                         return ShortCache[expression];
@@ -59,18 +50,9 @@ namespace ZenreVex
                 return res;
             }
 
-            lock (LongCache)
-            {
-                if (LongCache.ContainsKey(expression))
-                {
-                    return LongCache[expression];
-                }
-            }
-
             bool result;
 
-            Dictionary<string, bool> longCache = LongCache;
-            lock (longCache)
+            lock (LongCache)
             {
                 if (LongCache.ContainsKey(expression))
                 {
