@@ -43,10 +43,5 @@ namespace ZenreVex.DataView
                 this.Add(hand);
             }
         }
-
-        private Hand GetNextHand()
-        {
-            return HandsFromDatabaseProvider.GetHand(this.handsIds[this.LoadedHandIndex + 1]);
-        }
     }
 }
