@@ -6,16 +6,16 @@ namespace Common
     {
         public static readonly DependencyProperty CommandProperty =
             DependencyProperty.RegisterAttached("Command", typeof(System.Windows.Input.ICommand),
-                typeof(EventToCommand), new PropertyMetadata(null, new PropertyChangedCallback((a, b) =>
+                typeof(EventToCommand), new PropertyMetadata(null, new PropertyChangedCallback((d, e) =>
                     {
-                        var element = a as FrameworkElement;
+                        var element = d as FrameworkElement;
 
                         // This acts only on a change away from null. Swapping one command for
                         // another adds no handler, because the Loaded handler reads the current
                         // command when it runs.
-                        if (element != null && b.OldValue == null) //Only execute once.
+                        if (element != null && e.OldValue == null) //Only execute once.
                         {
-                            if (b.NewValue != null && !GetSubscribed(element))
+                            if (e.NewValue != null && !GetSubscribed(element))
                                 element.Loaded += (s, e1) =>
                                     {
                                         // The Subscribed flag stops repeated Loaded events from
@@ -111,21 +111,21 @@ namespace Common
             obj.SetValue(SubscribedProperty, value);
         }
 
-        static void DoCommand_KB(object a, System.Windows.Input.KeyboardFocusChangedEventArgs b)
+        static void DoCommand_KB(object sender, System.Windows.Input.KeyboardFocusChangedEventArgs e)
         {
-            DoCommand(GetCommand(a as UIElement), GetCommandParameter(a as UIElement));
+            DoCommand(GetCommand(sender as UIElement), GetCommandParameter(sender as UIElement));
         }
 
-        static void DoCommand(object a, System.Windows.Input.MouseEventArgs b)
+        static void DoCommand(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            DoCommand(GetCommand(a as UIElement), GetCommandParameter(a as UIElement));
+            DoCommand(GetCommand(sender as UIElement), GetCommandParameter(sender as UIElement));
         }
 
-        static void DoCommand(System.Windows.Input.ICommand a, object b)
+        static void DoCommand(System.Windows.Input.ICommand command, object parameter)
         {
             // CanExecute is checked with the same parameter that is then passed to Execute.
-            if (a != null && a.CanExecute(b))
-                a.Execute(b);
+            if (command != null && command.CanExecute(parameter))
+                command.Execute(parameter);
         }
     }
 }
