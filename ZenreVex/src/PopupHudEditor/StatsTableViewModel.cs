@@ -253,7 +253,7 @@ namespace ZenreVex.PopupHudEditor
 
                 // Indexes are sorted descending before the per-column deletions that follow, so
                 // each deletion leaves the remaining indexes in place.
-                indexes.Sort((a, b) => b.CompareTo(a));
+                indexes.SortBy(i => -i);
 
                 //Remove cells on leftmost columns that wasn't removed previously
                 indexes.ForEach(DeleteColumn);
@@ -345,7 +345,7 @@ namespace ZenreVex.PopupHudEditor
 
                 // Indexes are sorted descending before the per-row deletions that follow, so each
                 // deletion leaves the remaining indexes in place.
-                indexes.Sort((a, b) => b.CompareTo(a));
+                indexes.SortBy(i => -i);
 
                 //Remove cells on topmost rows that wasn't removed previously
                 indexes.ForEach(DeleteRow);
