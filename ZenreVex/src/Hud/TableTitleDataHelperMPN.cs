@@ -33,9 +33,10 @@ namespace ZenreVex.Hud
             // Tournaments take the text after the last '-', other tables the text between the last
             // two: "A - Rome - 1/2" gives "Rome". With no '-' before the last one, the search
             // start is -1.
+            int lastDash = tableTitle.LastIndexOf('-');
             res.TableName = res.IsTourney
                 ? tableTitle.FromLastToEnd("-").Trim()
-                : new StringReader(tableTitle).SkipTo(tableTitle.LastIndexOf('-') > 0 ? tableTitle.LastIndexOf('-', tableTitle.LastIndexOf('-') - 1) : -1).
+                : new StringReader(tableTitle).SkipTo(lastDash > 0 ? tableTitle.LastIndexOf('-', lastDash - 1) : -1).
                         Skip(1).ReadUntil('-').Trim();
 
             return res;
