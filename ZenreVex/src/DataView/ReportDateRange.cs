@@ -54,10 +54,7 @@ namespace ZenreVex.DataView
         {
             var dateRange = GetDateRange();
             if (dateRange == null) return true;
-            // Only the two endpoints are tested, so a period lying wholly inside the range while
-            // both endpoints fall outside it is reported as not intersecting.
-            if (dateRange.Contains(dateStart)) return true;
-            return dateRange.Contains(dateEnd);
+            return dateRange.Intersects(dateStart, dateEnd);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -210,6 +210,7 @@ namespace ZenreVex.Tests.DataView
             Assert.True(range.Hits(new DateTime(2024, 1, 5, 18, 0, 0)));
             Assert.False(range.Hits(new DateTime(2024, 1, 6, 1, 0, 0)));
             Assert.True(range.Intersects(new DateTime(2023, 12, 1), new DateTime(2024, 1, 2)));
+            Assert.True(range.Intersects(new DateTime(2023, 12, 1), new DateTime(2024, 2, 1)));
 
             range = new ReportDateRange { AllTime = false, Today = true };
             Assert.False(range.Hits(DateTime.Today.AddMinutes(-1)));
