@@ -30,10 +30,13 @@ namespace ZenreVex.DataView.Services
 
         public ExportPreflopRangeDialogViewModel(ExportPreflopRangeDialogState state)
         {
+            SetModel(state);
         }
 
         public override void ApplyChanges()
         {
+            Model.WeightGroups = WeightGroups.Select(x => x.GetModel()).ToList();
+            Model.CrevWeightGroups = CrevWeightGroups.Select(x => x.GetModel()).ToList();
         }
 
         public override void SetModel(ExportPreflopRangeDialogState model)
