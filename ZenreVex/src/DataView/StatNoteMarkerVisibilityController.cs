@@ -54,7 +54,7 @@ namespace ZenreVex.DataView
 
             // Visible while any saved note for this player has this filter id, and collapsed once
             // none do.
-            noteMarker.Visibility = data.PlayerNotes.Notes.Any(IsFilterNote) ? Visibility.Visible : Visibility.Collapsed;
+            noteMarker.Visibility = a.PlayerNotes.Notes.Any(IsFilterNote) ? Visibility.Visible : Visibility.Collapsed;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
