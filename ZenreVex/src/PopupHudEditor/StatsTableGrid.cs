@@ -41,6 +41,8 @@ namespace ZenreVex.PopupHudEditor
 
 		protected override void OnRender(DrawingContext dc)
 		{
+			// The panel's background goes first, so the lines are drawn over it.
+			base.OnRender(dc);
 			// Half thickness, so where two cell borders meet the combined line is about
 			// GridThickness (0.4 gives 0.2 each).
 			var borderPen = new Pen(GridBrush, GridThickness / 2); 
@@ -88,7 +90,6 @@ namespace ZenreVex.PopupHudEditor
 					field.RenderSize));
 			}
 
-			base.OnRender(dc);
 		}
 		#endregion
 	}
