@@ -16,7 +16,7 @@ namespace ZenreVex.Replayer
         public Rect Bounds
         {
             get { return this._bounds; }
-            set { this._bounds = value; }
+            set { this._bounds = value; RaisePropertyChanged(); }
         }
 
         /// <summary>
@@ -25,13 +25,13 @@ namespace ZenreVex.Replayer
         public bool IsHidden
         {
             get { return this._isHidden; }
-            set { this._isHidden = value; }
+            set { this._isHidden = value; RaisePropertyChanged(); }
         }
 
         public Card Card
         {
             get { return this._card; }
-            set { this._card = value; }
+            set { this._card = value; RaisePropertyChanged(); }
         }
     }
 }
