@@ -89,7 +89,6 @@ namespace ZenreVex.PopupHudEditor
 						rowOffsets[GetRow(field)]),
 					field.RenderSize));
 			}
-
 		}
 		#endregion
 	}
